@@ -1,0 +1,60 @@
+using UnityEngine;
+using System.Collections.Generic;
+
+[System.Serializable]
+public class EggRewardPack
+{
+    public int id;
+    public string content;
+    public List<Item> items = new List<Item>();
+    /// <summary>
+    /// Swaps random pairs ten times in place and returns the same list, so the stored order changes
+    /// too. With an empty list Random.Range(0, 0) returns 0 and items[0] throws.
+    /// </summary>
+    public List<Item> getItems()
+    {
+        int i;
+        int num = items.Count;
+        for (i = 0; i < 10; i++)
+        {
+            int index1 = UnityEngine.Random.Range(0, num);
+            int index2 = UnityEngine.Random.Range(0, num);
+            Item item1 = items[index1];
+            Item item2 = items[index2];
+            items[index1] = item2;
+            items[index2] = item1;
+
+        }
+        return items;
+    }
+
+    public void Parse()
+    {
+        // Entries are comma separated, each as id_count_level, for example "5_2_1" means item 5,
+        // count 2, level 1.
+        string[] arr = content.Split(',');
+        int len = arr.Length;
+        string tempstr = "";
+        int itemId = -1;
+        for (int i = 0; i < len; i++)
+        {
+            tempstr = arr[i];
+            string[] parts = tempstr.Split('_');
+            // 有效格式
+            if (int.TryParse(parts[0], out itemId))
+            {
+                // id为-1为金币，-2钻石，取到道具
+                if (itemId > 0)
+                {
+                    int num = 0;
+                    int.TryParse(parts[1], out num);
+                    Item item = ItemManager.instance.CloneItem(itemId, num);
+					int level =0;
+					int.TryParse(parts[2],out level);
+					item.Level =level;
+                    items.Add(item);
+                }
+            }
+        }
+    }
+}

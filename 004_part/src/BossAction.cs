@@ -1,0 +1,49 @@
+using System;
+using UnityEngine;
+
+/// <summary>
+/// Built from a string "count_cd_recover", for example "3_1.5_2" gives 3 attacks, a 1.5 s cooldown
+/// and a 2 s recovery.
+/// </summary>
+public class BossAction
+{
+
+    public int attackNum;
+    public float attackCD;
+    public float recoverTime;
+    public BossAction(string action)
+    {
+        // Throws if there are fewer than three fields or a field is not a number; float.Parse
+        // follows the current culture.
+        string[] actionAction = action.Split('_');
+        attackNum = Int32.Parse(actionAction[0]);
+        attackCD = float.Parse(actionAction[1]);
+        recoverTime = float.Parse(actionAction[2]);
+    }
+
+}
+#region Json
+[Serializable]
+public class RobotInstruction
+{
+    #region Json
+    public int id;
+    public float duration;
+    public int attackID;
+    public float attackCD;
+    public int trackFirst;
+    public int trackSecond;
+    public int trackThird;
+    #endregion
+}
+
+[Serializable]
+public class CamareAttribute
+{
+    public string info;
+    public float distance;
+    public float height;
+    public float lookAtHeight;
+    public float shiftAngle;
+}
+#endregion

@@ -1,0 +1,23 @@
+using UnityEngine;
+
+public class GameHelper {
+
+    /// <summary>
+    /// Depth-first search that includes tr itself and returns the first match in child order, or
+    /// null. tr must not be null.
+    /// </summary>
+    public static Transform FindChildByName(Transform tr,string childName)
+    {
+        if(tr.name == childName) 
+            return tr;
+        else
+        {
+            for(int i = 0;i < tr.childCount;i++)
+            {
+                Transform tr1 = FindChildByName(tr.GetChild(i),childName);
+                if(tr1 != null) return tr1;
+            }
+            return null;
+        }
+    }
+}
