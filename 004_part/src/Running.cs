@@ -1,6 +1,4 @@
 using UnityEngine;
-using GameEvent;
-using MapRandom;
 /// <summary>
 /// State for driving the rower along straight track segments: it moves along the ground direction,
 /// slides sideways toward the lane offset, and applies its own vertical speed and gravity.

@@ -1,5 +1,4 @@
 using UnityEngine;
-using GameEvent;
 
 /// <summary>
 /// State for following a spline: progress is measured in spline time, with lane offset and jump
