@@ -18,6 +18,7 @@ public class PlayerHost
     public void Start(string scene)
     {
         Scenes.Register();
+        Scenes.Boot();
         Engine.LoadScene(scene);
     }
 

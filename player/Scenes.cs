@@ -10,6 +10,15 @@ public static class Scenes
         Engine.RegisterScene(First, BuildStart);
     }
 
+    // The objects the game keeps across scene loads (each marks itself DontDestroyOnLoad).
+    public static void Boot()
+    {
+        new GameObject("UI Root", typeof(UIManager));
+        new GameObject("MusicManager", typeof(MusicManager));
+        new GameObject("LTUIInterface", typeof(LTUIInterface));
+        new GameObject("ItemManager", typeof(ItemManager));
+    }
+
     static GameObject MainCamera()
     {
         var camera = new GameObject("Main Camera", typeof(Camera));

@@ -2,6 +2,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -15,11 +17,26 @@ public abstract class GameTest : IDisposable
     protected readonly List<string> Errors = new List<string>();
     protected readonly PlayerHost Host;
 
+    // The game's static fields as a fresh program starts with them; each test puts them back, as a restart would.
+    static readonly List<(FieldInfo field, object value)> statics = typeof(GameEvent).Assembly.GetTypes()
+        .Where(t => !t.ContainsGenericParameters)
+        .SelectMany(t => { System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(t.TypeHandle); return t.GetFields(BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic); })
+        .Where(f => !f.IsLiteral && !f.IsInitOnly)
+        .Select(f => (f, Copy(f.GetValue(null)))).ToList();
+
+    static object Copy(object value)
+    {
+        if (value is System.Collections.IDictionary || value is System.Collections.IList && !(value is Array))
+            return Activator.CreateInstance(value.GetType(), value);
+        return value is Array a ? a.Clone() : value;
+    }
+
     protected GameTest()
     {
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
         Debug.WriteToConsole = false;
         Engine.Reset();
+        foreach (var (field, value) in statics) field.SetValue(null, Copy(value));
         Application.logMessageReceived += OnLog;
         Host = new PlayerHost(Output);
     }

@@ -1,0 +1,7 @@
+/// <summary>
+/// Why a notice panel is shown.
+/// </summary>
+public enum NOTE_REASON
+{
+    NO_NET
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Kind of reward shown by the egg tip.
+/// </summary>
+public enum EggRewardType
+{
+    Item
+}

@@ -1,0 +1,8 @@
+/// <summary>
+/// Normal or advanced egg.
+/// </summary>
+public enum EggType
+{
+    Normal,
+    Advanced
+}

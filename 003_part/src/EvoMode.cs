@@ -1,0 +1,8 @@
+/// <summary>
+/// Plain evolve or advanced evolve.
+/// </summary>
+public enum EvoMode
+{
+    Normal,
+    Advanced
+}

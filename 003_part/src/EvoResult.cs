@@ -1,0 +1,9 @@
+/// <summary>
+/// Result of a pet evolve.
+/// </summary>
+public enum EvoResult
+{
+    Success,
+    InsufficientPet,
+    NonQualified
+}

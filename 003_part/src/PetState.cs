@@ -1,0 +1,9 @@
+/// <summary>
+/// Where a pet model is shown.
+/// </summary>
+public enum PetState
+{
+    UI,
+    CG,
+    Game
+}

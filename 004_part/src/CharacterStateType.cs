@@ -1,0 +1,8 @@
+/// <summary>
+/// Movement state a character switches to.
+/// </summary>
+public enum CharacterStateType
+{
+    Running,
+    SplineRun
+}

@@ -1,0 +1,10 @@
+/// <summary>
+/// Kind of road being laid.
+/// </summary>
+public enum GroundType
+{
+    Normal,
+    Tutorial,
+    Boss,
+    Rainbow
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Lane the character stands in.
+/// </summary>
+public enum Position
+{
+    Middle,
+    Left,
+    Right
+}

@@ -1,0 +1,7 @@
+/// <summary>
+/// Why the turn-card panel is shown.
+/// </summary>
+public enum ShowTurnCardType
+{
+    Failure
+}

@@ -1,0 +1,9 @@
+/// <summary>
+/// Who started a skill.
+/// </summary>
+public enum SkillLauncher
+{
+    NONE,
+    PLAYER,
+    PET
+}

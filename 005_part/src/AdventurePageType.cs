@@ -1,0 +1,7 @@
+/// <summary>
+/// Page the adventure panel opens on.
+/// </summary>
+public enum AdventurePageType
+{
+    Challege
+}

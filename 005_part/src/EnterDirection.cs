@@ -1,0 +1,8 @@
+/// <summary>
+/// Side a dialog box comes in from.
+/// </summary>
+public enum EnterDirection
+{
+    downleft,
+    downRight
+}

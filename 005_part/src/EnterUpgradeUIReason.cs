@@ -1,0 +1,7 @@
+/// <summary>
+/// Why the upgrade panel opens.
+/// </summary>
+public enum EnterUpgradeUIReason
+{
+    Normal
+}

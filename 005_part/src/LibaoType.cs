@@ -1,0 +1,10 @@
+/// <summary>
+/// Gift pack kinds.
+/// </summary>
+public enum LibaoType
+{
+    mumLibao,
+    petLibao,
+    dadLibao,
+    rwdLibao
+}

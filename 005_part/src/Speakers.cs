@@ -1,0 +1,8 @@
+/// <summary>
+/// Who speaks in a dialog box.
+/// </summary>
+public enum Speakers
+{
+    Boss,
+    BigHead
+}
