@@ -19,6 +19,7 @@ public class PlayerHost
     {
         Scenes.Register();
         Scenes.Boot();
+        Engine.Run(1);
         Engine.LoadScene(scene);
     }
 
@@ -57,10 +58,11 @@ public class PlayerHost
         return new Touch { fingerId = 0, phase = phase, position = position, deltaPosition = delta, tapCount = 1, deltaTime = Engine.FrameStep };
     }
 
+    // The frames of one gesture, then a frame with no finger so the next gesture starts afresh.
     static void Feed(params FrameInput[] frames)
     {
         foreach (FrameInput f in frames) Input.Queue(f);
-        Engine.Run(frames.Length);
+        Engine.Run(frames.Length + 1);
     }
 
     // A finger put down at the centre, moved a fifth of the screen in one direction over two frames, lifted.

@@ -215,12 +215,12 @@ public class AldeniaSDK : MonoBehaviour {
 
                 var jsonRest2 = SDKUtils.GetVal<List<object>>(dropList, "rate2", null);
                 if (jsonRest2 != null) {
-                    InitDropTable(ref ServerData.TresureBoxDropTable1, jsonRest2);
+                    InitDropTable(ref ServerData.TresureBoxDropTable2, jsonRest2);
                 }
 
                 var jsonRest3 = SDKUtils.GetVal<List<object>>(dropList, "rate3", null);
                 if (jsonRest3 != null) {
-                    InitDropTable(ref ServerData.TresureBoxDropTable1, jsonRest3);
+                    InitDropTable(ref ServerData.TresureBoxDropTable3, jsonRest3);
                 }
 
                 var jsonData2 = SDKUtils.GetVal<List<object>>(dropList, "level", null);
@@ -991,7 +991,7 @@ public class AldeniaSDK : MonoBehaviour {
     private void OnGotActivityConfig(string data) {
         Debug.Log("OnGotActivityConfig== " + data);
         var status = Json.Deserialize(data) as Dictionary<string, object>;
-        if (status.ContainsKey("status")) {
+        if (status != null && status.ContainsKey("status")) {
             var _ = int.Parse(status["status"].ToString());
             if (_ > 0 && status.ContainsKey("data")) {
                 var tempArray = status["data"] as List<object>;
@@ -1836,7 +1836,7 @@ public class AldeniaSDK : MonoBehaviour {
     private void OnGotCompetitionResult(string data) {
         Debug.Log("OnGotCompetitionResult:" + data);
         var jsonData = Json.Deserialize(data) as Dictionary<string, object>;
-        if (jsonData.ContainsKey("status")) {
+        if (jsonData != null && jsonData.ContainsKey("status")) {
             var status = int.Parse(jsonData["status"].ToString());
             if (status > 0) {
                 if(onCommitCompetitionResult != null) {
@@ -1904,7 +1904,7 @@ public class AldeniaSDK : MonoBehaviour {
         Debug.Log("OnGotCollectionCompetitionRewardResult====" + data);
         string result = "";
         var jsonDta = Json.Deserialize(data) as Dictionary<string, object>;
-        if (jsonDta.ContainsKey("status")) {
+        if (jsonDta != null && jsonDta.ContainsKey("status")) {
             var status = int.Parse(jsonDta["status"].ToString());
             if (jsonDta.ContainsKey("data")) {
                 result = Json.Serialize(jsonDta["data"]);
@@ -2108,7 +2108,7 @@ public class AldeniaSDK : MonoBehaviour {
         }
         else {
             if (mJavaClass != null) {
-                mJavaClass.Call("addRewardsT", type + "", "OnGetCanGiveRewardResult");
+                mJavaClass.CallStatic("addRewardsT", type + "", "OnGetCanGiveRewardResult");
             }
         }
     }

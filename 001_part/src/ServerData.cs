@@ -7,6 +7,8 @@ public static class ServerData
 {
     public static Dictionary<string, string> Dynamicparams = new Dictionary<string, string>();
     public static int[][] TresureBoxDropTable1 = new int[0][];
+    public static int[][] TresureBoxDropTable2 = new int[0][];
+    public static int[][] TresureBoxDropTable3 = new int[0][];
     public static int[] TresureBoxNumTable = new int[0];
     public static Item[] TresureBoxItemTable = new Item[0];
     public static float[] lotteryProperties = new float[0];

@@ -101,7 +101,7 @@ public class CheckPetUI : MonoBehaviour
         GameEventDispatcher.addListener("evt_pet_ui_anim_change", OnPetUIAnimChange);
     }
 
-    void Destroy()
+    void OnDestroy()
     {
         GameEventDispatcher.removeListener("evt_pet_ui_anim_change", OnPetUIAnimChange);
     }

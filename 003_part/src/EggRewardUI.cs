@@ -91,7 +91,7 @@ public class EggRewardUI : MonoBehaviour
         // one and the source is not Evolue_Pet; otherwise the player may auto-exchange.
         if (!(current.Count < FragmentExcCount && lstRewardVO.Count != 1 && !(from == OpenEggFrom.Evolue_Pet)))
         {
-            closeAfterAnima = lstRewardVO.Count >= FragmentExcCount && !(from == OpenEggFrom.Evolue_Pet);
+            closeAfterAnima = current.Count >= FragmentExcCount && !(from == OpenEggFrom.Evolue_Pet);
             rlNote.SetActive(false);
         }
         else

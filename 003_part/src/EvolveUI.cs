@@ -75,7 +75,7 @@ public class EvolveUI : MonoBehaviour
     {
         UIManager.instance.HidePanel(EvolveUI.name);
         if (UIManager.instance.GetPanel(CheckPetUI.Name) != null)
-            UIManager.instance.GetPanel(CheckPetUI.Name).SendMessage("Refresh", SendMessageOptions.DontRequireReceiver); ;
+            UIManager.instance.GetPanel(CheckPetUI.Name).SendMessage("OnEnable", SendMessageOptions.DontRequireReceiver); ;
     }
 
     /// <summary>
@@ -137,6 +137,7 @@ public class EvolveUI : MonoBehaviour
     /// </summary>
     public void Refresh()
     {
+        InitData();
         InitModel();
         InitUI();
     }

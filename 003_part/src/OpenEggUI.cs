@@ -118,9 +118,9 @@ public class OpenEggUI : MonoBehaviour
         // mark.
         bExchangeMarkExist = false;
         UIManager.instance.HidePanel(Name, false);
-        if (GameObject.Find("PetChoosePanel") != null)
+        if (GameObject.Find("PetChoosePanel(Clone)") != null)
         {
-            GameObject.Find("PetChoosePanel").SendMessage("Refresh", SendMessageOptions.DontRequireReceiver);
+            GameObject.Find("PetChoosePanel(Clone)").SendMessage("Refresh", SendMessageOptions.DontRequireReceiver);
         }
     }
 
@@ -316,11 +316,11 @@ public class OpenEggUI : MonoBehaviour
     #region event handlers
     public void OnAddDiamond()
     {
-        PetManager.SharedPetManager().mPetInf.AddCoin();
+        PetManager.SharedPetManager().mPetInf.AddDiamond();
     }
     public void OnAddCoin()
     {
-        PetManager.SharedPetManager().mPetInf.AddDiamond();
+        PetManager.SharedPetManager().mPetInf.AddCoin();
     }
     public void OnNormalEgg()
     {   

@@ -54,5 +54,16 @@ public enum SuperVisor
     /// <summary>
     /// Ended follows the last real step and marks the end of the range.
     /// </summary>
-    Ended
+    Ended,
+
+    // RolesUI's names for the role-screen buttons: the same values as the RoleUI_* members above.
+    StartGameBtnId = RoleUI_StartGame,
+    AdventureBtnId = RoleUI_Adventure,
+    RewardsBtnId = RoleUI_TaskReward,
+    UpgradeBtnId = RoleUI_UpGrade,
+    UpgradeMaxBtnId = RoleUI_UpGradeMax,
+    ChoosePetBtnId = RoleUI_PetChoose,
+    ChangeRideBtnId = RoleUI_Rider,
+    VIPBtnId = RoleUI_VIP,
+    RwdLibaoBtnId = RoleUI_RwdLibao
 }

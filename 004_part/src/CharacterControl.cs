@@ -116,7 +116,7 @@ public class CharacterControl : MonoBehaviour {
                 }
             }
         }
-        else if (col.CompareTag("Bomb"))
+        else if (col.CompareTag("Bomb") && IsPlayer())
         {
             // Every bomb trigger sends one hurt event with value 1, and the bomb is not consumed
             // here.

@@ -297,7 +297,9 @@ public class GroundManager : MonoBehaviour
         // The rainbow road then starts where the player is.
         nextMap.transform.rotation = Quaternion.Inverse(nextMapGround.StartPoint.localRotation) * curGround.EndPoint.rotation;
         nextMap.transform.position = curGround.EndPoint.position - nextMap.transform.rotation * nextMapGround.StartPoint.localPosition;
+        nextMapGround.Reset();
 
+        curGround.SetOldFlag(true);
         curGround = nextMapGround;
         curMapGround = nextMapGround;
     }

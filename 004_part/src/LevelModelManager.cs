@@ -116,7 +116,7 @@ public class LevelModelManager : MonoBehaviour
     /// <returns></returns>
     public float GetCurNum()
     {
-        // Returns the progress shown for the current level type. Types not listed give 0.
+        // Returns the progress shown for the current level type. Types not listed read CRYSTAL_NUM.
         switch (type)
         {
             case LevelType.Crystal:
@@ -132,7 +132,7 @@ public class LevelModelManager : MonoBehaviour
             case LevelType.NpcCollection: 
                 return DynamicData.RunTime;
             default:
-                return 0;
+                return GameDataManager.getVali(G_DataType.CRYSTAL_NUM, false);
         }
     }
 

@@ -196,7 +196,7 @@ public class ObstacleGroup : MonoBehaviour
     /// </summary>
     IEnumerator  PutbackObstaclesCoroutine()
     {
-        if (obstacleObjs != null && obstacleObjs.Length > 1)
+        if (obstacleObjs != null && obstacleObjs.Length > 0)
         {
             for (int n = obstacleObjs.Length - 1; n >= 0; --n)
             {

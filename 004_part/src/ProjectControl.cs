@@ -12,5 +12,6 @@ public class ProjectControl : MonoBehaviour {
 
 		Debug.Log("ProjectCtrl Start.");
 		LTUIInterface.instance.SetUIInterface( new RowingUIGameInterface());
+		PetManager.SharedPetManager().mPetInf = new RowingPetInfImpl();
 	}
 }

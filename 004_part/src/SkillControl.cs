@@ -184,6 +184,7 @@ public class SkillControl : MonoBehaviour {
 
     public void OnCharacterGetProp(object obj, GameEvent gameEvent) {
         CharacterGetPropEvent e = gameEvent as CharacterGetPropEvent;
+        if (e.characterCtrl != characterCtrl) return;
         // A zero duration falls back to 10 s.
         if (e.duration == 0) {
             e.duration = 10;
@@ -236,7 +237,7 @@ public class SkillControl : MonoBehaviour {
 	{
 		// While the manager disallows skills the event is dropped, and gameEvent keeps the
 		// previous value.
-		if (!SkillManager.Instance.canUseSkill)
+		if (!SkillManager.Instance.canUseSkill || !characterCtrl.IsPlayer())
 			return;
 		gameEvent = _gameEvent as UsePetSkillEvent;
 		switch (gameEvent.skillType) {
@@ -449,8 +450,9 @@ public class SkillControl : MonoBehaviour {
             character.isFly = false;
             character.isInvicinble = false;
             Master.gameMode = GameMode.NormalRun;
-            FlyByPetEnd();
-            shipContrl.petModelCtrl.onSkillEnd();
+            shipContrl.playerModelCtrl.showSkateBoard();
+            if (flyType == 1) FlyByPetEnd(); else if (flyType == 2) FlyByItemEnd();
+            if (shipContrl.petModelCtrl != null) shipContrl.petModelCtrl.onSkillEnd();
         }
     }
 
@@ -576,7 +578,7 @@ public class SkillControl : MonoBehaviour {
     public void EndGrowUp() {
         if (character.isGrowUp) {
             character.isGrowUp = false;
-            character.isInvicinble = false;
+            if (!character.isFly) character.isInvicinble = false;
             // A 1.5 s grace follows growth, while the model animates back to 1.1 and the camera
             // returns to its default shift 0 and multipliers 1.
             character.healthy.SetInvincible(1.5f);

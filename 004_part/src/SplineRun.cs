@@ -225,6 +225,8 @@ public class SplineRun : CharacterState {
         {
             Debug.Log("Character Roll");
             y -= playerCtrl.verticalSpeed * 3;
+            character.isRoll = true;
+            character.rollTime = character.MaxRollTime;
             playerCtrl.OnRoll();
         }
     }

@@ -14,6 +14,8 @@ public class NoticeSkillUI : MonoBehaviour {
 	private bool flag = false; //是否点击确定
 	public static void Show(string message, int skillId, CallBack_Void_B callback,int depth = 0)
 	{ 
+		UIManager.instance.ShowPanel(Name, depth);
+		instance.ShowPage(message, skillId, callback);
 	}
 	
 	void Awake()

@@ -35,8 +35,7 @@ public class TaskVO
 	}
 	
 	/// <summary>
-	/// Role and pet branches return nTargetKmNum, which those branches only reach when it is not
-	/// positive.
+	/// The target of a type 1 task: its first filled target field, coin first.
 	/// </summary>
 	public float getTargetValue()
 	{
@@ -45,10 +44,10 @@ public class TaskVO
 			if(nTargetCoinNum > 0) return nTargetCoinNum;                               //金币任务
 			if(nTargetDuckNum > 0) return nTargetDuckNum;                               //小黄鸭任务
 			if(nTargetKmNum > 0) return nTargetKmNum;                                   //跑动距离任务
-			if(nTargetRoleNum > 0) return nTargetKmNum;                                 //大头角色数量
-			if(nTargetMaxRoleNum > 0) return nTargetKmNum;                              //满级大头角色数量
-			if(nTargetPetNum > 0) return nTargetKmNum;                                  //宠物数量
-			if(nTargetPetMaxNum > 0) return nTargetKmNum;                               //满级宠物数量
+			if(nTargetRoleNum > 0) return nTargetRoleNum;                                 //大头角色数量
+			if(nTargetMaxRoleNum > 0) return nTargetMaxRoleNum;                              //满级大头角色数量
+			if(nTargetPetNum > 0) return nTargetPetNum;                                  //宠物数量
+			if(nTargetPetMaxNum > 0) return nTargetPetMaxNum;                               //满级宠物数量
 		}
 		return 0;
 	}

@@ -281,7 +281,8 @@ namespace UnityEngine
                     case "components":
                         foreach (JsonElement ce in v.EnumerateArray())
                         {
-                            Type type = FindType(ce.GetProperty("type").GetString(), file);
+                            // The last "type" names the component; an earlier one is a field of that name.
+                            Type type = FindType(ce.EnumerateObject().Last(x => x.Name == "type").Value.GetString(), file);
                             if (type == null) continue;
                             Component c = type == typeof(Transform) ? go.transform : go.GetComponent(type);
                             if (c == null || !n.TryGetProperty("prefab", out _))
@@ -329,7 +330,7 @@ namespace UnityEngine
             var given = new HashSet<string>();
             foreach (JsonProperty p in data.EnumerateObject())
             {
-                if (p.Name == "type" && isComponent) continue;
+                if (p.Name == "type" && isComponent && p.Value.ValueKind == JsonValueKind.String && p.Value.GetString() == target.GetType().Name) continue;
                 MemberInfo m = Member(target.GetType(), p.Name);
                 given.Add(p.Name);
                 if (m is FieldInfo f) f.SetValue(target, Read(p.Value, f.FieldType, root, file));

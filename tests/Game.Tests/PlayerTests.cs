@@ -7,8 +7,9 @@ public class PlayerTests : GameTest
     public void PlayerTicksFramesUntilQuit()
     {
         Host.Start(Scenes.First);
+        int started = Time.frameCount;
         Do("run 30");
-        Assert.Equal(30, Time.frameCount);
+        Assert.Equal(started + 30, Time.frameCount);
         Assert.False(Host.Quit);
         Do("quit");
         Assert.True(Host.Quit);

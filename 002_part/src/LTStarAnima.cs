@@ -1,0 +1,14 @@
+using UnityEngine;
+
+/// <summary>
+/// A star stamped on: it shrinks from startScale to full size.
+/// </summary>
+public class LTStarAnima : LTAnimation
+{
+    public float startScale = 2f;
+
+    protected override void Sample(float t)
+    {
+        transform.localScale = Vector3.one * Mathf.Lerp(startScale, 1f, t);
+    }
+}
