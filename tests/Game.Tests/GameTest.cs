@@ -52,6 +52,35 @@ public abstract class GameTest : IDisposable
         foreach (string c in commands) Host.Execute(c);
     }
 
+    // Runs frames until the condition holds; fails after maxFrames.
+    protected void RunUntil(Func<bool> condition, int maxFrames = 900, string what = "the condition")
+    {
+        for (int i = 0; i < maxFrames && !condition(); i++) Engine.Tick();
+        Assert.True(condition(), what + " was not reached in " + maxFrames + " frames\n" + string.Join("\n", Errors.Concat(Output.ToString().Split('\n')).Take(10)));
+    }
+
+    // The program started the way it ships: boot, then the menu with its role screen.
+    protected void StartMenu(bool tutorial = false)
+    {
+        PlayerPrefs.SetInt("IsTutorial", tutorial ? 1 : 0);
+        Host.Start("Menu");
+        RunUntil(() => Panel("RolesPanel"), 300, "the role screen");
+    }
+
+    // From the role screen's start button to a running game with its HUD.
+    protected void StartRun(bool tutorial = false)
+    {
+        StartMenu(tutorial);
+        Do("click RolesPanel(Clone) OnClickStartGame");
+        RunUntil(() => Master.GameState == GameState.Running && Panel("GameRunPanel"), 900, "a running game with its HUD");
+    }
+
+    protected static bool Panel(string name)
+    {
+        GameObject panel = UIManager.instance.GetPanel(name);
+        return panel != null && panel.activeInHierarchy;
+    }
+
     public virtual void Dispose()
     {
         Application.logMessageReceived -= OnLog;
