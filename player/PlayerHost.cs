@@ -105,7 +105,7 @@ public class PlayerHost
             output.WriteLine("? no active object named " + objectName);
             return;
         }
-        target.SendMessage(method);
+        Engine.NextFrame(() => target.SendMessage(method));
         Engine.Run(1);
     }
 

@@ -19,6 +19,7 @@ namespace UnityEngine
         static readonly List<Object> pendingDestroys = new List<Object>();
         static readonly List<KeyValuePair<float, Object>> delayedDestroys = new List<KeyValuePair<float, Object>>();
         static readonly Queue<string[]> laterMessages = new Queue<string[]>();
+        static readonly Queue<Action> frameActions = new Queue<Action>();
         static readonly Dictionary<string, Action> sceneBuilders = new Dictionary<string, Action>();
         static readonly Dictionary<(Type, string), MethodInfo[]> methodCache = new Dictionary<(Type, string), MethodInfo[]>();
         static string pendingScene;
@@ -61,7 +62,7 @@ namespace UnityEngine
         {
             foreach (GameObject root in Roots().ToList()) DestroyNow(root);
             objects.Clear(); behaviours.Clear(); coroutines.Clear(); invokes.Clear();
-            pendingDestroys.Clear(); delayedDestroys.Clear(); laterMessages.Clear();
+            pendingDestroys.Clear(); delayedDestroys.Clear(); laterMessages.Clear(); frameActions.Clear();
             pendingScene = null; LoadedScene = ""; QuitRequested = false;
             Time.Reset(); Input.Reset(); Physics.Reset(); PlayerPrefs.Reload(); Resources.ClearCache();
         }
@@ -270,6 +271,9 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + name + " has no receiver!");
         }
 
+        // Runs the action in the next frame, after the Start of what the last frame made, as an input event would.
+        public static void NextFrame(Action action) { frameActions.Enqueue(action); }
+
         // What Java's UnitySendMessage does: the named method on the named GameObject, on the next frame.
         public static void SendMessageLater(string gameObjectName, string method, string message)
         {
@@ -410,14 +414,15 @@ namespace UnityEngine
                 else Debug.LogWarning("UnitySendMessage: no GameObject named " + m[0]);
             }
             RunStarts();
+            while (frameActions.Count > 0) Guard(frameActions.Dequeue());
             ForEachStarted(b => b.fixedFn);
+            Guard(Physics.EngineStep);
             ForEachStarted(b => b.updateFn);
             RunCoroutines(false);
             RunInvokes();
             foreach (Animation a in Live<Animation>()) if (a.enabled) Guard(() => a.EngineUpdate(Time.deltaTime));
             foreach (Animator a in Live<Animator>()) if (a.enabled) Guard(() => a.EngineUpdate(Time.deltaTime));
             ForEachStarted(b => b.lateFn);
-            Guard(Physics.EngineStep);
             Guard(Renderer.EngineVisibilityStep);
             RunCoroutines(true);
             foreach (var d in delayedDestroys.Where(d => d.Key <= Time.time).ToList()) { delayedDestroys.Remove(d); Destroy(d.Value, 0f); }

@@ -135,7 +135,7 @@ namespace UnityEngine
 
         static float A(Vector3 v, int i) => i == 0 ? v.x : i == 1 ? v.y : v.z;
 
-        // Called by the core once per frame after LateUpdate: trigger pairs need a trigger on one side and a body
+        // Called by the core once per frame after FixedUpdate: trigger pairs need a trigger on one side and a body
         // (Rigidbody or CharacterController) on one side.
         internal static void EngineStep()
         {

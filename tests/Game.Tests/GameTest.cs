@@ -36,6 +36,7 @@ public abstract class GameTest : IDisposable
         Environment.SetEnvironmentVariable("GAME_DATA_PATH", dataPath);
         Debug.WriteToConsole = false;
         Engine.Reset();
+        UnityEngine.Random.InitState(1);
         foreach (var (field, value) in statics) field.SetValue(null, Copy(value));
         Application.logMessageReceived += OnLog;
         Host = new PlayerHost(Output);
