@@ -53,7 +53,7 @@ public class FishCtrl : MonoBehaviour {
 		int Num=GetNum();
 		//	当前随机数是上一次的话，再次随机-值返回
 		if(Num==preId){
-			// Recursion retries until the pick differs from preId; each retry has a 7 in 8 chance
+			// Recursion retries until the pick differs from preId; each retry has an 8 in 9 chance
 			// to end, so depth stays small.
 			SetJumpFishes();
 			return;
@@ -83,9 +83,8 @@ public class FishCtrl : MonoBehaviour {
 
 	//	获取随机数
 	int GetNum(){
-		// Random.Range with int bounds excludes the upper bound, so only indices 0 to 7 of Config
-		// are ever picked.
-		return Random.Range(0,8);
+		// Random.Range with int bounds excludes the upper bound, so every index of Config can be picked.
+		return Random.Range(0,Config.Length);
 	}
 	void OnBecameVisible(){
 		enabled=true;

@@ -45,9 +45,8 @@ public class RandomAnimation : MonoBehaviour
         float curValue = 0;
         for (int i = 0; i < p.Length; i++)
         {
-            // Both bounds are strict, so values landing exactly on a boundary, including 0, fall
-            // through to index 0.
-            if (randomValue>curValue && randomValue < curValue+p[i] )
+            // The lower bound is inclusive, so a value on a boundary belongs to the range it opens.
+            if (randomValue>=curValue && randomValue < curValue+p[i] )
             {
                 return i;
             }
