@@ -3,41 +3,23 @@ using UnityEngine;
 /// <summary>
 /// The revive offer of an endless run (panel "ResurrectPanel"). Reviving costs diamonds; without
 /// enough of them the diamond pack is bought through PaymentManager (as CheckPetUI does) and the
-/// revive happens only when that payment succeeds. The close button (shown when the server says so) or the countdown
-/// gives up: the game-over panel follows.
+/// revive happens only when that payment succeeds. The close button (shown when the server says so) gives up: the
+/// game-over panel follows.
 /// </summary>
 public class ResurrectUI : MonoBehaviour
 {
     public int price = 10;
     public int diamondPack = 70;
-    public float countdown = 5f;
     public UILabel priceLabel;
-    public UILabel countdownLabel;
     public GameObject closeButton;
 
-    private float timeLeft;
     private bool paying;
 
     void OnEnable()
     {
-        timeLeft = countdown;
         paying = false;
         priceLabel.text = price.ToString();
         closeButton.SetActive(ServerData.isShowResurrectCloseBtn);
-    }
-
-    void Update()
-    {
-        if (paying)
-        {
-            return;
-        }
-        timeLeft -= Time.unscaledDeltaTime;
-        countdownLabel.text = Mathf.CeilToInt(Mathf.Max(0, timeLeft)).ToString();
-        if (timeLeft <= 0)
-        {
-            OnClose();
-        }
     }
 
     void OnClickResurrect()

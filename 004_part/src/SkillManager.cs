@@ -211,15 +211,14 @@ public class SkillManager : MonoBehaviour
     /// </summary>
     public void SpeedUp()
     {
-        // Sends the base duration from config, not the level-adjusted Duration.
-        GameEventDispatcher.dispatcherEvent(this, new UsePetSkillEvent(SkillType.SPEEDUP, skill.duration));
+        GameEventDispatcher.dispatcherEvent(this, new UsePetSkillEvent(SkillType.SPEEDUP, skill.Duration));
     }
     /// <summary>
     /// 骑乘
     /// </summary>
     public void RideDriver()
     { 
-        GameEventDispatcher.dispatcherEvent(this, new UsePetSkillEvent(SkillType.RIDE_DRIVER, skill.duration));
+        GameEventDispatcher.dispatcherEvent(this, new UsePetSkillEvent(SkillType.RIDE_DRIVER, skill.Duration));
     }
 	
 	
@@ -228,28 +227,28 @@ public class SkillManager : MonoBehaviour
     /// </summary>
     public void FlyByPet()
     {
-        GameEventDispatcher.dispatcherEvent(this, new UsePetSkillEvent(SkillType.FLY_BY_PET, skill.duration));
+        GameEventDispatcher.dispatcherEvent(this, new UsePetSkillEvent(SkillType.FLY_BY_PET, skill.Duration));
     }
     /// <summary>
     /// 长大
     /// </summary>
     public void GrowUp()
     {
-        GameEventDispatcher.dispatcherEvent(this, new UsePetSkillEvent(SkillType.GrowUp, skill.duration));
+        GameEventDispatcher.dispatcherEvent(this, new UsePetSkillEvent(SkillType.GrowUp, skill.Duration));
     }
     /// <summary>
     /// 磁能
     /// </summary>
     public void UseMagnet()
     {
-        GameEventDispatcher.dispatcherEvent(this, new UsePetSkillEvent(SkillType.MAGNET, skill.duration));
+        GameEventDispatcher.dispatcherEvent(this, new UsePetSkillEvent(SkillType.MAGNET, skill.Duration));
     }
     /// <summary>
     /// 清除障碍
     /// </summary>
     public void ClearObstacle()
     {
-        GameEventDispatcher.dispatcherEvent(this, new UsePetSkillEvent(SkillType.CLEANOBSTACLE, skill.duration));
+        GameEventDispatcher.dispatcherEvent(this, new UsePetSkillEvent(SkillType.CLEANOBSTACLE, skill.Duration));
     }
 }
 /// <summary>

@@ -15,7 +15,7 @@ namespace AndroidSdk
         const string DefaultPackageList = "{\"status\":1,\"dropList\":{\"rate1\":[[30,50,10,10,2,30],[30,50,10,10,2,30],[30,50,10,10,2,30]],"
             + "\"rate2\":[[20,40,20,15,5,20],[20,40,20,15,5,20],[20,40,20,15,5,20]],\"rate3\":[[10,30,30,20,10,10],[10,30,30,20,10,10],[10,30,30,20,10,10]],"
             + "\"level\":[1000,2500,4000],\"items\":[\"2_100\",\"1_5\",\"4_10\",\"71_1\",\"72_1\",\"1040_2\"]},\"probability\":[40,30,15,10,5],"
-            + "\"param\":{\"deviceLog\":\"1\",\"appLog\":\"1\",\"adPages\":\"1_2\",\"configVerV2\":\"1\",\"ShowCjGifts\":\"1\"},\"charge\":[1,30],"
+            + "\"param\":{\"deviceLog\":\"1\",\"appLog\":\"1\",\"adPages\":\"1_2\",\"configVerV2\":\"1\",\"ShowCjGifts\":\"1\",\"ToyCardRate\":\"29_3000,30_0\"},\"charge\":[1,30],"
             + "\"cardMinDis\":\"500\",\"cardMaxDis\":\"1500\",\"randomCardNum\":\"3\",\"petDistance\":\"1000\",\"showResurrectCloseBtn\":\"1\"}";
         static readonly (string name, int score)[] others = { ("小明", 8000), ("小红", 5000), ("小刚", 2000) };
 
