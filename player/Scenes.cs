@@ -10,7 +10,7 @@ public static class Scenes
     {
         Engine.RegisterScene("Menu", BuildMenu);
         Engine.RegisterScene("Game", () => BuildRun(false));
-        Engine.RegisterScene("BossGame", () => BuildRun(false));
+        Engine.RegisterScene("BossGame", () => BuildRun(false, "P_1_24,"));
         Engine.RegisterScene("ChaseGame", () => BuildRun(false));
         Engine.RegisterScene("LevelGame", () => BuildRun(true));
     }
@@ -52,11 +52,13 @@ public static class Scenes
 
     // The run: the boat first, then the road (GroundManager looks both up when it wakes), the camera and the game's
     // managers, joined as the scene's inspector joins them.
-    static void BuildRun(bool levelMode)
+    // The boss-only scene's road list starts with its boss entry (bossFirst, "P_1_<speed>,").
+    static void BuildRun(bool levelMode, string bossFirst = "")
     {
         GameObject player = Part("Game/Player", "Player");
         Part("Game/Grounds", "Grounds");
-        Part("Game/RoadManagers", "RoadManagers");
+        MapRandom roads = Part("Game/RoadManagers", "RoadManagers").GetComponent<MapRandom>();
+        roads.Themes[0] = bossFirst + roads.Themes[0];
         Part("Game/Camera", "Main Camera");
         GameObject control = Part("Game/GameControl", "GameControl");
         GameControl game = control.GetComponent<GameControl>();

@@ -209,9 +209,9 @@ public class LevelModelManager : MonoBehaviour
         {
             if (npcManager.npcControl == null)
             {
-                // Before the rival object exists, the gap is estimated as NPCshowDistance plus 80
-                // minus the distance run. For example, 300 + 80 - 250 gives 130.
-                GameDataManager.setVal(G_DataType.NPC_DISTANCE, (int)(npcManager.NPCshowDistance + 80 - DynamicData.RunDistance));
+                // Before the rival object exists, the gap is estimated as NPCshowDistance minus the
+                // distance run. For example, 300 - 250 gives 50.
+                GameDataManager.setVal(G_DataType.NPC_DISTANCE, (int)(npcManager.NPCshowDistance - DynamicData.RunDistance));
             }
             else
             {

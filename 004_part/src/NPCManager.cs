@@ -68,8 +68,8 @@ public class NPCManager : MonoBehaviour
                         // snapped ground.
                         pos = new Vector3(GroundManager.instance.GetLastTrackInfo().start.x, pos.y + 1, pos.z);
                         // This shows a countdown before the NPC exists. For example, with a show
-                        // distance of 200 and a run of 50, it shows 230.
-                        LTUIInterface.instance.SetEnemyPosition(pos, (int)(NPCshowDistance + 80 - DynamicData.RunDistance));
+                        // distance of 200 and a run of 50, it shows 150.
+                        LTUIInterface.instance.SetEnemyPosition(pos, (int)(NPCshowDistance - DynamicData.RunDistance));
                     }
                 }
                 catch (System.Exception ex)
