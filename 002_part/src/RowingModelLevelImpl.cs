@@ -19,8 +19,11 @@ public class RowingModelLevelImpl : ModelLevelInterface
         LTUIInterface.instance.GotoMenuScene(OnMenuLoaded);
     }
 
+    // The menu camera goes to the role view without opening the role screen (as after a run), so
+    // the level list stays on top.
     void OnMenuLoaded()
     {
+        GameObject.Find("Start").SendMessage("BackZoomIn");
         UIManager.instance.ShowPanel(UI_ModelLevelListPanel.Name);
     }
 
