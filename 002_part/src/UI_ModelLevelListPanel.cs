@@ -45,10 +45,11 @@ public class UI_ModelLevelListPanel : MonoBehaviour
     }
 
     /// <summary>
-    /// Back to the role screen, which the list replaced.
+    /// Back to the role screen, which the list replaced, and out of level mode.
     /// </summary>
     void OnClose()
     {
+        LTUIInterface.instance.gameModel = LTUIInterface.instance.gamePrevModel;
         UIManager.instance.HidePanel(Name, true);
         RolesUI.Show();
     }

@@ -189,12 +189,12 @@ public class LTUIInterface : MonoBehaviour
     }
 
     /// <summary>
-    /// What the run brought of an item, with the current role's bonus.
+    /// What the run brought of an item, with the current role's bonus (coins only: the coin text of the role's level).
     /// </summary>
     public int GetPlayerSingleRoundCurrencyWithAdd(ItemID itemId)
     {
         int amount = itemId == ItemID.Item_jewel ? GameDataManager.getVali(G_DataType.CRYSTAL_NUM) : GameDataManager.getVali(G_DataType.DT_coin);
-        return amount;
+        return itemId == ItemID.Item_jewel ? amount : amount + Mathf.RoundToInt(amount * RoleManager.instance.PlayerCoinAdd());
     }
     #endregion
 

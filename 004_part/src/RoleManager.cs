@@ -23,6 +23,11 @@ public class RoleManager : MonoBehaviour
         return roles.Find(r => r.ID == roleId);
     }
 
+    public float PlayerCoinAdd()
+    {
+        return AtLevel(r => r.coinAdd);
+    }
+
     public float PlayerUserPropTimeAdd()
     {
         return AtLevel(r => r.propTimeAdd);

@@ -173,6 +173,7 @@ public class NormalTask : MonoBehaviour {
 			curDistance = 0;
 			curCoinCount = 0;
 			curDuckCount = 0;
+			targetSliderValue = 0;
 			isFinished = false;
 			rewardNum.text = curTask.nRewardNum+"";
 			targetPanel.gameObject.SetActive(true);
@@ -195,6 +196,7 @@ public class NormalTask : MonoBehaviour {
 		{
 			slider.value = 1;
 			isFinished = true;
+			ItemManager.instance.AddItem(curTask.nRewardID, curTask.nRewardNum);
 			GameObject go1 = Instantiate(effect1) as GameObject;
 			mEffectPartical = go1.GetComponent<ParticleSystem>();
 			mEffectPartical.startSize = effectSize2;
