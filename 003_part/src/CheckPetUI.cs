@@ -680,6 +680,7 @@ public class CheckPetUI : MonoBehaviour
         }
         else if (FeedResult.EvoLimited == feedResult)
         {
+            EvolveTipUI.Show(EvoleType.Evolue_Normal, curPetItemVO.Level, petAttribute.m_Config.m_PetId, 3000);
         }
 	}
  

@@ -95,7 +95,7 @@ public class PetChooseUI : MonoBehaviour
     public void OnClickEgg()
     {
         GameSrvCtl.DoSuperViseBtn(SuperVisor.PetChooseUI_PetLottery);
-        OpenEggUI.Show(curPetId);
+        OpenEggUI.Show(curPetId + 31);
     }
 
     public void OnClickAtlas()
