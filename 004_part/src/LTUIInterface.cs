@@ -231,7 +231,8 @@ public class LTUIInterface : MonoBehaviour
     public int GetOwnRoleNum(bool maxLevel)
     {
         int num = 0;
-        for (int i = 0; i < GetRolesNum(); i++)
+        int roles = GetRolesNum();
+        for (int i = 0; i < roles; i++)
         {
             Item role = ItemManager.instance.GetItem(100 + i);
             if (role.Count > 0 && (!maxLevel || role.Level >= MaxRoleLevel))
