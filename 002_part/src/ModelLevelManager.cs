@@ -114,16 +114,10 @@ public class ModelLevelManager : MonoBehaviour
 
     #region run
     /// <summary>
-    /// The level HUD (ModelLevelGamePanel's UpdateGameUI) shows the progress against the goal.
+    /// The level HUD (ModelLevelGamePanel's UpdateGameUI) shows the number LevelModelManager passes.
     /// </summary>
     public void UpdateGameUI(float showNum)
     {
-        LevelType type = (LevelType)getModelLevelMessage().levelType;
-        // The rival goals count rivals passed; showNum is their run time.
-        if (type == LevelType.NPC || type == LevelType.NPCTime || type == LevelType.NpcCollection)
-        {
-            showNum = GameDataManager.getVali(G_DataType.NPCCOLLETION, false);
-        }
         UIManager.instance.CallPanelFunction("ModelLevelGamePanel", "UpdateGameUI", showNum);
     }
 

@@ -104,6 +104,10 @@ public class GameControl : MonoBehaviour
             if (1 == GameDataManager.getVali(G_DataType.NPC_FIGHT_RESULT, false) && !bChaseOver)
             {
                 bChaseOver = true;
+                // The chase is won: its time is the record when none is saved or it is faster.
+                int record = MsgSaveManager.getInt(MsgSaveTag.RECORD_FASTEST_TIME);
+                if (record == 0 || (int)DynamicData.RunTime < record)
+                    MsgSaveManager.save(MsgSaveTag.RECORD_FASTEST_TIME, (int)DynamicData.RunTime);
                 // Restores the mode the player was in before the chase and saves it.
                 LTUIInterface.instance.gameModel = LTUIInterface.instance.gamePrevModel;
                 GameDataManager.setVal(G_DataType.GAMEMODEL, (int)LTUIInterface.instance.gameModel);

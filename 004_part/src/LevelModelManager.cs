@@ -75,9 +75,10 @@ public class LevelModelManager : MonoBehaviour
         {
             UpdateLevelTypeLogic();
 
-            // Once isComplete is set, no more checks run. Completion is tested before failure, so
-            // reaching the goal in the frame the time runs out still counts as a win.
-            if (!isComplete)
+            // Once isComplete is set, no more checks run; none run while the tutorial does (the level
+            // starts after it). Completion is tested before failure, so reaching the goal in the
+            // frame the time runs out still counts as a win.
+            if (!isComplete && !TutorialManager.instance.isTutorial)
             {
                 //获取目标进度
                 showNum = GetCurNum();

@@ -85,15 +85,11 @@ public class UIManager : MonoBehaviour
     }
 
     /// <summary>
-    /// A toast: the tip goes to the log and onto the label of the "AlertTip" child, when there is one.
+    /// A toast: the tip goes to the log and shows as the floating tip, which stays a moment and fades.
     /// </summary>
     public void showAlertTip(string tip)
     {
         Debug.Log(tip);
-        Transform alert = transform.Find("AlertTip");
-        if (alert == null) return;
-        UILabel label = alert.GetComponentInChildren<UILabel>(true);
-        if (label != null) label.text = tip;
-        alert.gameObject.SetActive(true);
+        TipTextUI.Show(tip, 1.5f, 1f, 0f);
     }
 }

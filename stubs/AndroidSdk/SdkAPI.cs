@@ -52,6 +52,16 @@ namespace AndroidSdk
             Engine.SendMessageLater(UnityObject, method, payload ?? "");
         }
 
+        // What the SDK learns from its server (the unread mail count) comes back a round trip later.
+        const float RoundTrip = 2f;
+        static void PushAfterRoundTrip(string method, string payload)
+        {
+            float at = Time.time + RoundTrip;
+            Action wait = null;
+            wait = () => { if (Time.time < at) Engine.NextFrame(wait); else Push(method, payload); };
+            Engine.NextFrame(wait);
+        }
+
         static void Reply(object[] a, object json) { Push((string)a[a.Length - 1], json as string ?? Json.Serialize(json)); }
 
         static Dictionary<string, object> Obj(params object[] kv)
@@ -77,7 +87,7 @@ namespace AndroidSdk
             Debug.Log("SdkAPI." + method + "(" + string.Join(", ", a) + ")");
             switch (method)
             {
-                case "initAPIT": Push("onGotUid", Uid); Push("GetNeverReadMailNum", ""); return null;
+                case "initAPIT": Push("onGotUid", Uid); PushAfterRoundTrip("GetNeverReadMailNum", ""); return null;
                 case "getUid": return Uid;
                 case "getChannelId": return ChannelId;
                 case "getNickNameT": return NickName;

@@ -414,7 +414,7 @@ namespace UnityEngine
                 else Debug.LogWarning("UnitySendMessage: no GameObject named " + m[0]);
             }
             RunStarts();
-            while (frameActions.Count > 0) Guard(frameActions.Dequeue());
+            for (int n = frameActions.Count; n > 0; n--) Guard(frameActions.Dequeue());
             ForEachStarted(b => b.fixedFn);
             Guard(Physics.EngineStep);
             ForEachStarted(b => b.updateFn);

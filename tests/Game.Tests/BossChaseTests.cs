@@ -159,6 +159,7 @@ public class BossChaseTests : GameTest
     {
         UnityEngine.Random.InitState(5);
         StartChallenge("OnClickChaseRun", "ChaseGame");
+        MsgSaveManager.save(MsgSaveTag.RECORD_FASTEST_TIME, 9999);
         Assert.Equal(GameModel.ChaseModel, LTUIInterface.instance.gameModel);
         ChaseModelCtrl chase = ChaseModelCtrl.getInstance();
         Assert.StartsWith("Parameter", chase.levelInfo.name);
@@ -177,6 +178,7 @@ public class BossChaseTests : GameTest
 
         SteerUntil(() => Master.GameState == GameState.LevelComplete, 3000, "the chase's win");
         Assert.Equal(1, GameDataManager.getVali(G_DataType.NPC_FIGHT_RESULT, false));
+        Assert.Equal((int)DynamicData.RunTime, MsgSaveManager.getInt(MsgSaveTag.RECORD_FASTEST_TIME));
         Assert.True(LTUIInterface.instance.enemyDistance < 0);
         Assert.Contains(Log, l => l.StartsWith("npcCtrl.HandleControl:"));
         TurnACardBackToTheMenu();

@@ -120,6 +120,25 @@ public class LevelModeTests : GameTest
     }
 
     [Fact]
+    public void OnAFreshSaveTheFirstLevelStartsAfterTheTutorial()
+    {
+        StartMenu(true);
+        Do("click RolesPanel(Clone) OnClickAdventure", "click PKBossPanel(Clone) OnClickLevel");
+        Do("click LevelItem1 OnClick", "click ModelLevelShowPanel(Clone) clickEnterGameButton");
+        foreach (string dir in new[] { "left", "right", "up", "down" })
+        {
+            RunUntil(() => Panel("TutorialPanel") && UIManager.instance.GetPanel("TutorialPanel").GetComponent<TutorialUI>().gesture.activeSelf, 1800, "the " + dir + " prompt");
+            Do("run 120", "swipe " + dir);
+        }
+        RunUntil(() => !TutorialManager.instance.isTutorial, 900, "the tutorial's end");
+        Assert.False(LevelModelManager.Instance.isComplete);
+        Assert.True(Panel("ModelLevelGamePanel") && DynamicData.RunDistance < 10);
+        RunToResult(true);
+        Assert.Equal(ConstType.WIN_SPRTENAME, Result.winOrLoseLabel.spriteName);
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void EnteringIsRefusedForAnUnpassedLevelTooFewStarsOrTooLittleStamina()
     {
         OpenList();
@@ -168,13 +187,14 @@ public class LevelModeTests : GameTest
     {
         PassFirstLevel();
         Enter(2);
+        Do("wait 3");
+        Assert.Equal((int)DynamicData.RunTime + "/1", Text("ModelLevelGamePanel", "Progress"));
         RunUntil(() =>
         {
             PlayerControl.Instance.character.isInvicinble = true;
             return LevelModelManager.Instance.isComplete;
         }, 3000, "passing the rival");
         Assert.Equal(1, GameDataManager.getVali(G_DataType.NPCCOLLETION));
-        Assert.Equal("1/1", Text("ModelLevelGamePanel", "Progress"));
         Assert.Empty(Errors);
         RunToResult(true);
         Assert.True(Result.message.starNumber > 0);

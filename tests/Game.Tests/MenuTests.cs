@@ -133,7 +133,9 @@ public class MenuTests : GameTest
         Click("UpgradePanel", "OnClickUpgrade");
         Assert.Equal(2, Item(100).Level);
         Assert.Equal(500, Coins);
-        Assert.Contains("金币不足，升级需要2000金币", Log);
+        Do("ui", "wait 3");
+        Assert.Contains("金币不足，升级需要2000金币", Output.ToString());
+        Assert.False(Panel("TipText"));
 
         Click("UpgradePanel", "OnClickUpgradeMax");
         Pay();

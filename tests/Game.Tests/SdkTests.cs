@@ -238,10 +238,8 @@ public class SdkTests : GameTest
     {
         StartMenu();
         UILabel badge = GameObject.Find("RolesPanel(Clone)").GetComponent<RolesUI>().messageNum;
-        SdkAPI.MailCount = 3;
-        Do("run 1", "click AldeniaSDK GetNeverReadMailNum");
-        Assert.True(badge.gameObject.activeSelf);
-        Assert.Equal("3", badge.text);
+        RunUntil(() => badge.gameObject.activeSelf, 90, "the badge after the SDK's mail check");
+        Assert.Equal("2", badge.text);
         Do("click RolesPanel(Clone) OnClickMessage", "run 2");
         Assert.False(badge.gameObject.activeSelf);
         Assert.Empty(Errors);
