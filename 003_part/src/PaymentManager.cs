@@ -38,6 +38,14 @@ public class PaymentManager : MonoBehaviour
         return charges.Find(c => c.id == chargeId);
     }
 
+    /// <summary>
+    /// The buy charges of the item, in table order.
+    /// </summary>
+    public List<chargeConfig> GetBuyCharges(int itemId)
+    {
+        return charges.FindAll(c => c.type == ChargeType.ChargeType_BUY && c.itemId == itemId);
+    }
+
     public int GetPaySuccessTimes(int chargeId)
     {
         return PlayerPrefs.GetInt("Pay_Times_" + chargeId, 0);
