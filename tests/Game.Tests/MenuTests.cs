@@ -361,6 +361,23 @@ public class MenuTests : GameTest
         Assert.Equal(0, new TaskVO { nTaskType = 3, nTargetCoinNum = 50 }.getTargetValue());
     }
 
+    // The role screen's gold store: a coin pack is refused unpaid and nothing is added; closed, the role screen
+    // answers keys again.
+    [Fact]
+    public void TheGoldStoresPackIsRefusedUnpaidAndItsCloseGivesTheRoleScreenItsKeysBack()
+    {
+        StartMenu();
+        Click("RolesPanel", "OnClickGoldStore");
+        Do("key D", "click Buy2 OnClick");
+        Pay();
+        Assert.Equal("SdkAPI.payT(PaymentManager, OnPayResult, 2, 2, 5000金币)", Log.Last(l => l.StartsWith("SdkAPI.payT")));
+        Assert.Equal(0, Coins);
+        Click("StorePanel", "OnClose");
+        Do("key D");
+        Assert.Equal(101, Roles.curRoleId);
+        Assert.Empty(Errors);
+    }
+
     [Fact]
     public void TheTaskRewardsShowTheLongTasksProgressAndADoneOneIsClaimedOnce()
     {
