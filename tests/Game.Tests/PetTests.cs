@@ -303,6 +303,8 @@ public class PetTests : GameTest
         Assert.Equal("是否花费2元购买5000金币?", Text("UIChargeDitail", "Message"));
         Click("UIChargeDitail", "OnConfirm");
         Click("OpenEggPanel", "OnSuperEgg");
+        Assert.Equal("是否花费10元购买扭蛋?", Text("UIChargeDitail", "Message"));
+        Click("UIChargeDitail", "OnConfirm");
         Click("OpenEggPanel", "OnAddDiamond");
         Assert.Equal("是否花费6元购买70钻石?", Text("UIChargeDitail", "Message"));
         Click("UIChargeDitail", "OnConfirm");
@@ -315,6 +317,7 @@ public class PetTests : GameTest
 
         AndroidSdk.SdkAPI.Pays = true;
         Click("OpenEggPanel", "OnSuperEgg");
+        Click("UIChargeDitail", "OnConfirm");
         RunUntil(() => Panel("EggRewardUI"), 120, "the paid egg");
         Assert.Equal(10, Find("EggRewardUI", "Reward/Container").childCount);
         Assert.Empty(Errors);
