@@ -24,6 +24,21 @@ public class PetChooseUI : MonoBehaviour
         instance = this;
     }
 
+    void OnEnable()
+    {
+        GameEventDispatcher.addListener(ItemCountChangeEvent.Name, OnItemCountChange);
+    }
+
+    void OnDisable()
+    {
+        GameEventDispatcher.removeListener(ItemCountChangeEvent.Name, OnItemCountChange);
+    }
+
+    private void OnItemCountChange(object sender, GameEvent evt)
+    {
+        Refresh();
+    }
+
     public static void Show()
     {
         UIManager.instance.ShowPanel(Name);

@@ -270,7 +270,7 @@ public class PetTests : GameTest
         Assert.True(Panel("EggRewardUI"));
         Click("EggRewardUI", "OnClose");
         Assert.Equal(new[] { 1, fragments - 10, coins }, new[] { Count(32), Count(1041), Count(2) });
-        Assert.False(Panel("OpenEggPanel") || Panel("EggRewardUI"));
+        Assert.False(Panel("OpenEggPanel") || Panel("EggRewardUI") || Shown("PetChoosePanel", "Lock"));
         Assert.Empty(Errors);
     }
 
