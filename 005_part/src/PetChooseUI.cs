@@ -110,7 +110,14 @@ public class PetChooseUI : MonoBehaviour
     public void OnClickEgg()
     {
         GameSrvCtl.DoSuperViseBtn(SuperVisor.PetChooseUI_PetLottery);
-        OpenEggUI.Show(curPetId + 31);
+        if (PetManager.SharedPetManager().GetPetItem(curPetId).Count > 0)
+        {
+            OpenEggUI.Show(OpenEggFrom.Evolue_Pet, curPetId + 31, PetManager.SharedPetManager().GetPetAttribute(curPetId).m_Config.upgradeFragmentId, -1);
+        }
+        else
+        {
+            OpenEggUI.Show(curPetId + 31);
+        }
     }
 
     public void OnClickAtlas()

@@ -294,6 +294,20 @@ public class PetTests : GameTest
     }
 
     [Fact]
+    public void AnOwnedPetsEggIsItsEvolveEggAndKeepsItsFragments()
+    {
+        OpenPets(0);
+        Items.AddItem(1040, 12);
+        Items.AddItem(2, 500);
+        Click("PetChoosePanel", "OnClickEgg");
+        Click("OpenEggPanel", "OnNormalEgg");
+        RunUntil(() => Panel("EggRewardUI"), 120, "the egg's reward");
+        Click("EggRewardUI", "OnClose");
+        Assert.Equal(new[] { 1, 12, 0 }, new[] { Count(31), Count(1040), Count(2) });
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void AnUnaffordableEggGoesToTheCurrencyChargesAndNothingIsDrawnUnlessPaid()
     {
         OpenPets();
