@@ -24,6 +24,21 @@ public class PetChooseUI : MonoBehaviour
         instance = this;
     }
 
+    void OnEnable()
+    {
+        GameEventDispatcher.addListener(ItemCountChangeEvent.Name, OnItemCountChange);
+    }
+
+    void OnDisable()
+    {
+        GameEventDispatcher.removeListener(ItemCountChangeEvent.Name, OnItemCountChange);
+    }
+
+    private void OnItemCountChange(object sender, GameEvent evt)
+    {
+        Refresh();
+    }
+
     public static void Show()
     {
         UIManager.instance.ShowPanel(Name);
@@ -95,7 +110,14 @@ public class PetChooseUI : MonoBehaviour
     public void OnClickEgg()
     {
         GameSrvCtl.DoSuperViseBtn(SuperVisor.PetChooseUI_PetLottery);
-        OpenEggUI.Show(curPetId + 31);
+        if (PetManager.SharedPetManager().GetPetItem(curPetId).Count > 0)
+        {
+            OpenEggUI.Show(OpenEggFrom.Evolue_Pet, curPetId + 31, PetManager.SharedPetManager().GetPetAttribute(curPetId).m_Config.upgradeFragmentId, -1);
+        }
+        else
+        {
+            OpenEggUI.Show(curPetId + 31);
+        }
     }
 
     public void OnClickAtlas()

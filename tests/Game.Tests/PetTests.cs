@@ -270,7 +270,7 @@ public class PetTests : GameTest
         Assert.True(Panel("EggRewardUI"));
         Click("EggRewardUI", "OnClose");
         Assert.Equal(new[] { 1, fragments - 10, coins }, new[] { Count(32), Count(1041), Count(2) });
-        Assert.False(Panel("OpenEggPanel") || Panel("EggRewardUI"));
+        Assert.False(Panel("OpenEggPanel") || Panel("EggRewardUI") || Shown("PetChoosePanel", "Lock"));
         Assert.Empty(Errors);
     }
 
@@ -294,6 +294,20 @@ public class PetTests : GameTest
     }
 
     [Fact]
+    public void AnOwnedPetsEggIsItsEvolveEggAndKeepsItsFragments()
+    {
+        OpenPets(0);
+        Items.AddItem(1040, 12);
+        Items.AddItem(2, 500);
+        Click("PetChoosePanel", "OnClickEgg");
+        Click("OpenEggPanel", "OnNormalEgg");
+        RunUntil(() => Panel("EggRewardUI"), 120, "the egg's reward");
+        Click("EggRewardUI", "OnClose");
+        Assert.Equal(new[] { 1, 12, 0 }, new[] { Count(31), Count(1040), Count(2) });
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void AnUnaffordableEggGoesToTheCurrencyChargesAndNothingIsDrawnUnlessPaid()
     {
         OpenPets();
@@ -303,6 +317,8 @@ public class PetTests : GameTest
         Assert.Equal("是否花费2元购买5000金币?", Text("UIChargeDitail", "Message"));
         Click("UIChargeDitail", "OnConfirm");
         Click("OpenEggPanel", "OnSuperEgg");
+        Assert.Equal("是否花费10元购买扭蛋?", Text("UIChargeDitail", "Message"));
+        Click("UIChargeDitail", "OnConfirm");
         Click("OpenEggPanel", "OnAddDiamond");
         Assert.Equal("是否花费6元购买70钻石?", Text("UIChargeDitail", "Message"));
         Click("UIChargeDitail", "OnConfirm");
@@ -315,6 +331,7 @@ public class PetTests : GameTest
 
         AndroidSdk.SdkAPI.Pays = true;
         Click("OpenEggPanel", "OnSuperEgg");
+        Click("UIChargeDitail", "OnConfirm");
         RunUntil(() => Panel("EggRewardUI"), 120, "the paid egg");
         Assert.Equal(10, Find("EggRewardUI", "Reward/Container").childCount);
         Assert.Empty(Errors);
