@@ -1,4 +1,4 @@
-// The player's commands: run N, wait S, swipe left|right|up|down, tap, key <KeyCode>, click <object> <method>, ui, quit.
+// The player's commands: run N, wait S, swipe left|right|up|down, tap [object], key <KeyCode>, click <object> <method>, ui, quit.
 using System;
 using System.IO;
 using System.Linq;
@@ -44,12 +44,12 @@ public class PlayerHost
             case "run": Engine.Run(int.Parse(words[1])); break;
             case "wait": Engine.RunSeconds(float.Parse(words[1], System.Globalization.CultureInfo.InvariantCulture)); break;
             case "swipe": Swipe(words[1]); break;
-            case "tap": Tap(); break;
+            case "tap": if (words.Length > 1) Tap(words[1]); else Tap(); break;
             case "key": Press((KeyCode)Enum.Parse(typeof(KeyCode), words[1], true)); break;
             case "click": Click(words[1], words[2]); break;
             case "ui": ShowUI(); break;
             case "quit": Application.Quit(); break;
-            default: output.WriteLine("? commands: run N, wait S, swipe left|right|up|down, tap, key <KeyCode>, click <object> <method>, ui, quit"); break;
+            default: output.WriteLine("? commands: run N, wait S, swipe left|right|up|down, tap [object], key <KeyCode>, click <object> <method>, ui, quit"); break;
         }
     }
 
@@ -86,9 +86,29 @@ public class PlayerHost
 
     public static void Tap()
     {
-        Vector2 centre = new Vector2(Screen.width / 2f, Screen.height / 2f);
-        Feed(new FrameInput { touches = new[] { Finger(TouchPhase.Began, centre, Vector2.zero) }, mouseDown = true, mousePosition = centre },
-            new FrameInput { touches = new[] { Finger(TouchPhase.Ended, centre, Vector2.zero) }, mouseUp = true, mousePosition = centre });
+        Tap(new Vector2(Screen.width / 2f, Screen.height / 2f));
+    }
+
+    static void Tap(Vector2 point)
+    {
+        Feed(new FrameInput { touches = new[] { Finger(TouchPhase.Began, point, Vector2.zero) }, mouseDown = true, mousePosition = point },
+            new FrameInput { touches = new[] { Finger(TouchPhase.Ended, point, Vector2.zero) }, mouseUp = true, mousePosition = point });
+    }
+
+    // A tap where the main camera shows the named object's position; of several active objects so named, the nearest
+    // one in front of the camera.
+    public void Tap(string objectName)
+    {
+        Camera cam = Camera.main;
+        GameObject target = cam == null ? null : UnityEngine.Object.FindObjectsOfType<GameObject>()
+            .Where(g => g.name == objectName && cam.WorldToScreenPoint(g.transform.position).z > 0f)
+            .OrderBy(g => cam.WorldToScreenPoint(g.transform.position).z).FirstOrDefault();
+        if (target == null)
+        {
+            output.WriteLine("? no active object named " + objectName + " in front of the camera");
+            return;
+        }
+        Tap((Vector2)cam.WorldToScreenPoint(target.transform.position));
     }
 
     public static void Press(KeyCode key)
