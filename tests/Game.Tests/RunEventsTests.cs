@@ -105,13 +105,6 @@ public class RunEventsTests : GameTest
         Assert.Empty(Errors);
     }
 
-    // A finger put down on the object where the screen shows it (the player's tap only touches the centre).
-    static void TapAt(Transform t)
-    {
-        Input.Queue(new FrameInput { mouseDown = true, mousePosition = Camera.main.WorldToScreenPoint(t.position + Vector3.up * 0.5f) });
-        Engine.Run(2);
-    }
-
     [Fact]
     public void TappedCreaturesAreKnockedAway()
     {
@@ -120,16 +113,16 @@ public class RunEventsTests : GameTest
         ObstacleComponent crab = null;
         Until(() => (crab = Obstacle(9)) != null && Ahead(crab) < 30, "the crab ahead");
         Vector3 start = crab.obstacleTrans.position;
-        TapAt(crab.transform);
-        Do("run 10");
+        Do("tap " + crab.name, "run 10");
         Assert.True(crab.obstacleTrans.position.y > start.y + 1, "the crab flies off");
         Do("run 60");
         Assert.False(crab.gameObject.activeSelf);
+        Assert.Equal(3, Healthy.instance.HealthyValue);
         TapAttack frog = Live<TapAttack>(f => true);
         Until(() => (frog.transform.position - PlayerControl.Instance.trans.position).sqrMagnitude < 40 * 40, "the frog jumping");
         Do("run 30");
         float score = DynamicData.RunScore;
-        TapAt(frog.transform);
+        Do("tap Frog");
         Assert.True(DynamicData.RunScore >= score + 50, "a knocked frog scores 50");
         Assert.Empty(Errors);
     }
