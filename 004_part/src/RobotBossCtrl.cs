@@ -346,6 +346,9 @@ public class RobotBossCtrl : MonoBehaviour
 
 
                 upTime = Time.realtimeSinceStartup;
+                // Each attack opens a tap window on the robots it throws.
+                state = RobotBossState.MoveToPlayer;
+                enemyNum = 0;
 
                 #region 数据表获取时间
                 instructionID = instructionIDArr[timePos];
@@ -458,8 +461,8 @@ public class RobotBossCtrl : MonoBehaviour
                 if (childCtrl != null)
                 {
                     childCtrl.Die();
-                    // Only throws add to enemyNum, so it should reach 0 exactly when every thrown
-                    // robot is gone.
+                    // Only throws add to enemyNum (reset when an attack starts), so it reaches 0
+                    // when every robot this attack threw is tapped.
                     enemyNum--;
 
                     if (childCtrl == rightChildThrow)
@@ -572,6 +575,8 @@ public class RobotBossCtrl : MonoBehaviour
             // Detached so it flies freely; the slot is emptied below so the next idle refills it.
             childRobots[dir].transform.parent = null;
             childThrows[dir] = childRobots[dir].GetComponent<ChildRobotCtrl>();
+            if (dir == 0) leftChildThrow = childThrows[dir];
+            else if (dir == 2) rightChildThrow = childThrows[dir];
             childThrows[dir].EnableMove(trackID, instructionID);
 
             // The tutorial marker appears only for instructions 1 and 2 while the tutorial is

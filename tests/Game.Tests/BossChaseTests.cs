@@ -155,6 +155,22 @@ public class BossChaseTests : GameTest
     }
 
     [Fact]
+    public void EachAttackSlowsTimeUntilItsThrownRobotIsTapped()
+    {
+        StartChallenge("OnClickPKJack", "BossGame");
+        RunUntil(() => Boss.state == RobotBossCtrl.RobotBossState.WaitTap, 900, "the tap window");
+        Assert.Equal(0.01f, Time.timeScale);
+        Assert.NotNull(UIManager.instance.transform.Find("ClickItem2"));
+        ChildRobotCtrl thrown = UnityEngine.Object.FindObjectsOfType<ChildRobotCtrl>().Single(c => c.isMove);
+        Do("tap " + thrown.name);
+        Assert.True(thrown.isDie);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(RobotBossCtrl.RobotBossState.Attack, Boss.state);
+        Assert.Null(UIManager.instance.transform.Find("ClickItem2"));
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void TheChaseCountsDownToTheRivalWhoDodgesAndIsWonByPassingIt()
     {
         UnityEngine.Random.InitState(5);
