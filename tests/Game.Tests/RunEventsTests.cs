@@ -128,6 +128,23 @@ public class RunEventsTests : GameTest
     }
 
     [Fact]
+    public void TheFrogBesideTheRoadFliesOffWhenTapped()
+    {
+        Run();
+        TapAttackLocal frog = null;
+        Until(() =>
+        {
+            C.isInvicinble = true;
+            frog = Live<TapAttackLocal>(f => Mathf.Abs(Ahead(f) - 15) < 15);
+            return frog != null;
+        }, "the frog beside the road", 9000);
+        Do("tap Frog", "run 10");
+        Assert.Contains("Be Attack!!!", Log);
+        Assert.True(frog.child.localPosition.y > 1, "the frog flies off");
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void ThePetsCleanSkillClearsTheObstaclesAhead()
     {
         Run(pet: 4);
