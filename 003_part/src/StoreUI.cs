@@ -30,8 +30,12 @@ public class StoreUI : MonoBehaviour
         }
     }
 
+    /// <summary>
+    /// Hides the store; the pet screen's pet, hidden while the store is open, shows again.
+    /// </summary>
     void OnClose()
     {
         UIManager.instance.HidePanel("StorePanel");
+        UIManager.instance.CallPanelFunction("CheckPetPanel", "setPetAnimValid", true);
     }
 }

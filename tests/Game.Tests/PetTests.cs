@@ -76,6 +76,12 @@ public class PetTests : GameTest
         RunUntil(() => Shown("CheckPetPanel", "PetTalk"), 300, "the talk when the idle clip ends");
         Assert.Contains(Text("CheckPetPanel", "PetTalk/Label"), new[] { "今天天气真好！", "主人，我们去划船吧！", "好无聊呀~", "肚子好饿……", "主人，想吃小鱼干！" });
 
+        Transform pet = UIManager.instance.GetPanel("CheckPetPanel").GetComponent<CheckPetUI>().PetContainer;
+        Click("CheckPetPanel", "OnClickBuyDiamond");
+        Assert.True(Panel("StorePanel") && !pet.gameObject.activeSelf);
+        Click("StorePanel", "OnClose");
+        Assert.True(!Panel("StorePanel") && pet.gameObject.activeSelf);
+
         Click("CheckPetPanel", "OnClickReturn");
         Click("PetChoosePanel", "OnClickReturn");
         Assert.True(Panel("RolesPanel") && !Panel("CheckPetPanel") && !Panel("PetChoosePanel"));
