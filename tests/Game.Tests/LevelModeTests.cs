@@ -131,6 +131,7 @@ public class LevelModeTests : GameTest
             Do("run 120", "swipe " + dir);
         }
         RunUntil(() => !TutorialManager.instance.isTutorial, 900, "the tutorial's end");
+        Assert.Equal(0, PlayerPrefs.GetInt("IsTutorial", 1));
         Assert.False(LevelModelManager.Instance.isComplete);
         Assert.True(Panel("ModelLevelGamePanel") && DynamicData.RunDistance < 10);
         RunToResult(true);
