@@ -14,9 +14,8 @@ public class StoreUI : MonoBehaviour
         foreach (int itemId in new int[] { (int)ItemID.Coin, (int)ItemID.Diamond })
         {
             Item item = ItemManager.instance.GetItem(itemId);
-            foreach (chargeConfig charge in PaymentManager.instance.GetBuyCharges(itemId))
+            foreach (chargeConfig c in PaymentManager.instance.GetBuyCharges(itemId))
             {
-                chargeConfig c = charge;
                 StoreItemModel model = new StoreItemModel { ID = c.id, title = item.name, description = c.desc, price = c.money + "元", bigspriteName = item.spriteName };
                 Transform row = NGUITools.AddChild(grid.gameObject, itemPrefab).transform;
                 row.Find("Icon").GetComponent<UISprite>().spriteName = model.bigspriteName;
