@@ -57,9 +57,10 @@ public static class Scenes
     {
         GameObject player = Part("Game/Player", "Player");
         Part("Game/Grounds", "Grounds");
-        MapRandom roads = Part("Game/RoadManagers", "RoadManagers").GetComponent<MapRandom>();
+        GameObject roadManagers = Part("Game/RoadManagers", "RoadManagers");
+        MapRandom roads = roadManagers.GetComponent<MapRandom>();
         roads.Themes[0] = bossFirst + roads.Themes[0];
-        Part("Game/Camera", "Main Camera");
+        Part("Game/Camera", "Main Camera").GetComponentInChildren<SkyBoxSet>().groundsManager = roadManagers.GetComponent<GroundManager>();
         GameObject control = Part("Game/GameControl", "GameControl");
         GameControl game = control.GetComponent<GameControl>();
         game.isLevelMode = levelMode;

@@ -71,7 +71,7 @@ namespace UnityEngine
     public class MonoBehaviour : Behaviour
     {
         internal bool started;
-        internal Action fixedFn, updateFn, lateFn;
+        internal Action fixedFn, updateFn, lateFn, guiFn;
         public bool useGUILayout = true;
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine, null); }

@@ -424,6 +424,7 @@ namespace UnityEngine
             foreach (Animator a in Live<Animator>()) if (a.enabled) Guard(() => a.EngineUpdate(Time.deltaTime));
             ForEachStarted(b => b.lateFn);
             Guard(Renderer.EngineVisibilityStep);
+            ForEachStarted(b => b.guiFn);
             RunCoroutines(true);
             foreach (var d in delayedDestroys.Where(d => d.Key <= Time.time).ToList()) { delayedDestroys.Remove(d); Destroy(d.Value, 0f); }
             while (pendingDestroys.Count > 0)
@@ -466,6 +467,7 @@ namespace UnityEngine
             b.fixedFn = Bind(b, "FixedUpdate");
             b.updateFn = Bind(b, "Update");
             b.lateFn = Bind(b, "LateUpdate");
+            b.guiFn = Bind(b, "OnGUI");
         }
 
         static Action Bind(MonoBehaviour b, string name)

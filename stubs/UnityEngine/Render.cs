@@ -269,7 +269,7 @@ namespace UnityEngine
         public GUIStyle label = new GUIStyle();
     }
 
-    // OnGUI is never called here, so drawing does nothing.
+    // OnGUI runs once a frame after LateUpdate; drawing does nothing.
     public static class GUI
     {
         public static GUISkin skin = new GUISkin();

@@ -68,6 +68,8 @@ public class RunControlTests : GameTest
     {
         StartRun();
         Boat.character.healthy.SetInvincible(1000);
+        Material sky = CameraFollow.Instance.skyBox.GetComponent<Renderer>().sharedMaterial;
+        Assert.Equal("Sky_1", sky.mainTexture.name);
         var laid = new List<Ground>();
         var entered = new List<string>();
         var returned = new HashSet<string>();
@@ -109,6 +111,7 @@ public class RunControlTests : GameTest
         Assert.True(slowest < 0.55f && fastest > 2.9f && Time.timeScale == 1f, "time scale " + slowest + ".." + fastest);
         Assert.Equal(2, AssetManager.instance.SceneId);
         Assert.True(RenderSettings.fog, "the second theme's fog");
+        Assert.Equal("Sky_2", sky.mainTexture.name);
         Assert.Empty(Errors);
     }
 
