@@ -138,7 +138,7 @@ public class PlayerHost
             foreach (UIWidget w in panel)
             {
                 if (w is UILabel label && !string.IsNullOrEmpty(label.text)) output.WriteLine("  " + w.name + ": " + label.text);
-                else if (w is UISprite sprite && !string.IsNullOrEmpty(sprite.spriteName)) output.WriteLine("  " + w.name + " (" + sprite.spriteName + ")");
+                else if (w is UISprite sprite && !string.IsNullOrEmpty(sprite.spriteName)) output.WriteLine("  " + w.name + " (" + sprite.spriteName + (sprite.fillAmount < 1f ? " " + sprite.fillAmount.ToString("0.##") : "") + ")");
             }
         }
     }

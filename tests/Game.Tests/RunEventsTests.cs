@@ -314,18 +314,35 @@ public class RunEventsTests : GameTest
         Until(() => Road == "Road_1_1" && X == 0 && PlayerControl.Instance.trans.position.z > GroundManager.instance.curGround.StartPoint.position.z + 65, "past the right lane's rock");
         Do("swipe right");
         PowerupManager rides = PowerupManager.instance;
-        Until(() => rides.curPowerUpType == PowerUpItemType.Dolphin, "the dolphin on the second road");
+        Until(() => rides.powerUpItemNum == 2, "two dolphins in the right lane of the second road");
         Assert.Equal("ride_Dolphin", GameRunUI.instance.sharkBar.spriteName);
-        Assert.Equal(1 / 3f, GameRunUI.instance.sharkBar.fillAmount, 3);
-        rides.GetRideDolphinProp();
-        rides.GetRideDolphinProp();
-        Assert.True(PlayerFlags.instance.isRideShark);
+        Assert.Equal(2 / 3f, GameRunUI.instance.sharkBar.fillAmount, 3);
+        Assert.False(PlayerFlags.instance.isRideShark);
+        Until(() => PlayerFlags.instance.isRideShark, "the third dolphin", 60);
+        Assert.Equal("Road_1_2", Road);
         Assert.False(ShipsControl.instance.Boat.activeSelf);
         Assert.Equal(0, rides.powerUpItemNum);
         float start = Time.time;
         Until(() => !PlayerFlags.instance.isRideShark, "the ride's end");
         Assert.InRange(Time.time - start, 9.9f, 10.2f);
         Assert.True(ShipsControl.instance.Boat.activeSelf);
+        Assert.False(Healthy.instance.HasHit(1), "3 s of invincibility after the ride");
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
+    public void ThreeSharksInARowGiveASharkRide()
+    {
+        Run(levels: 2);
+        Healthy.instance.SetInvincible(1000);
+        Until(() => Count("进入新路段：Road_1_1") == 2, "the first road again", 1500);
+        Do("swipe left");
+        Until(() => PlayerFlags.instance.isRideShark, "three sharks in the left lane");
+        Assert.Equal(PowerUpItemType.Shark, PowerupManager.instance.curPowerUpType);
+        Assert.True(PowerupManager.instance.sharkObject.activeSelf);
+        Assert.False(ShipsControl.instance.Boat.activeSelf);
+        Until(() => !PlayerFlags.instance.isRideShark, "the ride's end", 600);
+        Assert.False(PowerupManager.instance.sharkObject.activeSelf);
         Assert.False(Healthy.instance.HasHit(1), "3 s of invincibility after the ride");
         Assert.Empty(Errors);
     }
