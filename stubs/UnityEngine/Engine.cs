@@ -54,6 +54,7 @@ namespace UnityEngine
             }
             foreach (GameObject root in Roots().ToList()) if (!root.keepOnLoad) DestroyNow(root);
             LoadedScene = name;
+            RenderSettings.fog = false; // a scene brings its own render settings, and these scenes have no fog
             build();
         }
 
