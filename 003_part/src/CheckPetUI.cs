@@ -485,6 +485,7 @@ public class CheckPetUI : MonoBehaviour
 
                     GameObject.Find("PetChoosePanel(Clone)").SendMessage("ShowTipGetReward");
 
+					isUpdateExp = false;
 					StopCoroutine("updateExpAnim");
 				}
 			}

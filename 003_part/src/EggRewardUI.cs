@@ -65,9 +65,10 @@ public class EggRewardUI : MonoBehaviour
         items = lstRewardVO;
         rlReward.SetActive(true);
         size = lstRewardVO.Count;
-        // flag enables the chained reveal in onAnimaEvent only when there is more than one reward.
-        flag = lstRewardVO.Count > 1;
-        // Clearing drops the reused items, so each call creates new item objects.
+        // flag lets onAnimaEvent chain the reveals and, after the last one, start the auto exchange.
+        flag = lstRewardVO.Count > 0;
+        // Each call creates new item objects, so the last call's ones are destroyed.
+        foreach (EggRewardItem old in scripts) Destroy(old.gameObject);
         scripts.Clear();
 		for(int i = 0 ; i < size ; i++){
 			Item vo = lstRewardVO[i];
@@ -115,9 +116,9 @@ public class EggRewardUI : MonoBehaviour
         }
         else {
             nextId = 1;
-            // Grid of size/2 columns over two rows. For example, size 6 gives 3 per row, with x =
-            // (i % 3 - 1) * 120 and index 3 onward on line2Y.
-            scripts[0].ShowAnima(center, new Vector3((0 % (size / 2) - (size / 2 - 1) / 2) * rewardBetweenWidth, (0 / (size / 2) == 0 ? line1Y : line2Y), 0), startSpeed, startAccelerate, (nextId-1) * 0.05f);
+            // Grid of (size+1)/2 columns over two rows. For example, size 6 gives 3 per row, with x =
+            // (i % 3 - 1) * 120 and index 3 onward on line2Y; size 3 gives 2 on the first row.
+            scripts[0].ShowAnima(center, new Vector3((0 % ((size + 1) / 2) - ((size + 1) / 2 - 1) / 2) * rewardBetweenWidth, (0 / ((size + 1) / 2) == 0 ? line1Y : line2Y), 0), startSpeed, startAccelerate, (nextId-1) * 0.05f);
         }
         yield return null;
 	}
@@ -189,7 +190,7 @@ public class EggRewardUI : MonoBehaviour
 	                if(nextId > 0 && nextId < scripts.Count){
 	                    EggRewardItem script = scripts[nextId];
 						// Second-row items start with higher speed and acceleration.
-						script.ShowAnima(center,new Vector3((nextId % (size/2) - (size/2-1) / 2) * rewardBetweenWidth,(nextId / (size/2) == 0 ? line1Y : line2Y),0),startSpeed + speedAddRate * (nextId < size/2 ? 0 : 1) , startAccelerate + (accelerateAddRate*(nextId < size/2 ? 0 : 1)) , nextId * 0.05f);
+						script.ShowAnima(center,new Vector3((nextId % ((size+1)/2) - ((size+1)/2-1) / 2) * rewardBetweenWidth,(nextId / ((size+1)/2) == 0 ? line1Y : line2Y),0),startSpeed + speedAddRate * (nextId < (size+1)/2 ? 0 : 1) , startAccelerate + (accelerateAddRate*(nextId < (size+1)/2 ? 0 : 1)) , nextId * 0.05f);
 	                    nextId ++;
 	                }else{
                         // 可兑换宠物时，稍后自动关闭并兑换

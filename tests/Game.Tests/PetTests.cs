@@ -274,7 +274,7 @@ public class PetTests : GameTest
         int fragments = Count(1041), coins = Count(2);
         Click("EggRewardUI", "ReTry");
         Assert.True(Panel("EggRewardUI"));
-        Click("EggRewardUI", "OnClose");
+        RunUntil(() => !Panel("EggRewardUI"), 300, "the exchange after the single reward's reveal");
         Assert.Equal(new[] { 1, fragments - 10, coins }, new[] { Count(32), Count(1041), Count(2) });
         Assert.False(Panel("OpenEggPanel") || Panel("EggRewardUI") || Shown("PetChoosePanel", "Lock"));
         Assert.Empty(Errors);
