@@ -1314,6 +1314,7 @@ public class AldeniaSDK : MonoBehaviour {
 	                wxApiClass.CallStatic("shareWeiXin", joActivity, score, "ShareoWXCallback");
 	            }
 	        }
+	        wxApiClass.Dispose();
 		}
     }
 

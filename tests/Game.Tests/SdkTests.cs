@@ -185,6 +185,12 @@ public class SdkTests : GameTest
         StartMenu();
         Assert.Contains("幸运转盘", Answer<string>(cb => Sdk.GetActivityConfig(s => cb(s))));
         Assert.Equal("", Answer<string>(cb => Sdk.GetLuckyWheelResult(s => cb(s))));
+        // An empty reply (a failed request) is answered with no config.
+        var configs = new List<string>();
+        Sdk.GetActivityConfig(s => configs.Add(s));
+        SdkAPI.Push("OnGotActivityConfig", "");
+        Do("run 2");
+        Assert.Contains("", configs);
         Assert.Empty(Errors);
     }
 
@@ -227,6 +233,9 @@ public class SdkTests : GameTest
         Sdk.CommitCompetitionResult(true, 3000, 20001, committed.Add);
         Do("run 2");
         Assert.Equal(new[] { true }, committed);
+        SdkAPI.Push("OnGotCompetitionResult", "");
+        Do("run 2");
+        Assert.Equal(new[] { true, false }, committed);
         Assert.Equal(2, ((Json.Deserialize(Answer<string>(cb => Sdk.GetCompetitionListData(s => cb(s), 2))) as Dictionary<string, object>)["data"] as List<object>).Count);
         Assert.Equal("", Answer<string>(cb => Sdk.CollectionCompetitionReward(s => cb(s))));
         Assert.Contains("领取失败", Log);
