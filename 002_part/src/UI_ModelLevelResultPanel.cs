@@ -377,6 +377,7 @@ public class UI_ModelLevelResultPanel:MonoBehaviour
 
             // Each earned star grows from zero; one star takes 0.3 s in total.
             starAndTarget[i].localScale = Vector3.zero;
+            starAndTarget[i].GetComponent<TweenScale>().ResetToBeginning();
             starAndTarget[i].GetComponent<TweenScale>().PlayForward();
 
             yield return new WaitForSeconds(0.1f);
