@@ -232,7 +232,7 @@ public class GroundManager : MonoBehaviour
         // Rotate the new piece so its start point faces the same way as the current piece's end
         // point. Dividing out the start point's local rotation makes the joint line up even when
         // the start point is turned inside the prefab.
-        nextMap.transform.rotation = Quaternion.Inverse(nextMapGround.StartPoint.localRotation) * curMapGround.EndPoint.rotation;
+        nextMap.transform.rotation = curMapGround.EndPoint.rotation * Quaternion.Inverse(nextMapGround.StartPoint.localRotation);
         // Position is set after rotation because the start point's offset has to be turned by the
         // new rotation. The start point then lands exactly on the current end point.
         nextMap.transform.position = curMapGround.EndPoint.position - nextMap.transform.rotation * nextMapGround.StartPoint.localPosition;
@@ -295,7 +295,7 @@ public class GroundManager : MonoBehaviour
         nextMapGround = nextMap.GetComponent<Ground>();
         // This joins to curGround, the piece the player is actually on, rather than curMapGround.
         // The rainbow road then starts where the player is.
-        nextMap.transform.rotation = Quaternion.Inverse(nextMapGround.StartPoint.localRotation) * curGround.EndPoint.rotation;
+        nextMap.transform.rotation = curGround.EndPoint.rotation * Quaternion.Inverse(nextMapGround.StartPoint.localRotation);
         nextMap.transform.position = curGround.EndPoint.position - nextMap.transform.rotation * nextMapGround.StartPoint.localPosition;
         nextMapGround.Reset();
 
