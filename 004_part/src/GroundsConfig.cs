@@ -78,12 +78,12 @@ public class GroundsConfig : MonoBehaviour {
 			strs = Config[ID].Split('_');
 			
 			// When the next entry's middle field is "Boss", boss mode starts and that entry is
-			// skipped. ID is not wrapped again here, so a Boss entry in the last slot makes the
-			// next lookup go past the end of the array.
+			// skipped, wrapping again so a Boss entry in the last slot leads back to the start.
 			if(strs[1] == "Boss")
 			{
 				GroundManager.instance.groundType = GroundType.Boss;
 				ID++;
+				ID %= Config.Length;
 				Debug.Log("ID:" + ID + " Enter Boss Scene!!");
 			}
 		}

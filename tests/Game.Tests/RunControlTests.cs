@@ -274,4 +274,17 @@ public class RunControlTests : GameTest
         Assert.Equal(2, face.Anim.PlayAnimID);
         Assert.Empty(Errors);
     }
+
+    // A Boss entry in the last slot of a grounds config starts boss mode, and the next read wraps to the first entry.
+    [Fact]
+    public void AGroundsConfigWithItsBossEntryLastWrapsToItsFirstEntry()
+    {
+        Host.Start("Game");
+        GroundsConfig config = new GameObject("GroundsConfig").AddComponent<GroundsConfig>();
+        config.Config = new[] { "1_4_2", "1_Boss_0" };
+        config.StringToID();
+        Assert.Equal(GroundType.Boss, GroundManager.instance.groundType);
+        config.StringToID();
+        Assert.Equal(4, config.GroundID);
+    }
 }
