@@ -122,11 +122,15 @@ public class CameraFollowSc : MonoBehaviour {
 		
 	}
 	/// <summary>
-	/// Stops the close-up coroutine but leaves openEnemy and curAttribute as they were.
+	/// Stops the close-up coroutine and, if the close-up still holds the view, returns to view 0
+	/// as the coroutine's own end does.
 	/// </summary>
 	public void HideEnemy()
 	{
 		StopCoroutine("EnemyClose");
+		if(openEnemy)
+			curAttribute = attributes[0];
+		openEnemy = false;
 		Enemy.SetActiveRecursively(false);
 	}
 	void LateUpdate () {
@@ -136,7 +140,7 @@ public class CameraFollowSc : MonoBehaviour {
 			return;
 		// Height is absolute in world space: the preset height is added to the target's current y.
 		currentHeight = Mathf.Lerp(currentHeight, target.position.y + curAttribute.height, heightDamping * Time.deltaTime);
-		currentShift = Mathf.Lerp(currentShift, curAttribute.shiftAngle, rotationDamping * Time.deltaTime );
+		currentShift = Mathf.Lerp(currentShift, curAttribute.shiftAngle, shiftDamping * Time.deltaTime );
 		currentDistance = Mathf.Lerp(currentDistance, curAttribute.distance, distanceDamping * Time.deltaTime);
 		currentLookatHeight = Mathf.Lerp(currentLookatHeight, curAttribute.lookAtHeight, heightDamping * Time.deltaTime);
 		Vector3 nextpos = target.position;
@@ -197,15 +201,16 @@ public class CameraFollowSc : MonoBehaviour {
 		curAttribute = attributes[id];
 		
 		currentDistance = curAttribute.distance;
-		currentHeight= curAttribute.height;
+		currentHeight= target.position.y + curAttribute.height;
 		currentShift = curAttribute.shiftAngle;
-		lookAtHeight = curAttribute.lookAtHeight;
+		currentLookatHeight = curAttribute.lookAtHeight;
 		
 		Vector3 nextpos = target.position;
 		nextpos -= target.forward * currentDistance;
 		nextpos += target.right * currentShift;
 
 		nextpos = new Vector3(nextpos.x, currentHeight, nextpos.z);
+		camPos = nextpos;
 		positionTransform.position = nextpos;
 	}
     public bool isSmoothLook = false ;
