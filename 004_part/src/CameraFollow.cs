@@ -208,8 +208,8 @@ public class CameraFollow : MonoBehaviour {
         }
         if (dollyZoomFx.FxActive)
         {
-            // Only the end of the accelerator stops the effect, not the end of warp.
-            if (PlayerControl.Instance.character.acceleratorTime == 0)
+            // It stops once neither the boost nor the warp holds.
+            if (PlayerControl.Instance.character.acceleratorTime <= 0 && PlayerControl.Instance.character.warpTime <= WarpAcceleratorDollyZoomSmoothTime)
             {
                 dollyZoomFx.StopFx();
                 
@@ -234,6 +234,7 @@ public class CameraFollow : MonoBehaviour {
     public GameObject skyBox;
     public void ShowFog(float delay = 0)
     {
+        StopCoroutine("TweenSkyBox");
         StartCoroutine("TweenFog", delay);
     }
     IEnumerator TweenFog(float delay)
@@ -266,6 +267,7 @@ public class CameraFollow : MonoBehaviour {
     }
     public void ShowSkyBox()
     {
+        StopCoroutine("TweenFog");
         StartCoroutine("TweenSkyBox");
     }
     IEnumerator TweenSkyBox()

@@ -297,13 +297,13 @@ public class CameraFollowPlayer : MonoBehaviour {
 	void UpdateDollyZoom() {
 		if (!dollyZoomFx.FxActive) {
 			// The zoom starts on accelerator time, or once warp time passes the smooth time. It
-			// only stops when accelerator time is exactly 0.
+			// stops once neither holds.
 			if ((player.character.acceleratorTime > 0) || (player.character.warpTime > WarpAcceleratorDollyZoomSmoothTime)) {
 				dollyZoomFx.StartFx(targetFollowDelta.z, (targetFollowDelta.z * WarpAcceleratorDollyZoomDistanceMultiplier), WarpAcceleratorDollyZoomSmoothTime);
 			} 
 		}
 		if (dollyZoomFx.FxActive) {
-			if (player.character.acceleratorTime == 0) {
+			if (player.character.acceleratorTime <= 0 && player.character.warpTime <= WarpAcceleratorDollyZoomSmoothTime) {
 				dollyZoomFx.StopFx();
 			}
 		}
