@@ -380,6 +380,7 @@ public class AssetManager : MonoBehaviour
     public void RemoveAndLoadSceneMap(int _pre, int _next, OnAssetLoaded callBack = null)
     {
         removeAndLoadCallback = callBack;
+        loadedAssetPercent = 0;
         preThemeId = _pre;
         nextThemeId = _next;
         StartCoroutine("RemoveAndLoadMapAsset");

@@ -145,10 +145,9 @@ public class Ground : MonoBehaviour
 				}
 				else{
 					GroundUtil.DrawQuad(trackNode[i].position, trackNode[i+1].position, trackNode[i+2].position, 5f);
-
-					if(i == trackNode.Length-1)
-						Gizmos.DrawIcon(trackNode[i].position, "TargetPosition_B.png");
 				}
+				if(i == trackNode.Length-2)
+					Gizmos.DrawIcon(trackNode[i+1].position, "TargetPosition_B.png");
 
 			}
 		}
