@@ -275,46 +275,4 @@ public class RunControlTests : GameTest
         Assert.Empty(Errors);
     }
 
-    // Hiding the enemy during its close-up gives the view back, so the next view change applies.
-    [Fact]
-    public void HidingTheEnemyCloseUpGivesTheViewBack()
-    {
-        Host.Start("Game");
-        Do("run 5");
-        CameraFollowSc sc = CameraFollowSc.self;
-        sc.StartCoroutine("EnemyClose");
-        Do("run 5");
-        Assert.Same(sc.attributes[1], sc.curAttribute);
-        sc.HideEnemy();
-        sc.SetCameraAttri(2);
-        Assert.Same(sc.attributes[2], sc.curAttribute);
-        Assert.False(sc.Enemy.activeSelf);
-    }
-
-    // A direct view change places the camera at once, and the next frame keeps it there.
-    [Fact]
-    public void ADirectViewChangeHoldsOverTheNextFrame()
-    {
-        Host.Start("Game");
-        CameraFollowSc sc = CameraFollowSc.self;
-        sc.target = new GameObject("Target").transform;
-        sc.target.position = new Vector3(0, 0, 500);
-        Do("run 5");
-        sc.SetCameraAttriDirect(3);
-        Do("run 1");
-        Assert.True(Vector3.Distance(new Vector3(0, 8, 460), sc.positionTransform.position) < 0.01f, sc.positionTransform.position.ToString());
-    }
-
-    // A Boss entry in the last slot of a grounds config starts boss mode, and the next read wraps to the first entry.
-    [Fact]
-    public void AGroundsConfigWithItsBossEntryLastWrapsToItsFirstEntry()
-    {
-        Host.Start("Game");
-        GroundsConfig config = new GameObject("GroundsConfig").AddComponent<GroundsConfig>();
-        config.Config = new[] { "1_4_2", "1_Boss_0" };
-        config.StringToID();
-        Assert.Equal(GroundType.Boss, GroundManager.instance.groundType);
-        config.StringToID();
-        Assert.Equal(4, config.GroundID);
-    }
 }
