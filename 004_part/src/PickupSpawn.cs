@@ -154,10 +154,7 @@ public class PickupSpawn : SpawnBase {
         // below starts after it so it isn't added twice.
         int nIndex = 0;
 
-        if (MusicManager.instance != null)
         {
-            MusicManager.instance.PlayCoin();
-
             switch (spawnID)
             {
                 case 2://红色冰杆
