@@ -157,7 +157,7 @@ public class RowingUIGameInterface: UIInterface
     {
         // Props are refused during the tutorial and whenever the game is not running; the duration
         // is returned through the ref parameter.
-        if(Master.IsGameRun() && !TutorialManager.instance.IsTutorial)
+        if(Master.IsGameRun() && !isTutorial())
         {
             duration = SkillManager.Instance.UseProp(propType, 10f);
 			return true;
@@ -370,7 +370,7 @@ public class RowingUIGameInterface: UIInterface
 	public bool UseSkill(int skillID, int skillLevel, ref float cdTime )
 	{
 		// Skills need the skill manager to allow use, no tutorial running, and a running game.
-		if(!SkillManager.Instance.canUseSkill || TutorialManager.instance.IsTutorial || Master.GameState !=  GameState.Running)
+		if(!SkillManager.Instance.canUseSkill || isTutorial() || Master.GameState !=  GameState.Running)
 		{
 			return false;
 		}
