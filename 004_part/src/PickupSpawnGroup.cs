@@ -243,7 +243,7 @@ public class PickupSpawnGroup : MonoBehaviour
 
         // Children named "point" are spline controls. CreateGolds replaces them, so the children
         // are counted again.
-        if (transform.GetChild(0).name.Substring(0, 5) == "point")
+        if (transform.GetChild(0).name.StartsWith("point"))
         {
             Debug.Log("CreatePickUp");
             gameObject.SendMessage("CreateGolds");
