@@ -76,7 +76,8 @@ public class PowerupManager : MonoBehaviour
 
         // Pre-creates the shark hidden so that CreateSharkRide reuses it instead of instantiating
         // during the run.
-        sharkObject = Instantiate(SharkPrefab) as GameObject;
+        if (sharkObject == null)
+            sharkObject = Instantiate(SharkPrefab) as GameObject;
         sharkObject.SetActive(false);
 	}
 
@@ -241,7 +242,8 @@ public class PowerupManager : MonoBehaviour
         Instantiate(SmokePrefab, powerUp.transform.position + powerUp.transform.forward * 3 + powerUp.transform.up, powerUp.transform.rotation);
         powerUp.RideDolphin();
 
-        MusicManager.instance.PlayRideShark();
+        if (MusicManager.instance != null)
+            MusicManager.instance.PlayRideShark();
     }
     public void DestroyRideDolphin()
     {
