@@ -66,7 +66,7 @@ public class TapAttack : MonoBehaviour {
 		RaycastHit hitInfo;
 		// A tap counts on mouse down or with more than one touch. The ray always uses the mouse
 		// position.
-		if (isJump && !fly && (Input.GetMouseButtonDown (0) ||Input.touchCount > 1)) {
+		if (isJump && !fly && flyTime == 0 && (Input.GetMouseButtonDown (0) ||Input.touchCount > 1)) {
 			ray = Cam.ScreenPointToRay (Input.mousePosition);
 			if(Physics.Raycast(ray, out hitInfo, 100f))
 			{
@@ -86,8 +86,8 @@ public class TapAttack : MonoBehaviour {
             child.Translate ((child.InverseTransformDirection (-transform.forward).normalized + Vector3.up*upSpeed + Vector3.down * flyTime *gravity) * Time.deltaTime * flySpeed);
 			child.RotateAroundLocal(Vector3.zero,(float)(20 * Time.deltaTime));
 
-			// Knock-away motion stops after 2 s; fly stays false, so the same enemy cannot score
-			// twice.
+			// Knock-away motion stops after 2 s; flyTime stays above 0, so the same enemy cannot
+			// score twice.
 			if (flyTime > 2)
 				fly = false;
 		}
