@@ -14,7 +14,7 @@ public class DebugLog : MonoBehaviour {
 		// its instance.
 		if(groundManager == null)
 			groundManager = GroundManager.instance;
-		if(groundManager.curGround != null)
+		if(groundManager != null && groundManager.curGround != null)
 		{
 			Obstacles obstacles = groundManager.curGround.GetComponent<Obstacles>();
 			if(obstacles != null)
