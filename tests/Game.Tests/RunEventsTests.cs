@@ -441,4 +441,33 @@ public class RunEventsTests : GameTest
         Assert.Equal(1, ItemManager.instance.GetItem(ItemID.Transpond).Count);
         Assert.Empty(Errors);
     }
+
+    // The shield prop's growth that ends during the pet's flight leaves the flying boat invincible.
+    [Fact]
+    public void GrowthEndingInFlightKeepsTheBoatInvincible()
+    {
+        Run(levels: 2, pet: 3);
+        Until(() => Count("进入新路段：Road_1_1") == 2, "the first road again", 1500);
+        Do("swipe right");
+        Until(() => C.isGrowUp, "the shield prop");
+        Do("run 120", "click GameRunPanel(Clone) OnClickSkill");
+        Until(() => C.isFly, "the pet's flight", 150);
+        Until(() => !C.isGrowUp, "the growth's end", 300);
+        Assert.True(C.isFly && C.isInvicinble);
+        Assert.Empty(Errors);
+    }
+
+    // The rider prop taken as the pet's flight sets off ends the flight and brings the boat's board back.
+    [Fact]
+    public void TheRiderPropEndsThePetsFlightAndShowsTheBoard()
+    {
+        Run(levels: 2, pet: 3);
+        Until(() => Count("进入新路段：Road_1_4") == 2, "the fourth road again", 1500);
+        Do("swipe right");
+        Until(() => PlayerControl.Instance.trans.position.z - GroundManager.instance.curGround.StartPoint.position.z > 82, "the rider prop just ahead", 150);
+        Do("click GameRunPanel(Clone) OnClickSkill");
+        Until(() => C.isRide, "the rider prop", 90);
+        Assert.True(!C.isFly && ShipsControl.instance.playerModelCtrl.skateBoard.activeSelf);
+        Assert.Empty(Errors);
+    }
 }
