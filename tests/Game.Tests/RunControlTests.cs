@@ -274,5 +274,4 @@ public class RunControlTests : GameTest
         Assert.Equal(2, face.Anim.PlayAnimID);
         Assert.Empty(Errors);
     }
-
 }
