@@ -197,7 +197,7 @@ public class RunEventsTests : GameTest
     [Fact]
     public void AnIcePopBringsFiftyCoinsAndTheFlyerPropFliesOntoTheRainbow()
     {
-        Run(levels: 2);
+        Run(levels: 2, pet: 0);
         Until(() => Road == "Road_1_4", "the fourth road");
         Do("swipe left");
         Until(() => GameRunUI.instance.bingGanAni.activeSelf, "the ice pop box picked up", 90);
