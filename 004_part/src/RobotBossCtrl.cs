@@ -458,12 +458,13 @@ public class RobotBossCtrl : MonoBehaviour
             if (Physics.Raycast(ray1, out hit1, 100, layerMask))
             {
                 ChildRobotCtrl childCtrl = hit1.collider.GetComponent<ChildRobotCtrl>();
-                if (childCtrl != null)
+                if (childCtrl != null && !childCtrl.isDie)
                 {
                     childCtrl.Die();
-                    // Only throws add to enemyNum (reset when an attack starts), so it reaches 0
-                    // when every robot this attack threw is tapped.
-                    enemyNum--;
+                    // Only throws add to enemyNum (reset when an attack starts), so only a thrown
+                    // robot's first tap counts down; held robots and missiles do not.
+                    if (Array.IndexOf(childThrows, childCtrl) >= 0)
+                        enemyNum--;
 
                     if (childCtrl == rightChildThrow)
                     {

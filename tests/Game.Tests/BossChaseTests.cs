@@ -171,6 +171,27 @@ public class BossChaseTests : GameTest
     }
 
     [Fact]
+    public void TheTapWindowCountsEachThrownRobotOnceAndNoHeldOne()
+    {
+        // Only the thrown robot ends the slow motion; one the boss still holds is not counted.
+        StartChallenge("OnClickPKJack", "BossGame");
+        RunUntil(() => Boss.state == RobotBossCtrl.RobotBossState.WaitTap, 900, "the tap window");
+        ChildRobotCtrl held = Boss.childRobots.First(r => r != null).GetComponent<ChildRobotCtrl>();
+        held.name = "Held";
+        Do("tap Held");
+        Assert.True(held.isDie);
+        Assert.Equal(0.01f, Time.timeScale);
+        Assert.Equal(RobotBossCtrl.RobotBossState.WaitTap, Boss.state);
+
+        // Of two thrown robots, one tap (a finger down and up over two frames) counts one.
+        SteerUntil(() => Boss.state == RobotBossCtrl.RobotBossState.WaitTap && Boss.enemyNum == 2, 3000, "a window on two thrown robots", null, false);
+        Do("tap ChildRobot(Clone)");
+        Assert.Equal(1, Boss.enemyNum);
+        Assert.Equal(RobotBossCtrl.RobotBossState.WaitTap, Boss.state);
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void TheChaseCountsDownToTheRivalWhoDodgesAndIsWonByPassingIt()
     {
         UnityEngine.Random.InitState(5);
