@@ -64,14 +64,12 @@ public abstract class CharacterState : MonoBehaviour
     /// </summary>
     public virtual void UpdateSpeedMultiper(float target = 1)
     {
-        // Flying blends toward the fly multiplier, but the ride or target blend below then runs in
-        // the same frame too.
+        // Flying blends toward the fly multiplier only; otherwise riding or the target is the goal.
         if (character.isFly)
         {
 			speedMultiplier = Mathf.Lerp(speedMultiplier, character.flySpeedMultiplier, Time.deltaTime);
 		}
-
-        if (character.isRide)
+        else if (character.isRide)
         {
             speedMultiplier = Mathf.Lerp(speedMultiplier, character.rideSpeedMultiplier, Time.deltaTime);
         }

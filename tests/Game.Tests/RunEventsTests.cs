@@ -270,6 +270,19 @@ public class RunEventsTests : GameTest
     }
 
     [Fact]
+    public void ThePetsFlightEasesTheSpeedToTheFlightsMultiplier()
+    {
+        // Flying, the speed multiplier goes to the flight's 2, not to a mix of it and the water's 1.
+        Run(levels: 2, pet: 3);
+        Until(() => Log.Contains("endSkill:MAGNET"), "the road's magnet over");
+        Do("click GameRunPanel(Clone) OnClickSkill");
+        Until(() => Master.GameState == GameState.Running, "the pet's show over", 150);
+        Do("wait 3");
+        Assert.True(C.isFly);
+        Assert.InRange(PlayerControl.Instance.characterState.speedMultiplier, 1.8f, 2f);
+    }
+
+    [Fact]
     public void ThePropsOfTheGameUiAndTheRideKeyLastTenSeconds()
     {
         Run(levels: 2);
