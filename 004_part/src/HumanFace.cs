@@ -51,7 +51,7 @@ public class HumanFace : MonoBehaviour {
         Mat.SetTexture("_DecalTex2",  Mouth[MouthID].texs2D[ Mouth[MouthID].ID]);
 			
         //-------当图片大于1时，循环播放	
-        if(Mouth[MouthID].texs2D.Length >1 )
+        if(MouthID < Mouth.Length && Mouth[MouthID].texs2D.Length >1 )
             Mouth[MouthID].ID = PlayTex(  Mouth[MouthID].ID ,   Mouth[MouthID].PingPong , Mouth[MouthID].texs2D.Length );
         
         //如果是使用动画控制器的时候，动画不为空时
