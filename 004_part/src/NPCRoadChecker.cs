@@ -100,11 +100,11 @@ public class NPCRoadChecker : MonoBehaviour {
                     if (r == null)
                         continue; 
 
-                    // If the obstacle is already recorded for this lane, the whole check ends.
-                    // Later lanes keep their old state and no swipe is issued this frame.
+                    // If the obstacle is already recorded for this lane, the lane keeps its state
+                    // and the check goes on with the next lane.
                     if (roadObsInfo[i].roadObjInfo != null && roadObsInfo[i].roadObjInfo == r)
                     {
-                        return;
+                        continue;
                     }
 
                     roadObsInfo[i].roadObjInfo = (ObstacleComponent)r;
@@ -208,10 +208,10 @@ public class NPCRoadChecker : MonoBehaviour {
 
     bool isFindThisProp()
     {
-        // Range(0, 100) returns 0 to 99. With `<=`, a setting of 80 succeeds for 81 of 100 values,
-        // that is 81%, and 99 or more always succeeds.
+        // Range(0, 100) returns 0 to 99. With `<`, a setting of 80 succeeds for 80 of 100 values,
+        // 0 never and 100 always.
         int percent = UnityEngine.Random.Range(0, 100);
-        if (percent <= AIFindPropProbably)
+        if (percent < AIFindPropProbably)
         {
             return true;
         }
@@ -223,10 +223,10 @@ public class NPCRoadChecker : MonoBehaviour {
 
     bool isPassThisObs()
     {
-        // This uses the same 0 to 99 roll as the pickup check. A setting of 80 gives an 81% chance
+        // This uses the same 0 to 99 roll as the pickup check. A setting of 80 gives an 80% chance
         // to dodge.
         int percent = UnityEngine.Random.Range(0, 100);
-        if (percent <= AIHideObsProbably)
+        if (percent < AIHideObsProbably)
         {
             return true;
         }

@@ -224,6 +224,27 @@ public class BossChaseTests : GameTest
     }
 
     [Fact]
+    public void TheRivalDodgesARockInItsNewLaneWhileTheRockItDodgedIsStillAhead()
+    {
+        // The rock it swerved from stays in view in the lane beside; the rival still checks the lane it is in.
+        StartChallenge("OnClickChaseRun", "ChaseGame");
+        Healthy.instance.SetInvincible(1000);
+        NPCManager npcs = ChaseModelCtrl.getInstance().npcManager;
+        RunUntil(() => npcs.npcControl != null, 3000, "the rival");
+        NPCControl npc = npcs.npcControl;
+        npc.GetComponent<NPCRoadChecker>().AIHideObsProbably = 100;
+        Do("run 10");
+        Func<int, ObstacleComponent> rock = lane => UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Spawn/Rock"), npc.trans.position + npc.trans.forward * 9 + npc.trans.right * npc.roadWidth * (lane - npc.character.trackId), Quaternion.identity).GetComponent<ObstacleComponent>();
+        rock(0).right = true;
+        Do("run 5");
+        Assert.Equal(1, npc.character.trackId);
+        rock(1).left = true;
+        Do("run 2");
+        Assert.Contains("npcCtrl.HandleControl:Left", Log);
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void DeathInTheChaseShowsTheFailPanelWithTheRunsTimeAndLeadsBackToTheMenu()
     {
         UnityEngine.Random.InitState(1);
