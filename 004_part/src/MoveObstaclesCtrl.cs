@@ -66,7 +66,7 @@ public class MoveObstaclesCtrl : MonoBehaviour
 		if (tmpNode == null)
 			return null;
 		
-		while (count < 10) {
+		while (count < 10 && tmpNode != null) {
 			if (tmpNode.GetComponent<RoadLine> () != null)
 				return tmpNode.GetComponent<RoadLine> ().ScenesPoint.Points;
 			tmpNode = tmpNode.parent;
@@ -112,7 +112,7 @@ public class MoveObstaclesCtrl : MonoBehaviour
 
 	void LateUpdate ()
 	{
-		if (!Enabled || boat == null)
+		if (!Enabled || boat == null || target == null)
 			return;
 		// Squared distances are compared against squared thresholds, so no square root is taken
 		// each frame.

@@ -102,6 +102,14 @@ public class RunEventsTests : GameTest
         start = croc.position;
         Do("run 15");
         Assert.True(Mathf.Abs(croc.position.x - start.x) > 0.5f, "the crocodile swims across: " + start + " " + croc.position);
+        // A duck put where no road line is above it has no path: it stays where it is put.
+        Transform spot = new GameObject("Spot").transform, lone = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene1/Road_1_2").GetComponentInChildren<MoveObstaclesCtrl>(true).gameObject).transform;
+        spot.position = PlayerControl.Instance.trans.position + Vector3.forward * 20;
+        lone.gameObject.SetActive(false);
+        lone.parent = spot;
+        lone.gameObject.SetActive(true);
+        Do("run 5");
+        Assert.Equal(spot.position, lone.position);
         Assert.Empty(Errors);
     }
 
