@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using UnityEngine;
 
 /// <summary>
@@ -13,12 +14,12 @@ public class BossAction
     public float recoverTime;
     public BossAction(string action)
     {
-        // Throws if there are fewer than three fields or a field is not a number; float.Parse
-        // follows the current culture.
+        // Throws if there are fewer than three fields or a field is not a number; the decimal
+        // point is always '.', whatever the device's culture.
         string[] actionAction = action.Split('_');
         attackNum = Int32.Parse(actionAction[0]);
-        attackCD = float.Parse(actionAction[1]);
-        recoverTime = float.Parse(actionAction[2]);
+        attackCD = float.Parse(actionAction[1], CultureInfo.InvariantCulture);
+        recoverTime = float.Parse(actionAction[2], CultureInfo.InvariantCulture);
     }
 
 }
