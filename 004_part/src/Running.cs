@@ -254,9 +254,9 @@ public class Running : CharacterState
         }
         else
         {
+            leaveGroundT = 0f;
             if (!isGrounded && !character.isFly)
             {
-                leaveGroundT = 0f;
                 isGrounded = true;
                 playerCtrl.OnGround();
             }
