@@ -175,6 +175,7 @@ public class ShipsControl : MonoBehaviour
 	/// </summary>
 	public void startRide()
 	{
+		bool wasDriver = isDriver;
 		isDriver = true;
 		int playerIndex = 10;
 		if(Driver != null)
@@ -198,9 +199,9 @@ public class ShipsControl : MonoBehaviour
 			PlayerContainer.transform.parent = driverModelCtrl.playerDriverBoneTrans;//播放主角挂载在骑车的骨骼上
 			PlayerContainer.transform.localPosition = Vector3.zero;
 			
-			tempPetConPos = PetContainer.transform.localPosition;
+			if(!wasDriver)tempPetConPos = PetContainer.transform.localPosition;
 			// Lifts the pet one unit while riding; endRide restores the saved position.
-			PetContainer.transform.localPosition += Vector3.up;
+			PetContainer.transform.localPosition = tempPetConPos + Vector3.up;
 
             playerModelCtrl.startDriver();
 		}
