@@ -49,6 +49,7 @@ public class SplineRun : CharacterState {
 		shift = character.trackId;
 		this.splineCtrl = splineCtrl;
 		splineCtrl.Setup(true);
+		preSplinePosition = splineCtrl.getPointAtTime(0);
 		character.isJump = false;
 		// Starting height above the spline's first point; above 0.2 the rower counts as airborne
 		// until it settles.
@@ -165,8 +166,8 @@ public class SplineRun : CharacterState {
             splinePosition = splineCtrl.getPointAtTime(updateTime);
         }
         moveDirect = splinePosition - preSplinePosition;
-        // moveDirect uses the previous frame's point; the first frame after Reset uses whatever
-        // point was kept before.
+        // moveDirect uses the previous frame's point; the first frame after Reset uses the
+        // spline's start.
         targetRot = Quaternion.LookRotation(moveDirect);
         Vector3 d = targetRot * Vector3.forward;
 
