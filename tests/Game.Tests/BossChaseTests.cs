@@ -171,6 +171,27 @@ public class BossChaseTests : GameTest
     }
 
     [Fact]
+    public void TheTapWindowCountsEachThrownRobotOnceAndNoHeldOne()
+    {
+        // Only the thrown robot ends the slow motion; one the boss still holds is not counted.
+        StartChallenge("OnClickPKJack", "BossGame");
+        RunUntil(() => Boss.state == RobotBossCtrl.RobotBossState.WaitTap, 900, "the tap window");
+        ChildRobotCtrl held = Boss.childRobots.First(r => r != null).GetComponent<ChildRobotCtrl>();
+        held.name = "Held";
+        Do("tap Held");
+        Assert.True(held.isDie);
+        Assert.Equal(0.01f, Time.timeScale);
+        Assert.Equal(RobotBossCtrl.RobotBossState.WaitTap, Boss.state);
+
+        // Of two thrown robots, one tap (a finger down and up over two frames) counts one.
+        SteerUntil(() => Boss.state == RobotBossCtrl.RobotBossState.WaitTap && Boss.enemyNum == 2, 3000, "a window on two thrown robots", null, false);
+        Do("tap ChildRobot(Clone)");
+        Assert.Equal(1, Boss.enemyNum);
+        Assert.Equal(RobotBossCtrl.RobotBossState.WaitTap, Boss.state);
+        Assert.Empty(Errors);
+    }
+
+    [Fact]
     public void TheChaseCountsDownToTheRivalWhoDodgesAndIsWonByPassingIt()
     {
         UnityEngine.Random.InitState(5);
@@ -200,6 +221,27 @@ public class BossChaseTests : GameTest
         TurnACardBackToTheMenu();
         // A ride item picked up while the finish has hidden the HUD: PowerupManager messages the hidden panel.
         Assert.Empty(Errors.Where(e => !e.StartsWith("SendMessage UpdateSharkPanel has no receiver!")));
+    }
+
+    [Fact]
+    public void TheRivalDodgesARockInItsNewLaneWhileTheRockItDodgedIsStillAhead()
+    {
+        // The rock it swerved from stays in view in the lane beside; the rival still checks the lane it is in.
+        StartChallenge("OnClickChaseRun", "ChaseGame");
+        Healthy.instance.SetInvincible(1000);
+        NPCManager npcs = ChaseModelCtrl.getInstance().npcManager;
+        RunUntil(() => npcs.npcControl != null, 3000, "the rival");
+        NPCControl npc = npcs.npcControl;
+        npc.GetComponent<NPCRoadChecker>().AIHideObsProbably = 100;
+        Do("run 10");
+        Func<int, ObstacleComponent> rock = lane => UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Spawn/Rock"), npc.trans.position + npc.trans.forward * 9 + npc.trans.right * npc.roadWidth * (lane - npc.character.trackId), Quaternion.identity).GetComponent<ObstacleComponent>();
+        rock(0).right = true;
+        Do("run 5");
+        Assert.Equal(1, npc.character.trackId);
+        rock(1).left = true;
+        Do("run 2");
+        Assert.Contains("npcCtrl.HandleControl:Left", Log);
+        Assert.Empty(Errors);
     }
 
     [Fact]

@@ -102,6 +102,14 @@ public class RunEventsTests : GameTest
         start = croc.position;
         Do("run 15");
         Assert.True(Mathf.Abs(croc.position.x - start.x) > 0.5f, "the crocodile swims across: " + start + " " + croc.position);
+        // A duck put where no road line is above it has no path: it stays where it is put.
+        Transform spot = new GameObject("Spot").transform, lone = UnityEngine.Object.Instantiate(Resources.Load<GameObject>("Scene1/Road_1_2").GetComponentInChildren<MoveObstaclesCtrl>(true).gameObject).transform;
+        spot.position = PlayerControl.Instance.trans.position + Vector3.forward * 20;
+        lone.gameObject.SetActive(false);
+        lone.parent = spot;
+        lone.gameObject.SetActive(true);
+        Do("run 5");
+        Assert.Equal(spot.position, lone.position);
         Assert.Empty(Errors);
     }
 
@@ -267,6 +275,19 @@ public class RunEventsTests : GameTest
         Assert.InRange(Time.time - start, SkillManager.Instance.skillList[pet].duration + 0.9f, SkillManager.Instance.skillList[pet].duration + 1.2f);
         Assert.Equal(GameState.Running, Master.GameState);
         Assert.Empty(Errors);
+    }
+
+    [Fact]
+    public void ThePetsFlightEasesTheSpeedToTheFlightsMultiplier()
+    {
+        // Flying, the speed multiplier goes to the flight's 2, not to a mix of it and the water's 1.
+        Run(levels: 2, pet: 3);
+        Until(() => Log.Contains("endSkill:MAGNET"), "the road's magnet over");
+        Do("click GameRunPanel(Clone) OnClickSkill");
+        Until(() => Master.GameState == GameState.Running, "the pet's show over", 150);
+        Do("wait 3");
+        Assert.True(C.isFly);
+        Assert.InRange(PlayerControl.Instance.characterState.speedMultiplier, 1.8f, 2f);
     }
 
     [Fact]
