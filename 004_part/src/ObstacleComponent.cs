@@ -661,7 +661,7 @@ public class ObstacleComponent : MonoBehaviour
             // Moves back along the parent's backward direction, rising at upSpeed while fall speed
             // grows by gravity per second, in obstacleTrans local space.
             obstacleTrans.Translate((obstacleTrans.InverseTransformDirection(-transform.forward).normalized * triggerData.flySpeed + Vector3.up * triggerData.upSpeed + Vector3.down * triggerEndTime * triggerData.gravity) * Time.deltaTime);
-            obstacleTrans.RotateAroundLocal(Vector3.zero, 20 * Time.deltaTime);
+            obstacleTrans.RotateAroundLocal(Vector3.up, 20 * Time.deltaTime);
 
             // After 2 seconds of flight the whole obstacle is deactivated.
             if (triggerEndTime > 2)
@@ -677,7 +677,7 @@ public class ObstacleComponent : MonoBehaviour
         {
             triggerEndTime += Time.deltaTime;
             obstacleTrans.Translate((obstacleTrans.InverseTransformDirection(-transform.forward).normalized * triggerData.flySpeed + Vector3.up * triggerData.upSpeed + Vector3.down * triggerEndTime * triggerData.gravity) * Time.deltaTime);
-            obstacleTrans.RotateAroundLocal(Vector3.zero, 20 * Time.deltaTime);
+            obstacleTrans.RotateAroundLocal(Vector3.up, 20 * Time.deltaTime);
 
             if (triggerEndTime > 2)
             {
