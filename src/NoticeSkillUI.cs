@@ -11,7 +11,7 @@ public class NoticeSkillUI : MonoBehaviour {
 	private CallBack_Void_B callback;
 	private int skillId;
 	private bool needResume;
-	private bool flag = false; //是否点击确定
+	private bool confirmed = false; //是否点击确定
 	public static void Show(string message, int skillId, CallBack_Void_B callback,int depth = 0)
 	{ 
 		UIManager.instance.ShowPanel(Name, depth);
@@ -37,7 +37,7 @@ public class NoticeSkillUI : MonoBehaviour {
 		labMessage.text = message;
 		this.callback = callback;
 		this.skillId = skillId;
-		flag = false;
+		confirmed = false;
 		
 		RefreshPage();
 	}
@@ -50,13 +50,13 @@ public class NoticeSkillUI : MonoBehaviour {
 	
 	public void OnConfirm()
 	{
-		flag = true;
+		confirmed = true;
 		OnClose();
 	}
 	
 	public void Close()
 	{
-		flag = false;
+		confirmed = false;
 		OnClose();
 	}
 	
@@ -64,10 +64,10 @@ public class NoticeSkillUI : MonoBehaviour {
 	{
 		if (callback != null)
         {
-            callback(flag);
+            callback(confirmed);
         }
 		// Game state is restored only on cancel; on confirm the callback is left to decide.
-		if(needResume && !flag)
+		if(needResume && !confirmed)
 		{
 			LTUIInterface.instance.ReverseGameState();
 		}		
