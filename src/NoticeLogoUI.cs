@@ -15,7 +15,7 @@ public class NoticeLogoUI : MonoBehaviour {
 	
 	private CallBack_Void_B callback;
 	private int itemId;
-	private bool flag = false; //是否点击确定
+	private bool answered = false; //是否点击确定
 	/// <summary>
 	/// The panel is shown before ShowPage because instance is set in Awake, which runs when the
 	/// panel first activates.
@@ -36,7 +36,7 @@ public class NoticeLogoUI : MonoBehaviour {
 	{
 		this.callback = callback;
 		this.itemId = itemId;
-		flag = false;
+		answered = false;
 		
 		SpriteTxtBuy.gameObject.SetActive(!bShowOK);
 		SpriteTxtOK.gameObject.SetActive(bShowOK);
@@ -69,11 +69,11 @@ public class NoticeLogoUI : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// flag is set before OnClose so the callback fires exactly once, with true.
+	/// answered is set before OnClose so the callback fires exactly once, with true.
 	/// </summary>
 	public void OnConfirm()
 	{
-		flag = true;
+		answered = true;
         if (callback != null)
         {
             callback(true);
@@ -83,7 +83,7 @@ public class NoticeLogoUI : MonoBehaviour {
 	
 	public void Close()
 	{
-		flag = true;
+		answered = true;
         if (callback != null)
         {
             callback(false);
@@ -97,7 +97,7 @@ public class NoticeLogoUI : MonoBehaviour {
 	/// </summary>
 	public void OnClose()
 	{
-		if (!flag)
+		if (!answered)
         {
             if (callback != null)
             {
