@@ -197,13 +197,13 @@ public class NormalTask : MonoBehaviour {
 			slider.value = 1;
 			isFinished = true;
 			ItemManager.instance.AddItem(curTask.nRewardID, curTask.nRewardNum);
-			GameObject go1 = Instantiate(effect1) as GameObject;
-			mEffectPartical = go1.GetComponent<ParticleSystem>();
+			GameObject effect = Instantiate(effect1) as GameObject;
+			mEffectPartical = effect.GetComponent<ParticleSystem>();
 			mEffectPartical.startSize = effectSize2;
 			mEffectPartical.startColor = effectColor2;
 			mEffectPartical.startLifetime = effectLifeTime2;
-			go1.transform.parent = reward.transform;
-			go1.transform.localPosition = new Vector3(0,0,0);
+			effect.transform.parent = reward.transform;
+			effect.transform.localPosition = new Vector3(0,0,0);
 			scoreLabel.text = ((int)mTaskValue).ToString();
 			finishTarget.gameObject.SetActive(true);
 			// Relies on finishTarget carrying at least two TweenPosition components, the first for
@@ -255,13 +255,13 @@ public class NormalTask : MonoBehaviour {
 	public void PlayCoinTweenPos()
 	{
 		coinTweenPostion.gameObject.SetActive(true);
-		GameObject go1 = Instantiate(effect1) as GameObject;
-		mEffectPartical = go1.GetComponent<ParticleSystem>();
+		GameObject effect = Instantiate(effect1) as GameObject;
+		mEffectPartical = effect.GetComponent<ParticleSystem>();
 		mEffectPartical.startSize = effectSize3;
 		mEffectPartical.startColor = effectColor3;
 		mEffectPartical.startLifetime = effectLifeTime3;
-		go1.transform.parent = coinTweenPostion.transform;
-		go1.transform.localPosition = new Vector3(0,0,0);
+		effect.transform.parent = coinTweenPostion.transform;
+		effect.transform.localPosition = new Vector3(0,0,0);
 		coinTweenPostion.to = new Vector3(coinDestPosition.localPosition.x,coinDestPosition.localPosition.y,coinDestPosition.localPosition.z);
 		coinTweenPostion.ResetToBeginning();
 		coinTweenPostion.PlayForward();
@@ -329,13 +329,13 @@ public class NormalTask : MonoBehaviour {
 		tweenScale.ResetToBeginning();
 		tweenScale.PlayForward();
 		
-		GameObject go1 = Instantiate(effect1) as GameObject;
-		mEffectPartical = go1.GetComponent<ParticleSystem>();
+		GameObject effect = Instantiate(effect1) as GameObject;
+		mEffectPartical = effect.GetComponent<ParticleSystem>();
 		mEffectPartical.startSize = effectSize1;
 		mEffectPartical.startColor = effectColor1;
 		mEffectPartical.startLifetime = effectLifeTime1;
-		go1.transform.parent = typeSprite.transform;
-		go1.transform.localPosition = new Vector3(0,0,0);
+		effect.transform.parent = typeSprite.transform;
+		effect.transform.localPosition = new Vector3(0,0,0);
 	}
 	
 	/// <summary>
