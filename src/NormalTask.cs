@@ -208,9 +208,9 @@ public class NormalTask : MonoBehaviour {
 			finishTarget.gameObject.SetActive(true);
 			// Relies on finishTarget carrying at least two TweenPosition components, the first for
 			// entering and the second for leaving.
-			TweenPosition[] tomesArr = finishTarget.GetComponents<TweenPosition>();
-			tomesArr[0].ResetToBeginning();
-			tomesArr[0].PlayForward();
+			TweenPosition[] tweenPositions = finishTarget.GetComponents<TweenPosition>();
+			tweenPositions[0].ResetToBeginning();
+			tweenPositions[0].PlayForward();
 			AfterCoinTweenPostion();
 			LTUIInterface.instance.PlayTurnBackHeadAni();
 		}
@@ -242,9 +242,9 @@ public class NormalTask : MonoBehaviour {
 		
 		Debug.Log("---completeNumbers is:"+completeNumbers);
 		
-		TweenPosition[] tomesArr = finishTarget.GetComponents<TweenPosition>();
-		tomesArr[1].ResetToBeginning();
-		tomesArr[1].PlayForward();
+		TweenPosition[] tweenPositions = finishTarget.GetComponents<TweenPosition>();
+		tweenPositions[1].ResetToBeginning();
+		tweenPositions[1].PlayForward();
 	}
 	
 	public void AfterTargetTweenPos()
