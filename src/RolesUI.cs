@@ -124,16 +124,16 @@ public class RolesUI : MonoBehaviour {
 		// The guide step moves 0 to 1, 2 to 3 and 4 to 5 each time the screen opens; the odd steps
 		// are the ones setBtnBreathe shows hand hints for, and the buttons move them to the next
 		// even step.
-		int i = MsgSaveManager.getInt (MsgSaveTag.nRoleUIGuideStep);
-		if (0 == i)
+		int guideStep = MsgSaveManager.getInt (MsgSaveTag.nRoleUIGuideStep);
+		if (0 == guideStep)
 		{
 			MsgSaveManager.save(MsgSaveTag.nRoleUIGuideStep, 1);
 		}
-		else if (2 == i)
+		else if (2 == guideStep)
 		{
 			MsgSaveManager.save(MsgSaveTag.nRoleUIGuideStep, 3);
 		}
-		else if (4 == i)
+		else if (4 == guideStep)
 		{
 			MsgSaveManager.save(MsgSaveTag.nRoleUIGuideStep, 5);
 		}
@@ -310,18 +310,18 @@ public class RolesUI : MonoBehaviour {
 	*/
 	public void setBtnBreathe(bool state = true)
 	{
-		int i = MsgSaveManager.getInt(MsgSaveTag.nRoleUIGuideStep);
+		int guideStep = MsgSaveManager.getInt(MsgSaveTag.nRoleUIGuideStep);
 		if (null != handBtnStart) {
-			handBtnStart.SetActive(state && ((1 == i) ? true : false));
+			handBtnStart.SetActive(state && ((1 == guideStep) ? true : false));
 		}
 		if (null != handBtnUpGrade) {
-			handBtnUpGrade.SetActive(state && ((3 == i) ? true : false));
+			handBtnUpGrade.SetActive(state && ((3 == guideStep) ? true : false));
 		}
 		if (null != handBtnPet) {
-			handBtnPet.SetActive(state && ((5 == i) ? true : false));
+			handBtnPet.SetActive(state && ((5 == guideStep) ? true : false));
 		}
 		if (null != handBtnMaoXian) {
-			handBtnMaoXian.SetActive(state && ((6 == i) ? true : false));
+			handBtnMaoXian.SetActive(state && ((6 == guideStep) ? true : false));
 		}
 		if (null != btnStartGame) {
 			btnStartGame.GetComponent<TweenScale>().enabled = state;
