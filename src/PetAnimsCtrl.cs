@@ -204,7 +204,7 @@ public class PetAnimsCtrl : MonoBehaviour {
 	}
 	
 	public void DispatchEvent(){
-		GameEventDispatcher.dispatcherEvent((object)gameObject, new PetUIAnimChangeEvent(animState));
+		GameEventDispatcher.dispatcherEvent(gameObject, new PetUIAnimChangeEvent(animState));
 	}
 	
 	PetAnimState GetNextIdleState(){
