@@ -233,7 +233,7 @@ public class EvolveTipUI : MonoBehaviour
                 OnEvolve(false);
                 break;
             case EvoleType.Evolue_Normal:
-                UIManager.instance.ShowPanel(EvolveUI.name, 500);
+                UIManager.instance.ShowPanel(EvolveUI.Name, 500);
                 break;
         }
         // The panel closes right after the request starts, so async payment callbacks run on this

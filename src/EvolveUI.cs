@@ -6,7 +6,7 @@ using UnityEngine;
 public class EvolveUI : MonoBehaviour
 {
     //资源路径
-    public static string  name = "EvolvePanel";
+    public static string  Name = "EvolvePanel";
 
     /// <summary>
     /// petId and petAttribute are refreshed by both InitData and InitModel from the currently
@@ -73,7 +73,7 @@ public class EvolveUI : MonoBehaviour
     /// </summary>
     public void OnClose()
     {
-        UIManager.instance.HidePanel(EvolveUI.name);
+        UIManager.instance.HidePanel(EvolveUI.Name);
         if (UIManager.instance.GetPanel(CheckPetUI.Name) != null)
             UIManager.instance.GetPanel(CheckPetUI.Name).SendMessage("OnEnable", SendMessageOptions.DontRequireReceiver); ;
     }
