@@ -19,7 +19,6 @@ public class EggRewardItem : MonoBehaviour {
 
 	public void BindData(Item item){
         this.item = item;
-		string old = spLogo.spriteName;
 		spLogo.spriteName = item.spriteName;
 		spLogo.MakePixelPerfect();
         // Scales the sprite to 120 units tall whatever its native height; for example a 60-pixel

@@ -86,7 +86,6 @@ public class EvolveUI : MonoBehaviour
         // InitData runs first so that dealEvole reads the required count and level for the current
         // evolve step.
         InitData();
-        Item petItem = PetManager.SharedPetManager().GetPetItem(petId);
         dealEvole();
     }
 
