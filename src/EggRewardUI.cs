@@ -65,8 +65,8 @@ public class EggRewardUI : MonoBehaviour
         items = lstRewardVO;
         rlReward.SetActive(true);
         size = lstRewardVO.Count;
-        // flag lets onAnimaEvent chain the reveals and, after the last one, start the auto exchange.
-        flag = lstRewardVO.Count > 0;
+        // hasRewards lets onAnimaEvent chain the reveals and, after the last one, start the auto exchange.
+        hasRewards = lstRewardVO.Count > 0;
         // Each call creates new item objects, so the last call's ones are destroyed.
         foreach (EggRewardItem old in scripts) Destroy(old.gameObject);
         scripts.Clear();
@@ -181,9 +181,9 @@ public class EggRewardUI : MonoBehaviour
         UIManager.instance.HidePanel(OpenEggUI.Name);
 	}
 
-	private bool flag = false;
+	private bool hasRewards = false;
     public void onAnimaEvent(LTAnimation target ,bool intro , bool finish){
-		if(flag){
+		if(hasRewards){
 			if(intro && finish){
 	                // Each finished intro starts the next item, so the reveals play one after
 	                // another; after the last one the auto exchange may start.
@@ -221,18 +221,18 @@ public class EggRewardUI : MonoBehaviour
         {
             // Scans pet item IDs from 31 upward, skipping the pet being exchanged, and stops at
             // the first unowned pet with enough fragments.
-            int cid = 31+i;
-            if (cid == exchangeItemId) continue;
-            PetAttribute curPetAttributeVO = PetManager.SharedPetManager().GetPetAttribute(cid);
+            int petItemId = 31+i;
+            if (petItemId == exchangeItemId) continue;
+            PetAttribute curPetAttributeVO = PetManager.SharedPetManager().GetPetAttribute(petItemId);
             PayConfigItem curPetUpgradeVO =  PayConfigManager.getPayConfig(curPetAttributeVO.m_Config.payConfigId);
                 
 			int fragmentId = curPetUpgradeVO.buyInFragmentId;
             int requiredNum = curPetUpgradeVO.priceInFragment;
-            Item curPetItem = ItemManager.instance.GetItem(cid);
+            Item curPetItem = ItemManager.instance.GetItem(petItemId);
             Item curfragmentitem = ItemManager.instance.GetItem(fragmentId);
             if (curfragmentitem.Count >= requiredNum && curPetItem.Count <=0 )
             {
-                otherItemId = cid;
+                otherItemId = petItemId;
                 OtherFragmentId = fragmentId;
                 OtherFragmentNum = requiredNum;
                 OtherClose = true;
