@@ -14,11 +14,11 @@ public class EggRewardPack
     public List<Item> getItems()
     {
         int i;
-        int num = items.Count;
+        int count = items.Count;
         for (i = 0; i < 10; i++)
         {
-            int index1 = UnityEngine.Random.Range(0, num);
-            int index2 = UnityEngine.Random.Range(0, num);
+            int index1 = UnityEngine.Random.Range(0, count);
+            int index2 = UnityEngine.Random.Range(0, count);
             Item item1 = items[index1];
             Item item2 = items[index2];
             items[index1] = item2;
@@ -34,21 +34,21 @@ public class EggRewardPack
         // count 2, level 1.
         string[] arr = content.Split(',');
         int len = arr.Length;
-        string tempstr = "";
+        string entry = "";
         int itemId = -1;
         for (int i = 0; i < len; i++)
         {
-            tempstr = arr[i];
-            string[] parts = tempstr.Split('_');
+            entry = arr[i];
+            string[] parts = entry.Split('_');
             // 有效格式
             if (int.TryParse(parts[0], out itemId))
             {
                 // id为-1为金币，-2钻石，取到道具
                 if (itemId > 0)
                 {
-                    int num = 0;
-                    int.TryParse(parts[1], out num);
-                    Item item = ItemManager.instance.CloneItem(itemId, num);
+                    int count = 0;
+                    int.TryParse(parts[1], out count);
+                    Item item = ItemManager.instance.CloneItem(itemId, count);
 					int level =0;
 					int.TryParse(parts[2],out level);
 					item.Level =level;
