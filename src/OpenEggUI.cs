@@ -489,8 +489,7 @@ public class OpenEggUI : MonoBehaviour
         this.openEggModel.transform.localPosition = eggTr.localPosition;
         this.openEggModel.transform.localRotation = eggTr.localRotation;
         this.openEggModel.transform.localScale = eggTr.localScale;
-        Vector3 openEggCenter = this.openEggCenter;
-        TweenPosition.Begin(this.openEggModel.gameObject, 0.5f, openEggCenter).method = UITweener.Method.EaseInOut;
+        TweenPosition.Begin(this.openEggModel.gameObject, 0.5f, this.openEggCenter).method = UITweener.Method.EaseInOut;
         this.openEggBacksprite.SetActive(true);
         TweenAlpha.Begin(this.openEggBacksprite, 0.5f, 0.9f);
 
@@ -526,33 +525,33 @@ public class OpenEggUI : MonoBehaviour
             // 73 is used instead. The copy keeps the original reward count.
             if(rewardItem.itemId == 1048)
             {
-                Item temp = null;
-                Item nyItem = null;
+                Item replacement = null;
+                Item rewardCopy = null;
                 for(int i = 0; i < 5; i++)
                 {
                     if(31 + i == this.requireItemId)
                     {
-                        temp = ItemManager.instance.GetItem(1040 + i);
-                        if (temp.Count >= 3)
-                            temp = ItemManager.instance.GetItem(71 + UnityEngine.Random.Range(0, 3));
-                        nyItem = new Item();
-                        nyItem.commond = temp.commond;
-                        nyItem.description = temp.description;
-                        nyItem.itemId = temp.itemId;
-                        nyItem.name = temp.name;
-                        nyItem.price = temp.price;
-                        nyItem.quality = temp.quality;
-                        nyItem.spriteName = temp.spriteName;
-                        nyItem.tag = temp.tag;
-                        nyItem.Level = temp.Level;
-                        nyItem.Count = rewardItem.Count;
+                        replacement = ItemManager.instance.GetItem(1040 + i);
+                        if (replacement.Count >= 3)
+                            replacement = ItemManager.instance.GetItem(71 + UnityEngine.Random.Range(0, 3));
+                        rewardCopy = new Item();
+                        rewardCopy.commond = replacement.commond;
+                        rewardCopy.description = replacement.description;
+                        rewardCopy.itemId = replacement.itemId;
+                        rewardCopy.name = replacement.name;
+                        rewardCopy.price = replacement.price;
+                        rewardCopy.quality = replacement.quality;
+                        rewardCopy.spriteName = replacement.spriteName;
+                        rewardCopy.tag = replacement.tag;
+                        rewardCopy.Level = replacement.Level;
+                        rewardCopy.Count = rewardItem.Count;
 
                         break;
                     }
                 }
-                // nyItem stays null when requireItemId is outside 31 to 35, so a null entry would
+                // rewardCopy stays null when requireItemId is outside 31 to 35, so a null entry would
                 // reach the grant loop.
-                rewards.Add(nyItem);
+                rewards.Add(rewardCopy);
             }
             else
             {
@@ -597,9 +596,9 @@ public class OpenEggUI : MonoBehaviour
                 // items are left as they are.
                 for (int i = size; i < 10; i++)
                 {
-                    Item tmp = ItemManager.instance.CloneItem(fragmentId, 1);
-                    tmp.Count = 1;
-                    rewards.Insert(UnityEngine.Random.Range(0, rewards.Count), tmp);
+                    Item fragment = ItemManager.instance.CloneItem(fragmentId, 1);
+                    fragment.Count = 1;
+                    rewards.Insert(UnityEngine.Random.Range(0, rewards.Count), fragment);
                 }
             }
         }
