@@ -72,7 +72,7 @@ public class CheckPetUI : MonoBehaviour
 	public Item curPetItemVO;
 	private string[] petSpriteName = { "cw_jinhuabaidi", "cw_jinhualandi", "cw_jinhualvdi", "cw_jinhuazidi", "cw_jinhuachengdi" };
 
-    private bool showChangeFlag = false;
+    private bool startOnBoat = false;
 	//该字段用于当前离开界面时，更新界面上的宠物年龄图标
 	private int startPetAge = 0;
     private bool hasFeeded = false;
@@ -231,7 +231,7 @@ public class CheckPetUI : MonoBehaviour
 
 			// The on-boat state and age are recorded on entry so OnClickReturn can tell whether
 			// either changed while the screen was open.
-			showChangeFlag = petAttribute.m_IsOnBoat;
+			startOnBoat = petAttribute.m_IsOnBoat;
 			startPetAge = petAttribute.m_Age;
 			CallPetSprite.spriteName = petAttribute.m_IsOnBoat ? "cw_jinhua_xiuxi" : "cw_jinhua_zhaohuan";
 		}
@@ -531,7 +531,7 @@ public class CheckPetUI : MonoBehaviour
         petTalk.SetActive(false);
 		// The pet shown outside is changed only if the on-boat state differs from when the screen
 		// opened.
-		if(showChangeFlag != petAttribute.m_IsOnBoat)
+		if(startOnBoat != petAttribute.m_IsOnBoat)
 		{
 			GameEventDispatcher.dispatcherEvent(this, new ChangeShowPetEvent());
 		}
