@@ -990,11 +990,11 @@ public class AldeniaSDK : MonoBehaviour {
 
     private void OnGotActivityConfig(string data) {
         Debug.Log("OnGotActivityConfig== " + data);
-        var status = Json.Deserialize(data) as Dictionary<string, object>;
-        if (status != null && status.ContainsKey("status")) {
-            var _ = int.Parse(status["status"].ToString());
-            if (_ > 0 && status.ContainsKey("data")) {
-                var tempArray = status["data"] as List<object>;
+        var jsonData = Json.Deserialize(data) as Dictionary<string, object>;
+        if (jsonData != null && jsonData.ContainsKey("status")) {
+            var status = int.Parse(jsonData["status"].ToString());
+            if (status > 0 && jsonData.ContainsKey("data")) {
+                var tempArray = jsonData["data"] as List<object>;
                 var results = Json.Serialize(tempArray);
                 if (!string.IsNullOrEmpty(results)) {
                     if(onGotActivityConfitCallback != null) {
