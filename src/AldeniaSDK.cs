@@ -223,14 +223,14 @@ public class AldeniaSDK : MonoBehaviour {
                     InitDropTable(ref ServerData.TresureBoxDropTable3, jsonRest3);
                 }
 
-                var jsonData2 = SDKUtils.GetVal<List<object>>(dropList, "level", null);
-                if (jsonData2 != null) {
-                    InitTresureBoxNumTable(ref ServerData.TresureBoxNumTable, jsonData2);
+                var levelJsonData = SDKUtils.GetVal<List<object>>(dropList, "level", null);
+                if (levelJsonData != null) {
+                    InitTresureBoxNumTable(ref ServerData.TresureBoxNumTable, levelJsonData);
                 }
 
-                var jsonData3 = SDKUtils.GetVal<List<object>>(dropList, "items", null);
-                if (jsonData3 != null) {
-                    InitTresureBoxItemsTable(ref ServerData.TresureBoxItemTable, jsonData3);
+                var itemsJsonData = SDKUtils.GetVal<List<object>>(dropList, "items", null);
+                if (itemsJsonData != null) {
+                    InitTresureBoxItemsTable(ref ServerData.TresureBoxItemTable, itemsJsonData);
                 }
             }
 
