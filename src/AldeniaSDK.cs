@@ -481,13 +481,13 @@ public class AldeniaSDK : MonoBehaviour {
 
         for (int i = 0; i < rateJsonData.Count; i++) {
             List<object> jsonList = rateJsonData[i] as List<object>;
-            int[] rate1 = new int[jsonList.Count];
-            string jsonStrLog = rate1.Length + "";
-            for (int j = 0; j < rate1.Length; j++) {
-                rate1[j] = int.Parse(jsonList[j].ToString());
-                jsonStrLog += "_" + rate1[j];
+            int[] rates = new int[jsonList.Count];
+            string jsonStrLog = rates.Length + "";
+            for (int j = 0; j < rates.Length; j++) {
+                rates[j] = int.Parse(jsonList[j].ToString());
+                jsonStrLog += "_" + rates[j];
             }
-            dropTable[i] = rate1;
+            dropTable[i] = rates;
         }
     }
 
