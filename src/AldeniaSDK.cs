@@ -237,7 +237,7 @@ public class AldeniaSDK : MonoBehaviour {
             if (jsonData.ContainsKey("probability")) {
                 List<object> jsonRest = null;
                 jsonRest = SDKUtils.GetVal<List<object>>(jsonData, "probability", jsonRest);
-                InitLottryProbebility(ref ServerData.lotteryProperties, jsonRest);
+                InitLottryProbebility(ref ServerData.lotteryProbabilities, jsonRest);
             }
 
             if (jsonData.ContainsKey("param")) {
@@ -522,16 +522,16 @@ public class AldeniaSDK : MonoBehaviour {
         }
     }
 
-    private void InitLottryProbebility(ref float[] properties, List<object> probJsonData) {
+    private void InitLottryProbebility(ref float[] probabilities, List<object> probJsonData) {
         var count = probJsonData.Count;
-        properties = new float[count];
+        probabilities = new float[count];
         for (int i = 0; i < probJsonData.Count; i++) {
-            properties[i] = int.Parse(probJsonData[i].ToString());
+            probabilities[i] = int.Parse(probJsonData[i].ToString());
         }
     }
 
     public float[] getLotteryProbebility() {
-        return ServerData.lotteryProperties;
+        return ServerData.lotteryProbabilities;
     }
 
     public static string getJsonValue(JsonData json, string key) {

@@ -11,7 +11,7 @@ public static class ServerData
     public static int[][] TresureBoxDropTable3 = new int[0][];
     public static int[] TresureBoxNumTable = new int[0];
     public static Item[] TresureBoxItemTable = new Item[0];
-    public static float[] lotteryProperties = new float[0];
+    public static float[] lotteryProbabilities = new float[0];
     public static List<string> initAddPages = new List<string>();
     public static List<int> autoPayPropLevelIds = new List<int>();
     public static int showResurrectGiftType;
