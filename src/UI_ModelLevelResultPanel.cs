@@ -186,7 +186,6 @@ public class UI_ModelLevelResultPanel:MonoBehaviour
     /// </summary>
     void UpdateWinOrLoseSprite()
     {
-        bool isWin = message.starNumber > 0;
         winOrLoseLabel.spriteName = message.starNumber > 0 ? ConstType.WIN_SPRTENAME : ConstType.LOSE_SPRITENAME;
         // The premium button is shown only on a win; the two sizes fit the win and lose sprites.
         if (message.starNumber > 0)
