@@ -1757,8 +1757,8 @@ public class AldeniaSDK : MonoBehaviour {
     #region 竞技场接口
 
     private CallBack_Void_S onGotCompetitionDataResult;
-    public void GetCompetitionData(CallBack_Void_S data) {
-        onGotCompetitionDataResult = data;
+    public void GetCompetitionData(CallBack_Void_S callback) {
+        onGotCompetitionDataResult = callback;
         if (Application.platform == RuntimePlatform.WindowsEditor) {
             StartCoroutine(TestGetCompetitionData());
         }else if (mJavaClass != null) {
