@@ -223,21 +223,21 @@ public class AldeniaSDK : MonoBehaviour {
                     InitDropTable(ref ServerData.TresureBoxDropTable3, jsonRest3);
                 }
 
-                var jsonData2 = SDKUtils.GetVal<List<object>>(dropList, "level", null);
-                if (jsonData2 != null) {
-                    InitTresureBoxNumTable(ref ServerData.TresureBoxNumTable, jsonData2);
+                var levelJsonData = SDKUtils.GetVal<List<object>>(dropList, "level", null);
+                if (levelJsonData != null) {
+                    InitTresureBoxNumTable(ref ServerData.TresureBoxNumTable, levelJsonData);
                 }
 
-                var jsonData3 = SDKUtils.GetVal<List<object>>(dropList, "items", null);
-                if (jsonData3 != null) {
-                    InitTresureBoxItemsTable(ref ServerData.TresureBoxItemTable, jsonData3);
+                var itemsJsonData = SDKUtils.GetVal<List<object>>(dropList, "items", null);
+                if (itemsJsonData != null) {
+                    InitTresureBoxItemsTable(ref ServerData.TresureBoxItemTable, itemsJsonData);
                 }
             }
 
             if (jsonData.ContainsKey("probability")) {
                 List<object> jsonRest = null;
                 jsonRest = SDKUtils.GetVal<List<object>>(jsonData, "probability", jsonRest);
-                InitLottryProbebility(ref ServerData.lotteryProperties, jsonRest);
+                InitLottryProbebility(ref ServerData.lotteryProbabilities, jsonRest);
             }
 
             if (jsonData.ContainsKey("param")) {
@@ -481,13 +481,13 @@ public class AldeniaSDK : MonoBehaviour {
 
         for (int i = 0; i < rateJsonData.Count; i++) {
             List<object> jsonList = rateJsonData[i] as List<object>;
-            int[] rate1 = new int[jsonList.Count];
-            string jsonStrLog = rate1.Length + "";
-            for (int j = 0; j < rate1.Length; j++) {
-                rate1[j] = int.Parse(jsonList[j].ToString());
-                jsonStrLog += "_" + rate1[j];
+            int[] rates = new int[jsonList.Count];
+            string jsonStrLog = rates.Length + "";
+            for (int j = 0; j < rates.Length; j++) {
+                rates[j] = int.Parse(jsonList[j].ToString());
+                jsonStrLog += "_" + rates[j];
             }
-            dropTable[i] = rate1;
+            dropTable[i] = rates;
         }
     }
 
@@ -522,16 +522,16 @@ public class AldeniaSDK : MonoBehaviour {
         }
     }
 
-    private void InitLottryProbebility(ref float[] properties, List<object> probJsonData) {
+    private void InitLottryProbebility(ref float[] probabilities, List<object> probJsonData) {
         var count = probJsonData.Count;
-        properties = new float[count];
+        probabilities = new float[count];
         for (int i = 0; i < probJsonData.Count; i++) {
-            properties[i] = int.Parse(probJsonData[i].ToString());
+            probabilities[i] = int.Parse(probJsonData[i].ToString());
         }
     }
 
     public float[] getLotteryProbebility() {
-        return ServerData.lotteryProperties;
+        return ServerData.lotteryProbabilities;
     }
 
     public static string getJsonValue(JsonData json, string key) {
@@ -990,11 +990,11 @@ public class AldeniaSDK : MonoBehaviour {
 
     private void OnGotActivityConfig(string data) {
         Debug.Log("OnGotActivityConfig== " + data);
-        var status = Json.Deserialize(data) as Dictionary<string, object>;
-        if (status != null && status.ContainsKey("status")) {
-            var _ = int.Parse(status["status"].ToString());
-            if (_ > 0 && status.ContainsKey("data")) {
-                var tempArray = status["data"] as List<object>;
+        var jsonData = Json.Deserialize(data) as Dictionary<string, object>;
+        if (jsonData != null && jsonData.ContainsKey("status")) {
+            var status = int.Parse(jsonData["status"].ToString());
+            if (status > 0 && jsonData.ContainsKey("data")) {
+                var tempArray = jsonData["data"] as List<object>;
                 var results = Json.Serialize(tempArray);
                 if (!string.IsNullOrEmpty(results)) {
                     if(onGotActivityConfitCallback != null) {
@@ -1757,8 +1757,8 @@ public class AldeniaSDK : MonoBehaviour {
     #region 竞技场接口
 
     private CallBack_Void_S onGotCompetitionDataResult;
-    public void GetCompetitionData(CallBack_Void_S data) {
-        onGotCompetitionDataResult = data;
+    public void GetCompetitionData(CallBack_Void_S callback) {
+        onGotCompetitionDataResult = callback;
         if (Application.platform == RuntimePlatform.WindowsEditor) {
             StartCoroutine(TestGetCompetitionData());
         }else if (mJavaClass != null) {
