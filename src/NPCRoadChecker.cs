@@ -90,24 +90,24 @@ public class NPCRoadChecker : MonoBehaviour {
             {
                 if (hitInfo.collider.gameObject.GetComponent<ObstacleComponent>() != null || hitInfo.collider.gameObject.transform.parent.GetComponent<ObstacleComponent>() != null)
                 {
-                    ObstacleComponent r = null;
+                    ObstacleComponent obstacle = null;
                     if (hitInfo.collider.gameObject.GetComponent<ObstacleComponent>() != null)
-                        r = hitInfo.collider.gameObject.GetComponent<ObstacleComponent>();
+                        obstacle = hitInfo.collider.gameObject.GetComponent<ObstacleComponent>();
                     else
                         if (hitInfo.collider.gameObject.transform.parent.GetComponent<ObstacleComponent>() != null)
-                            r = hitInfo.collider.gameObject.transform.parent.GetComponent<ObstacleComponent>();
+                            obstacle = hitInfo.collider.gameObject.transform.parent.GetComponent<ObstacleComponent>();
 
-                    if (r == null)
+                    if (obstacle == null)
                         continue; 
 
                     // If the obstacle is already recorded for this lane, the lane keeps its state
                     // and the check goes on with the next lane.
-                    if (roadObsInfo[i].roadObjInfo != null && roadObsInfo[i].roadObjInfo == r)
+                    if (roadObsInfo[i].roadObjInfo != null && roadObsInfo[i].roadObjInfo == obstacle)
                     {
                         continue;
                     }
 
-                    roadObsInfo[i].roadObjInfo = (ObstacleComponent)r;
+                    roadObsInfo[i].roadObjInfo = obstacle;
                     if (roadObsInfo[i].roadObjInfo.GetAIType() == AIType.普通)
                     {
                         roadObsInfo[i].dir = (SwipeDir)roadObsInfo[i].roadObjInfo.GetMoveDir();
@@ -148,7 +148,7 @@ public class NPCRoadChecker : MonoBehaviour {
         {
             if (isFindThisProp())
             {
-                CheckObstacleInfo _info=null;
+                CheckObstacleInfo propLane=null;
 
                 // The lowest-index lane holding a pickup is chosen, so the leftmost wins when
                 // there are several.
@@ -156,14 +156,14 @@ public class NPCRoadChecker : MonoBehaviour {
                 {
                     if (roadObsInfo[i].roadObjInfo != null && roadObsInfo[i].roadObjInfo.GetAIType() == AIType.道具)
                     {
-                        _info = roadObsInfo[i];
+                        propLane = roadObsInfo[i];
                         break;
                     }
                 }
 
-                if (_info != null)
+                if (propLane != null)
                 {
-                    targetPath = _info.trackId;
+                    targetPath = propLane.trackId;
                     getNextPath();
                 }
             }
