@@ -60,13 +60,13 @@ public class ObjectSpawn : MonoBehaviour {
 	public void GetObjectTransform(){
 		// Saves every child's transform into the three arrays and then deletes the children; with
 		// no children the stored arrays are left untouched.
-		int lenth = transform.childCount;
-		if(lenth == 0)
+		int count = transform.childCount;
+		if(count == 0)
 			return;
-		objPosition = new Vector3[lenth];
-		objRotation = new Quaternion[lenth];
-		objScale = new Vector3[lenth];
-		for(int i=0;i<lenth;i++){
+		objPosition = new Vector3[count];
+		objRotation = new Quaternion[count];
+		objScale = new Vector3[count];
+		for(int i=0;i<count;i++){
 			objPosition[i] = transform.GetChild(i).localPosition;
 			objRotation[i] = transform.GetChild(i).localRotation;
 			objScale[i] = transform.GetChild(i).localScale;
