@@ -152,14 +152,11 @@ public class ObstacleComponent : MonoBehaviour
             float timeCost = (Vector3.Dot(target - startPos, (new Vector3(target.x, 0, target.z) - new Vector3(startPos.x, 0, startPos.z)).normalized)) / speed;
             if (timeCost > 0.3f)
             {
-                float betweenTime = timeCost;
-                float halfTime = betweenTime;
                 float height = target.y - startPos.y;
 
                 // Vertical launch speed that reaches the target height at timeCost: with gravity
                 // 15, time 2 and height 0, speedY = 15*2*0.5 + 0 = 15.
-                float speedY = gravity * halfTime * 0.5f + height / halfTime;
-                return speedY;
+                return gravity * timeCost * 0.5f + height / timeCost;
             }
         }
         return 0;
@@ -720,14 +717,14 @@ public class ObstacleComponent : MonoBehaviour
         //获得随机方向
         if (moveCount > 0)
         {
-            int rad = Random.Range(0, moveCount);
+            int pick = Random.Range(0, moveCount);
             for (int i = 0; i < moveDirs.Length; i++)
             {
                 if (moveDirs[i])
                 {
-                    if (rad == 0)
+                    if (pick == 0)
                         return i;
-                    rad--;
+                    pick--;
                 }
             }
         }
