@@ -132,11 +132,11 @@ public class ObstacleManager : MonoBehaviour
         if (gameRun == null)
             gameRun = UIManager.instance.GetPanel("GameRunPanel").GetComponent<GameRunUI>();
 
-        MoveObstaclesCtrl _mocr = obstacle.GetComponent<MoveObstaclesCtrl>();
+        MoveObstaclesCtrl mover = obstacle.GetComponent<MoveObstaclesCtrl>();
         // Moving obstacles show smoke at their child's position rather than at the root transform.
-        if (_mocr != null)
+        if (mover != null)
         {
-            gameRun.ShowBrokenSmoke(_mocr.child.position);
+            gameRun.ShowBrokenSmoke(mover.child.position);
         }
         else
         {
