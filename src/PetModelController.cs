@@ -305,22 +305,22 @@ public class PetModelController : MonoBehaviour {
         aniControl.changeRunAni(1);
     }
 
-    private float tempT = 0;
+    private float changeRunAniTimer = 0;
 
 	void  Update () 
     {
         if (charactorCtrl == null) return;
         aniControl.onSpeedChange(Mathf.FloorToInt(charactorCtrl.currentSpeed));
         
-        tempT += Time.deltaTime;
+        changeRunAniTimer += Time.deltaTime;
 
-        if(tempT >= changeRunAniTime)
+        if(changeRunAniTimer >= changeRunAniTime)
         {
-            tempT = 0f;
+            changeRunAniTimer = 0f;
 
-            int _p = UnityEngine.Random.Range(0, 100);
+            int roll = UnityEngine.Random.Range(0, 100);
 
-            if (_p <= changeRunAniProb)
+            if (roll <= changeRunAniProb)
             {
                 int index = UnityEngine.Random.Range(1, 3);
                 aniControl.changeRunAni(index);
