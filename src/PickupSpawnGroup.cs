@@ -228,8 +228,8 @@ public class PickupSpawnGroup : MonoBehaviour
         position = new Vector3[count];
         for (int i = 0; i < count; i++)
         {
-            Transform children = transform.GetChild(i);
-            position[i] = children.localPosition;
+            Transform child = transform.GetChild(i);
+            position[i] = child.localPosition;
         }
 
         while (transform.childCount > 0)
@@ -254,8 +254,8 @@ public class PickupSpawnGroup : MonoBehaviour
         position = new Vector3[count];
         for (int i = 0; i < count; i++)
         {
-            Transform children = transform.GetChild(i);
-            position[i] = children.localPosition;
+            Transform child = transform.GetChild(i);
+            position[i] = child.localPosition;
         }
 
         while (transform.childCount > 0)
