@@ -80,9 +80,9 @@ public class PlayerControl : CharacterControl
 		}
 	}
 
-  	private void IfDeath(bool enabled)
+  	private void IfDeath(bool isDead)
 	{
-		if (enabled)
+		if (isDead)
 		{
             LTUIInterface.instance.PauseBossAnimation();
 			DieTime += Time.deltaTime;
@@ -125,11 +125,11 @@ public class PlayerControl : CharacterControl
 
     public void AddPlayCount()
     {
-        int vaule = MsgSaveManager.getInt(MsgSaveTag.TODAY_TIMES);
+        int todayTimes = MsgSaveManager.getInt(MsgSaveTag.TODAY_TIMES);
         // The daily play count stops at 10.
-        if (vaule < 10)
+        if (todayTimes < 10)
         {
-            MsgSaveManager.save(MsgSaveTag.TODAY_TIMES, vaule+1);
+            MsgSaveManager.save(MsgSaveTag.TODAY_TIMES, todayTimes+1);
         }
     }
 
