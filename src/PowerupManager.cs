@@ -157,8 +157,7 @@ public class PowerupManager : MonoBehaviour
     }
     public GameObject CreateBubbleShield()
     {
-        GameObject shield = Instantiate(BubbleShield) as GameObject;
-        return shield;
+        return Instantiate(BubbleShield) as GameObject;
     }
 	#endregion
 
@@ -178,14 +177,14 @@ public class PowerupManager : MonoBehaviour
         switch(curPowerUpType)
         { 
             case PowerUpItemType.Dolphin:
-                if(powerUpItemNum == 3)
+                if(powerUpItemNum == RideDolphinNeedPropNum)
                 {
                     RideDolphin();
                     powerUpItemNum = 0;
                 }
                 break;
             case PowerUpItemType.Shark:
-                if (powerUpItemNum == 3)
+                if (powerUpItemNum == RideSharkNeedPropNum)
                 {
                     RideShark();
                     powerUpItemNum = 0;
@@ -304,15 +303,15 @@ public class PowerupManager : MonoBehaviour
     /// </summary>
     public float MagnetDurationPercent()
     {
-        return ((float)magnetEndTime / (float)MagnetMaxTimeWithAdd);
+        return (magnetEndTime / MagnetMaxTimeWithAdd);
     }
     public float ShieldDurationPercent()
     {
-        return ((float)shieldEndTime / (float)ShieldMaxTimeWithAdd);
+        return (shieldEndTime / ShieldMaxTimeWithAdd);
     }
     public float RideSharkDurationPercent()
     {
-        return ((float)rideSharkEndTime / (float)RideSharkMaxTimeWithAdd);
+        return (rideSharkEndTime / RideSharkMaxTimeWithAdd);
     }
     #endregion
 }
