@@ -19,7 +19,7 @@ public class RainbowManger : MonoBehaviour
     private float showTime = 0;
 
     private float alpha = 0;
-    private bool Tempshow = false;
+    private bool sceneSwitched = false;
     private bool showFlash = false;
     private bool openSpc = false;
 
@@ -50,7 +50,7 @@ public class RainbowManger : MonoBehaviour
         RainbowRoadID = rainbowId;
         alpha = 0;
         openSpc = true;
-        Tempshow = false;
+        sceneSwitched = false;
         // The scene switch happens inside the flash once alpha reaches 1, so the white hides it.
         StartCoroutine("ShowWhiteFlash");
     }
@@ -62,7 +62,7 @@ public class RainbowManger : MonoBehaviour
             alpha = 0;
             openSpc = false;
             showTime = 0;
-            Tempshow = false;
+            sceneSwitched = false;
             // Gives 5 s of invincibility after leaving the route.
             PlayerControl.Instance.character.healthy.SetInvincible(5);
             GroundManager.instance.groundType = GroundType.Normal;
@@ -101,10 +101,10 @@ public class RainbowManger : MonoBehaviour
                 else
                 {
                     alpha = 1;
-                    if (!Tempshow)
+                    if (!sceneSwitched)
                     {
                         GameControl.instance.groundManger.SceneSpc(openSpc);
-                        Tempshow = true;
+                        sceneSwitched = true;
                     }
                 }
             }
@@ -157,8 +157,6 @@ public class RainbowManger : MonoBehaviour
         int unitId = int.Parse(itemString[0]);
         int index = int.Parse(itemString[1]);
 
-        MapConfig mapConfig = new MapConfig(MapType.Normal, sceneID, unitId, index, 0);
-
-        return mapConfig;
+        return new MapConfig(MapType.Normal, sceneID, unitId, index, 0);
     }
 }
