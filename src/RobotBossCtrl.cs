@@ -453,11 +453,11 @@ public class RobotBossCtrl : MonoBehaviour
         if (Input.touchCount > 0 || Input.GetMouseButtonDown(0))
         {
             tapPos = Input.mousePosition;
-            RaycastHit hit1;
-            Ray ray1 = Camera.main.ScreenPointToRay(tapPos);
-            if (Physics.Raycast(ray1, out hit1, 100, layerMask))
+            RaycastHit hit;
+            Ray ray = Camera.main.ScreenPointToRay(tapPos);
+            if (Physics.Raycast(ray, out hit, 100, layerMask))
             {
-                ChildRobotCtrl childCtrl = hit1.collider.GetComponent<ChildRobotCtrl>();
+                ChildRobotCtrl childCtrl = hit.collider.GetComponent<ChildRobotCtrl>();
                 if (childCtrl != null && !childCtrl.isDie)
                 {
                     childCtrl.Die();
@@ -491,11 +491,11 @@ public class RobotBossCtrl : MonoBehaviour
         if (Input.touchCount > 0 || Input.GetMouseButtonDown(0))
         {
             tapPos = Input.mousePosition;
-            RaycastHit hit1;
-            Ray ray1 = Camera.main.ScreenPointToRay(tapPos);
-            if (Physics.Raycast(ray1, out hit1, 100, layerMask))
+            RaycastHit hit;
+            Ray ray = Camera.main.ScreenPointToRay(tapPos);
+            if (Physics.Raycast(ray, out hit, 100, layerMask))
             {
-                if (hit1.collider.gameObject == gameObject)
+                if (hit.collider.gameObject == gameObject)
                 {
                     GetHurt();
 
