@@ -77,10 +77,10 @@ public class RowingUIGameInterface: UIInterface
 			if (PlayerModelTransform!=null)
 			{
 				GameObject PlayerModel = PlayerModelTransform.gameObject;
-				AnimatorControl _animController = PlayerModel.GetComponentInChildren<AnimatorControl>();
+				AnimatorControl animControl = PlayerModel.GetComponentInChildren<AnimatorControl>();
 				// PlayerModel now refers to the object holding AnimatorControl, so the message
 				// goes to that object.
-				PlayerModel = _animController.gameObject;
+				PlayerModel = animControl.gameObject;
 				if (PlayerModel.activeInHierarchy)
 				{
 					// Sends animation index 3, the head-turn; no error is raised if there is no
