@@ -13,8 +13,7 @@ public class RowingUIInterfaceImpl : RowingUIInterface
 	public int GetCoinNum()
 	{	
 		Debug.Log("RowingUIInterfaceImpl->GetCoinNum");
-		// Narrows the item count to int, so counts beyond int range would wrap.
-		return (int)(ItemManager.instance.GetItem(ItemID.COIN).Count);
+		return ItemManager.instance.GetItem(ItemID.COIN).Count;
 	}
 	
 	public void PayBuyStoreGoods(Item goodsID)
