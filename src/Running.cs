@@ -280,7 +280,7 @@ public class Running : CharacterState
         middlePoint = p0 + d * Vector3.Dot(p - p0, d);
         // The lane point lies trackId road widths to the side of the centre, perpendicular to the
         // travel direction; trackId -1, 0 and 1 give left, middle and right.
-        shiftPoint = middlePoint + Vector3.Cross(Vector3.up, d).normalized * (float)character.trackId * playerCtrl.roadWidth;
+        shiftPoint = middlePoint + Vector3.Cross(Vector3.up, d).normalized * character.trackId * playerCtrl.roadWidth;
         Vector3 diff = new Vector3(shiftPoint.x-Self.position.x,0,shiftPoint.z-Self.position.z);
         // shiftCurve is sampled by the squared distance left divided by the squared road width, so
         // it scales the slide speed by how far off the lane the rower is.
@@ -363,20 +363,16 @@ public class Running : CharacterState
 		// Flight time = distance toward the target along the horizontal direction divided by
 		// speed, e.g. 20 units at speed 10 gives 2 s.
 		float time = Vector3.Dot(target - Self.position,(new Vector3(target.x,0,target.z)-new Vector3(Self.position.x,0,Self.position.z)).normalized)/speed;
-		float g = gravity;
 		float yOffset = target.y - transform.position.y;
 		// Vertical launch speed so the arc lands at the target height: g*t/2 + dy/t; with g = 10,
 		// t = 2, dy = 0 this gives 10.
-		float yspeed = g*time*0.5f + yOffset/time;
-		speedY = yspeed;
+		speedY = gravity*time*0.5f + yOffset/time;
 		Debug.Log("SpeedY:" + speedY);
 		moveDir.y += speedY;
 		
 		character.isJump = true;
 		character.isShot = false;
 		character.isBounce = true;
-        float dx = target.x - groundTrackInfo.start.x;
-        float dz = target.z - groundTrackInfo.start.z;
 		ResetTrackID(target);
 		playerCtrl.OnBounceJump();
 	}
