@@ -3,14 +3,14 @@ using System.Collections;
 
 public class Scroll : MonoBehaviour
 {
-    private Vector2 mouse;
+    private Vector2 touchStart;
     private float angleValue = 0.7f;
     private float length = 15;
     private bool touchActive;
     private int touchCount;
     private Touch touch;
-    private float point;
-    private Vector2 v;
+    private float upDot;
+    private Vector2 touchPos;
     /// <summary>
     /// Returns 1 for left, -1 for right, -2 for down, 2 for up, or 0; only one swipe is reported
     /// per touch until all fingers lift.
@@ -21,7 +21,7 @@ public class Scroll : MonoBehaviour
         if (touchCount == 0)
         {
             // Lifting all fingers rearms detection and clears the start point.
-            mouse = Vector2.zero;
+            touchStart = Vector2.zero;
             touchActive = true;
             return 0;
         }
@@ -31,37 +31,37 @@ public class Scroll : MonoBehaviour
             {
                 touch = Input.GetTouch(0);
                 // A zero start point means this frame records where the touch began.
-                if (mouse != Vector2.zero)
+                if (touchStart != Vector2.zero)
                 {
-                    v = touch.position;
+                    touchPos = touch.position;
                     // Cosine of the angle between the drag and up; magnitudes under 0.7 count as
                     // horizontal.
-                    point = Vector2.Dot(Vector3.up, (v - mouse).normalized);
-                    if (point > -angleValue && point < angleValue)
+                    upDot = Vector2.Dot(Vector3.up, (touchPos - touchStart).normalized);
+                    if (upDot > -angleValue && upDot < angleValue)
                     {
                         // A drag has to cover at least length pixels before it counts.
-                        if (mouse.x - v.x >= length)
+                        if (touchStart.x - touchPos.x >= length)
                         {
                             touchActive = false;
                             return 1;
                         }
-                        if (v.x - mouse.x >= length)
+                        if (touchPos.x - touchStart.x >= length)
                         {
                             touchActive = false;
                             return -1;
                         }
                     }
-                    else if (point <= -angleValue)
+                    else if (upDot <= -angleValue)
                     {
-                        if (mouse.y - v.y >= length)
+                        if (touchStart.y - touchPos.y >= length)
                         {
                             touchActive = false;
                             return -2;
                         }
                     }
-                    else if (point > angleValue)
+                    else if (upDot > angleValue)
                     {
-                        if (v.y - mouse.y >= length)
+                        if (touchPos.y - touchStart.y >= length)
                         {
                             touchActive = false;
                             return 2;
@@ -70,7 +70,7 @@ public class Scroll : MonoBehaviour
                 }
                 else
                 {
-                    mouse = touch.position;
+                    touchStart = touch.position;
                 }
             }
             return 0;
@@ -81,7 +81,7 @@ public class Scroll : MonoBehaviour
     {
         touchActive = false;
         yield return new WaitForSeconds(.2f);
-        mouse = touch.position;
+        touchStart = touch.position;
         touchActive = true;
     }
 }
