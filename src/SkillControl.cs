@@ -357,9 +357,9 @@ public class SkillControl : MonoBehaviour {
     }
 
     public void CleanObstacle() {
-        GameObject o = Instantiate(CleanObstaclePrefab) as GameObject;
-        o.transform.position = trans.position;
-        o.transform.rotation = trans.rotation;
+        GameObject cleanEffect = Instantiate(CleanObstaclePrefab) as GameObject;
+        cleanEffect.transform.position = trans.position;
+        cleanEffect.transform.rotation = trans.rotation;
 		endSkill (SkillType.CLEANOBSTACLE);
     }
 
