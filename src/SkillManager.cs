@@ -37,10 +37,9 @@ public class Skill
 	{
 		get{
 			int curLvl = SkillItem.Level;
-			string lvlAdd = durationLvlAdd;
 			// The level picks an entry from the comma list, so level 1 uses the first entry and a
 			// level above the entry count throws; with "2,3,5,6" level 3 adds 5 seconds.
-			string add = lvlAdd.Split(',')[curLvl - 1];
+			string add = durationLvlAdd.Split(',')[curLvl - 1];
 			// An entry with a percent sign scales the base instead of adding to it: "20%" on a
 			// base of 10 gives 12. The check is "> 0", so a sign in the first position falls
 			// through to the plain add and fails to parse.
@@ -62,8 +61,7 @@ public class Skill
 		// throwing.
 		try
 		{
-			string cdValue = cdTimeLvlAdd;
-			string add = cdValue.Split(',')[level-1];
+			string add = cdTimeLvlAdd.Split(',')[level-1];
 			if(add.IndexOf("%") > 0)
 				return cdTime * (1 + float.Parse(add.Substring(0,add.IndexOf("%"))) * 0.01f);
 			return cdTime + float.Parse(add);
@@ -173,7 +171,7 @@ public class SkillManager : MonoBehaviour
 				skillControl.UseMagnet(duration, SkillLauncher.PLAYER);
 				break;
 			case PropType.PROTECT:
-				skillControl.EquipShield((float)duration);
+				skillControl.EquipShield(duration);
 				break;
 			case PropType.RIDE_DRIVER :
 				 skillControl.StartRideDriver(duration);
