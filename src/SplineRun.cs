@@ -54,7 +54,6 @@ public class SplineRun : CharacterState {
 		// Starting height above the spline's first point; above 0.2 the rower counts as airborne
 		// until it settles.
 		height = playerTransform.position.y - splineCtrl.getPointAtTime (0).y;
-		float realForce = playerCtrl.currentSpeed;
 
 		if (height > 0.2f) {
 				
@@ -173,7 +172,7 @@ public class SplineRun : CharacterState {
 
 
         // Lane offset eases toward trackId instead of snapping.
-        shift = Mathf.Lerp(shift, (float)character.trackId, Time.deltaTime * 6f);
+        shift = Mathf.Lerp(shift, character.trackId, Time.deltaTime * 6f);
 
         shiftPoint = splinePosition + Vector3.Cross(Vector3.up, d).normalized * shift * playerCtrl.roadWidth;
         Debug.DrawLine(splinePosition, shiftPoint);
