@@ -84,7 +84,7 @@ public class TapAttack : MonoBehaviour {
             // Moves away along the enemy's back, with a lift that gravity overtakes. With upSpeed
             // 0.4 and gravity 1, the vertical term turns downward after 0.4 s.
             child.Translate ((child.InverseTransformDirection (-transform.forward).normalized + Vector3.up*upSpeed + Vector3.down * flyTime *gravity) * Time.deltaTime * flySpeed);
-			child.RotateAroundLocal(Vector3.zero,(float)(20 * Time.deltaTime));
+			child.RotateAroundLocal(Vector3.zero,20 * Time.deltaTime);
 
 			// Knock-away motion stops after 2 s; flyTime stays above 0, so the same enemy cannot
 			// score twice.
