@@ -42,11 +42,11 @@ public class RowingBoatControl : MonoBehaviour
     }
 
     /// <summary>
-    /// Going over a fall sets the boat's speed to speed times its run speed; leaving it sets the run speed again. The
-    /// running state then eases the speed back toward the run speed.
+    /// Going over a fall sets the boat's speed to speedFactor times its run speed; leaving it sets the run speed again.
+    /// The running state then eases the speed back toward the run speed.
     /// </summary>
-    public void StartFalloff(bool isFalloff, float speed)
+    public void StartFalloff(bool isFalloff, float speedFactor)
     {
-        playerCtrl.characterState.speed = isFalloff ? playerCtrl.currentSpeed * speed : playerCtrl.currentSpeed;
+        playerCtrl.characterState.speed = isFalloff ? playerCtrl.currentSpeed * speedFactor : playerCtrl.currentSpeed;
     }
 }
