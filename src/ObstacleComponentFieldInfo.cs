@@ -44,18 +44,18 @@ public class ObstacleComponentFieldInfo
     public bool right;
     public AIType aiType;
 
-    public static ObstacleComponentFieldInfo CreateObstacleComponentInfo(ObstacleComponent c)
+    public static ObstacleComponentFieldInfo CreateObstacleComponentInfo(ObstacleComponent obstacle)
     {
         ObstacleComponentFieldInfo info = new ObstacleComponentFieldInfo();
-        info.obstacleID = c.obstacleID;
-        info.localPosition = c.transform.localPosition;
-        info.localRotation = c.transform.localRotation;
-        info.localScale = c.transform.localScale;
-        info.random = c.random;
-        info.randomRate = c.randomRate;
-        if (c.type == ObstacleType.两点移动)
+        info.obstacleID = obstacle.obstacleID;
+        info.localPosition = obstacle.transform.localPosition;
+        info.localRotation = obstacle.transform.localRotation;
+        info.localScale = obstacle.transform.localScale;
+        info.random = obstacle.random;
+        info.randomRate = obstacle.randomRate;
+        if (obstacle.type == ObstacleType.两点移动)
         {
-            MoveObstacleAttribute move = c.moveObstacleAttribute;
+            MoveObstacleAttribute move = obstacle.moveObstacleAttribute;
             info.moveStart = move.pointA;
             info.moveEnd = move.pointB;
             info.PointB = move.PointB;
@@ -64,16 +64,16 @@ public class ObstacleComponentFieldInfo
             info.activeDistance = move.ActiveDistance;
             info.isLoop = move.isLoop;
         }
-        else if (c.type == ObstacleType.曲线移动)
+        else if (obstacle.type == ObstacleType.曲线移动)
         {
-            SplineObstacleAttribute spline = c.splineObstacleAttribute;
+            SplineObstacleAttribute spline = obstacle.splineObstacleAttribute;
             info.splinePoints = spline.points;
             info.moveSpeed = spline.speed;
             info.rotationSmooth = spline.RoationSmooth;
             info.activeDistance = spline.ActiveDistance;
             info.isLoop = spline.isLoop;
         }
-        TriggerResultData data = c.triggerData;
+        TriggerResultData data = obstacle.triggerData;
         if (data.bounceTarget != null)
             info.bounceTarget = data.bounceTarget.localPosition;
         if (data.bounceStart != null)
@@ -82,11 +82,11 @@ public class ObstacleComponentFieldInfo
         info.upSpeed = data.upSpeed;
         info.gravity = data.gravity;
         info.accTime = data.accTime;
-        info.up = c.up;
-        info.down = c.down;
-        info.left = c.left;
-        info.right = c.right;
-        info.aiType = c.aiType;
+        info.up = obstacle.up;
+        info.down = obstacle.down;
+        info.left = obstacle.left;
+        info.right = obstacle.right;
+        info.aiType = obstacle.aiType;
         return info;
     }
 }
