@@ -53,6 +53,7 @@ public class PlayerActionInput : MonoBehaviour
 					SkillManager.Instance.canUseSkill = true;
 					break;
 				case PlayerAction.TestPet:
+					int testPet = GameDataManager.getVali(G_DataType.BOSS_TEST_TRAINING_2, false);
                     // Offers the pet trial only when the character is not grown up and
                     // BOSS_TEST_TRAINING_2 is zero or below.
                     if (!PlayerControl.Instance.character.isGrowUp && GameDataManager.getVali(G_DataType.BOSS_TEST_TRAINING_2, false) <= 0)
