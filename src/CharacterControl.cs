@@ -327,33 +327,33 @@ public class CharacterControl : MonoBehaviour {
             return SwipeDir.None;
         }
 
-        // Direction uses the raw screen delta. Because num1 starts at 0 and later checks need a
+        // Direction uses the raw screen delta. Because bestDot starts at 0 and later checks need a
         // strictly larger dot, a perfectly diagonal swipe keeps Up or Down over Left or Right.
         Vector3 diff = swipe.end - swipe.start;
         SwipeDir dir = SwipeDir.None;
-        float num1 = 0;
-        float num2 = Vector3.Dot(diff, Vector3.up);
+        float bestDot = 0;
+        float dot = Vector3.Dot(diff, Vector3.up);
 
-        if (num2 > num1) {
-            num1 = num2;
+        if (dot > bestDot) {
+            bestDot = dot;
             dir = SwipeDir.Up;
         }
 
-        num2 = Vector3.Dot(diff, Vector3.down);
-        if (num2 > num1) {
-            num1 = num2;
+        dot = Vector3.Dot(diff, Vector3.down);
+        if (dot > bestDot) {
+            bestDot = dot;
             dir = SwipeDir.Down;
         }
 
-        num2 = Vector3.Dot(diff, Vector3.left);
-        if (num2 > num1) {
-            num1 = num2;
+        dot = Vector3.Dot(diff, Vector3.left);
+        if (dot > bestDot) {
+            bestDot = dot;
             dir = SwipeDir.Left;
         }
 
-        num2 = Vector3.Dot(diff, Vector3.right);
-        if (num2 > num1) {
-            num1 = num2;
+        dot = Vector3.Dot(diff, Vector3.right);
+        if (dot > bestDot) {
+            bestDot = dot;
             dir = SwipeDir.Right;
         }
 
