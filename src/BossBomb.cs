@@ -23,7 +23,7 @@ public class BossBomb : MonoBehaviour {
         for (int i = 0; i < ks.Length; i++)
         {
             // Keys at t = 0, 0.25, 0.5, 0.75, 1 with values 0, 0.5, 0, -0.5, 0.
-            ks[i] = new Keyframe((float)i * 0.25f, Mathf.Sin(Mathf.PI * 0.5f * i) * 0.5f);
+            ks[i] = new Keyframe(i * 0.25f, Mathf.Sin(Mathf.PI * 0.5f * i) * 0.5f);
         }
 
         WaterClip = new AnimationCurve(ks);

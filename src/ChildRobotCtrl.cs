@@ -86,7 +86,7 @@ public class ChildRobotCtrl : MonoBehaviour {
     }
     tempPosition = tr.position;
     // With roadWidth 2 and trackID -1, the robot heads for a point 2 units to the boss's left.
-    bornPosition = robotBossCtrl.transform.position + robotBossCtrl.transform.right.normalized * PlayerControl.Instance.roadWidth * (float)this.trackID;
+    bornPosition = robotBossCtrl.transform.position + robotBossCtrl.transform.right.normalized * PlayerControl.Instance.roadWidth * this.trackID;
     posY = GroundManager.instance.curGround.StartPoint.position.y;
     isMove = true;
     upTime = 0f;
