@@ -16,10 +16,10 @@ public class BossAction
     {
         // Throws if there are fewer than three fields or a field is not a number; the decimal
         // point is always '.', whatever the device's culture.
-        string[] actionAction = action.Split('_');
-        attackNum = Int32.Parse(actionAction[0]);
-        attackCD = float.Parse(actionAction[1], CultureInfo.InvariantCulture);
-        recoverTime = float.Parse(actionAction[2], CultureInfo.InvariantCulture);
+        string[] fields = action.Split('_');
+        attackNum = Int32.Parse(fields[0]);
+        attackCD = float.Parse(fields[1], CultureInfo.InvariantCulture);
+        recoverTime = float.Parse(fields[2], CultureInfo.InvariantCulture);
     }
 
 }
