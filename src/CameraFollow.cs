@@ -179,8 +179,8 @@ public class CameraFollow : MonoBehaviour {
 
     IEnumerator SmoothToPosition(Quaternion rot)
     {
-        var endtime = Time.time;
-        while (Time.time < endtime + 3)
+        var startTime = Time.time;
+        while (Time.time < startTime + 3)
         {
             tr.rotation = Quaternion.RotateTowards(tr.rotation, rot, 1);
             yield return 1;
