@@ -121,8 +121,8 @@ public class CharacterEventReceiver : MonoBehaviour
 
     public void OnCharacterBounce(object obj, GameEvent evt)
     {
-        CharacterBounceEvent character = evt as CharacterBounceEvent;
-        character.playerControl.characterState.BounceToPosition(character.startPos, character.target, character.speedX, character.gravity);
+        CharacterBounceEvent bounce = evt as CharacterBounceEvent;
+        bounce.playerControl.characterState.BounceToPosition(bounce.startPos, bounce.target, bounce.speedX, bounce.gravity);
     }
 
     public void OnCharacterDie(object obj, GameEvent gameEvent)
