@@ -17,7 +17,7 @@ public class DriverModelController : MonoBehaviour {
 
     private Vector3 flyOffsetPos = new Vector3(0, 0, 0);
 
-    private float tempT = 0;
+    private float runAniTimer = 0;
 
 
     void Awake()
@@ -153,17 +153,17 @@ public class DriverModelController : MonoBehaviour {
         if(charactorCtrl != null)
             aniControl.onSpeedChange(Mathf.FloorToInt(charactorCtrl.currentSpeed));
 
-        tempT += Time.deltaTime;
+        runAniTimer += Time.deltaTime;
 
         // Every changeRunAniTime seconds, a chance to change the run animation.
-        if (tempT >= changeRunAniTime)
+        if (runAniTimer >= changeRunAniTime)
         {
-            tempT = 0f;
+            runAniTimer = 0f;
 
             // Range(0, 100) yields 0..99 and the test is inclusive, so 80 gives 81 percent.
-            int _p = UnityEngine.Random.Range(0, 100);
+            int roll = UnityEngine.Random.Range(0, 100);
 
-            if (_p <= changeRunAniProb)
+            if (roll <= changeRunAniProb)
             {
                 // Integer Range excludes the upper bound, so index is 1 or 2.
                 int index = UnityEngine.Random.Range(1, 3);
