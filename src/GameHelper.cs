@@ -14,8 +14,8 @@ public class GameHelper {
         {
             for(int i = 0;i < tr.childCount;i++)
             {
-                Transform tr1 = FindChildByName(tr.GetChild(i),childName);
-                if(tr1 != null) return tr1;
+                Transform found = FindChildByName(tr.GetChild(i),childName);
+                if(found != null) return found;
             }
             return null;
         }
