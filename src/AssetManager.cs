@@ -83,28 +83,28 @@ public class AssetManager : MonoBehaviour
     IEnumerator LoadPartofSceneAsset()
     {
         //加载开始场景
-        int n1 = sceneMapNum[0];
-        for (int i = 1; i <= n1; i++)
+        int startRoadCount = sceneMapNum[0];
+        for (int i = 1; i <= startRoadCount; i++)
         {
             if (dicArrys[0].TryGetValue(string.Concat("Road_1_", i), out tmpList))
             {
                 if (tmpList.Count == 0)
                 {
-                    GameObject gbjTmp = (GameObject)Resources.Load(string.Concat("Scene1/Road_1_", i), typeof(GameObject));
-                    addObject((GameObject)Instantiate(gbjTmp));
+                    GameObject roadPrefab = (GameObject)Resources.Load(string.Concat("Scene1/Road_1_", i), typeof(GameObject));
+                    addObject((GameObject)Instantiate(roadPrefab));
 
                     // Road_1_5 gets one instance; every other start road gets two.
-                    if (i != 5) addObject((GameObject)Instantiate(gbjTmp));
+                    if (i != 5) addObject((GameObject)Instantiate(roadPrefab));
                 }
                 else if (tmpList.Count == 1 && i != 5)
                 {
-                    GameObject gbjTmp = (GameObject)Resources.Load(string.Concat("Scene1/Road_1_", i), typeof(GameObject));
-                    addObject((GameObject)Instantiate(gbjTmp));
+                    GameObject roadPrefab = (GameObject)Resources.Load(string.Concat("Scene1/Road_1_", i), typeof(GameObject));
+                    addObject((GameObject)Instantiate(roadPrefab));
                 }
             }
             // Road loading fills 0.9 of the progress and tutorial roads the last 0.1; with five
             // roads each adds 0.18.
-            loadedAssetPercent += 0.9f / n1;
+            loadedAssetPercent += 0.9f / startRoadCount;
             yield return new WaitForSeconds(0.1f);
         }
 
@@ -137,12 +137,12 @@ public class AssetManager : MonoBehaviour
         SceneId = (SceneId == 0) ? sceneId : SceneId;
 
         Dictionary<int, Dictionary<int, LoadMapInfo>> ids = GroundManager.instance.mapRandom.GetAllMapID();
-        int tmpNum = 0;
+        int mapCount = 0;
         // Counts the map entries of all themes to split the 0.9 share, e.g. 3 themes of 5 maps
         // give 0.06 per map.
         foreach (int k in ids.Keys)
         {
-            tmpNum += ids[k].Keys.Count;
+            mapCount += ids[k].Keys.Count;
         }
 
         foreach (int thisTheme in ids.Keys)
@@ -150,15 +150,15 @@ public class AssetManager : MonoBehaviour
             Dictionary<int, LoadMapInfo> dicId = ids[thisTheme];
             foreach (int n in dicId.Keys)
             {
-                GameObject gbjTmp = (GameObject)Resources.Load("Scene" + thisTheme + "/Road_" + thisTheme + "_" + n, typeof(GameObject));
-                if (gbjTmp != null)
+                GameObject roadPrefab = (GameObject)Resources.Load("Scene" + thisTheme + "/Road_" + thisTheme + "_" + n, typeof(GameObject));
+                if (roadPrefab != null)
                 {
                     for (int i = 1; i <= dicId[n].num; i++)
                     {
-                        addObject((GameObject)Instantiate(gbjTmp));
-                        Debug.Log("Instantiate road:" + gbjTmp.name);
+                        addObject((GameObject)Instantiate(roadPrefab));
+                        Debug.Log("Instantiate road:" + roadPrefab.name);
                     }
-                    loadedAssetPercent += 0.9f / tmpNum;
+                    loadedAssetPercent += 0.9f / mapCount;
                     yield return new WaitForSeconds(0.1f);
                 }
                 else
@@ -299,10 +299,10 @@ public class AssetManager : MonoBehaviour
                 return obj;
             }
         }
-        GameObject gbjTmp = (GameObject)Resources.Load("Scene" + mapKey + "/" + _tag, typeof(GameObject));
-        if (gbjTmp != null)
+        GameObject roadPrefab = (GameObject)Resources.Load("Scene" + mapKey + "/" + _tag, typeof(GameObject));
+        if (roadPrefab != null)
         {
-            GameObject obj = (GameObject)Instantiate(gbjTmp);
+            GameObject obj = (GameObject)Instantiate(roadPrefab);
             obj.name = _tag;
             Resources.UnloadUnusedAssets();
             if (obj != null)
@@ -318,12 +318,12 @@ public class AssetManager : MonoBehaviour
     public int GetNextMapId(int theme)
     {
         print("GetNextMapId:" + theme);
-        int tmpid = 0;
+        int mapId = 0;
 
         // The int overload excludes the maximum, so this yields 1 to 5.
-        tmpid = UnityEngine.Random.Range(0 + 1, GetMaxSubID(theme) + 1);
+        mapId = UnityEngine.Random.Range(0 + 1, GetMaxSubID(theme) + 1);
 
-        return tmpid;
+        return mapId;
     }
 
     private int GetMaxSubID(int themeId)
@@ -405,11 +405,11 @@ public class AssetManager : MonoBehaviour
             {
                 while (tmpList.Count > 0)
                 {
-                    GameObject tmpO = tmpList[0];
+                    GameObject road = tmpList[0];
                     tmpList.RemoveAt(0);
 
-                    Destroy(tmpO);
-                    tmpO = null;
+                    Destroy(road);
+                    road = null;
                     yield return new WaitForSeconds(0.1f);
                 }
                 tmpList = null;
@@ -428,11 +428,11 @@ public class AssetManager : MonoBehaviour
             {
                 while (tmpList.Count > 0)
                 {
-                    GameObject tmpO = tmpList[0];
+                    GameObject road = tmpList[0];
                     tmpList.RemoveAt(0);
 
-                    Destroy(tmpO);
-                    tmpO = null;
+                    Destroy(road);
+                    road = null;
                     yield return 1;
                 }
                 tmpList = null;
@@ -456,11 +456,11 @@ public class AssetManager : MonoBehaviour
             {
                 while (tmpList.Count > 0)
                 {
-                    GameObject tmpO = tmpList[0];
+                    GameObject road = tmpList[0];
                     tmpList.RemoveAt(0);
 
-                    Destroy(tmpO);
-                    tmpO = null;
+                    Destroy(road);
+                    road = null;
                     yield return 1;
                 }
                 tmpList = null;
@@ -475,12 +475,12 @@ public class AssetManager : MonoBehaviour
         //加载场景新资源
         for (int i = 1; i <= sceneMapNum[nextThemeId - 1]; i++)
         {
-            GameObject gbjTmp =
+            GameObject roadPrefab =
                 (GameObject)Resources.Load("scene" + nextThemeId + "/Road_" + nextThemeId + "_" + i,
                     typeof(GameObject));
-            this.addObject((GameObject)Instantiate(gbjTmp));
+            this.addObject((GameObject)Instantiate(roadPrefab));
             yield return new WaitForSeconds(0.2f);
-            this.addObject((GameObject)Instantiate(gbjTmp));
+            this.addObject((GameObject)Instantiate(roadPrefab));
             yield return new WaitForSeconds(0.2f);
             loadedAssetPercent += 0.9f / sceneMapNum[nextThemeId - 1];
         }
