@@ -55,8 +55,8 @@ public class CameraFollowSc : MonoBehaviour {
 		{
 			// PingPong is sampled at 50x game time and scaled by 0.2, so each frame adds a small
 			// vertical offset that accumulates on the transform.
-			h =  PingPong.Evaluate(Time.time*50.0f)* 0.2f;
-			Self.position += new Vector3(0,h,0);
+			bobOffset =  PingPong.Evaluate(Time.time*50.0f)* 0.2f;
+			Self.position += new Vector3(0,bobOffset,0);
 			
 			time+=Time.deltaTime;
 		}
@@ -260,7 +260,7 @@ public class CameraFollowSc : MonoBehaviour {
     
     public AnimationCurve PingPong;
 	public bool EnabledPingPong = false;
-	private float h;
+	private float bobOffset;
     private float time = 0;
     /// <summary>
     /// Editor helper that builds a sine-based ping-pong curve for the bob; removing key 2 leaves
