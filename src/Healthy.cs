@@ -123,14 +123,14 @@ public class Healthy : MonoBehaviour
         }
     }
 
-    float ss;
+    float flashPhase;
     bool showMod()
     {
         // PingPong over 0.2 rises from 0 to 0.2 and falls back every 0.4s. Values above 0.1 give
         // 0.2s shown and 0.2s hidden.
-        ss = Mathf.PingPong(Time.time, 0.2f);
+        flashPhase = Mathf.PingPong(Time.time, 0.2f);
 
-        return ss > 0.1f;
+        return flashPhase > 0.1f;
     }
 
     void UpdateRenders(bool show)
