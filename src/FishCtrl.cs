@@ -50,18 +50,18 @@ public class FishCtrl : MonoBehaviour {
 	//	协同所有条件，每次播放五条鱼里面的三条。
 	void SetJumpFishes(){
 		//	获取一个随机数
-		int Num=GetNum();
+		int configId=GetNum();
 		//	当前随机数是上一次的话，再次随机-值返回
-		if(Num==preId){
+		if(configId==preId){
 			// Recursion retries until the pick differs from preId; each retry has an 8 in 9 chance
 			// to end, so depth stays small.
 			SetJumpFishes();
 			return;
 		}
 		//	将本次赋值到上一次随机
-		preId=Num;
+		preId=configId;
 		//	配置解析为三个ID
-		strs=Config[Num].Split('_');
+		strs=Config[configId].Split('_');
 		oneId=int.Parse(strs[0]);
 		twoId=int.Parse(strs[1]);
 		threeId=int.Parse(strs[2]);
