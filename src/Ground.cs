@@ -134,8 +134,8 @@ public class Ground : MonoBehaviour
 			for(int i = 0; i < trackNode.Length -1; i++)
 			{
 				Debug.DrawLine(trackNode[i].position, trackNode[i+1].position, Color.magenta);
-				Vector3 temp = Vector3.Cross(trackNode[i+1].position - trackNode[i].position, trackNode[i].right).normalized;
-				Debug.DrawLine(trackNode[i].position, trackNode[i].position+temp*4.0f, Color.yellow);
+				Vector3 normal = Vector3.Cross(trackNode[i+1].position - trackNode[i].position, trackNode[i].right).normalized;
+				Debug.DrawLine(trackNode[i].position, trackNode[i].position+normal*4.0f, Color.yellow);
 				if(i == 0){
 					GroundUtil.DrawQuad(trackNode[i], trackNode[i+1].position, 5f);
 					Gizmos.DrawIcon(trackNode[i].position, "TargetPosition_A.png");
@@ -302,8 +302,8 @@ public class Ground : MonoBehaviour
 		Vector3 AP = P - A;       //Vector from A to P   
 		Vector3 AB = (B - A).normalized;       //Vector from A to B   
 		
-		float ax = Vector3.Dot(AP, AB);
-		Vector3 C = A + AB * ax;
+		float along = Vector3.Dot(AP, AB);
+		Vector3 C = A + AB * along;
 
 		// C is the projection of P onto line AB; the dot product is non-negative only when C lies
 		// between A and B inclusive, so points beyond either end return false. Equal A and B give
