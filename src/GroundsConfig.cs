@@ -123,7 +123,7 @@ public class GroundsConfig : MonoBehaviour {
 		// entries the three loops below write.
 		Config = new string[length];
 
-		int cin = 0;
+		int configIndex = 0;
 		int sceneID = 1;
 		for(int i = 0; i < nums.Length; i ++)
 		{
@@ -131,8 +131,8 @@ public class GroundsConfig : MonoBehaviour {
 			{
 				// Inside each scene, index counts the ground groups from 1 and j counts obstacles
 				// from 0. Scene 1's first group therefore gives "1_1_0" through "1_1_12".
-				Config[cin] = sceneID + "_" + index + "_" + j;
-				cin ++;
+				Config[configIndex] = sceneID + "_" + index + "_" + j;
+				configIndex ++;
 			}
 			index ++;
 		}
@@ -143,8 +143,8 @@ public class GroundsConfig : MonoBehaviour {
 		{
 			for(int j = 0; j < stripsNum[i]; j ++)
 			{
-				Config[cin] = sceneID + "_" + index + "_" + j;
-				cin ++;
+				Config[configIndex] = sceneID + "_" + index + "_" + j;
+				configIndex ++;
 			}
 			index ++;
 		}
@@ -155,8 +155,8 @@ public class GroundsConfig : MonoBehaviour {
 		{
 			for(int j = 0; j < obstaclesNum[i]; j ++)
 			{
-				Config[cin] = sceneID + "_" + index + "_" + j;
-				cin ++;
+				Config[configIndex] = sceneID + "_" + index + "_" + j;
+				configIndex ++;
 			}
 			index ++;
 		}
