@@ -14,7 +14,7 @@ public class Getrainbow_Scene_Spc : MonoBehaviour {
 	public float pingpongheight=0.1f;
 	public float heigth;
 	
-	float TempH;
+	float bobOffset;
 	public float NowH;
 	
 	void Start () {
@@ -32,8 +32,8 @@ public class Getrainbow_Scene_Spc : MonoBehaviour {
 				Self.Rotate(Vector3.up*50*Time.deltaTime, Space.World);
 				// Height offset is curve value times pingpongheight plus heigth, e.g. 0.5*0.1+0 =
 				// 0.05 above NowH.
-				TempH=WaterClip.Evaluate(Time.time*pingpongSpeed)*pingpongheight+heigth; 
-				Self.position=new Vector3( Self.position.x,NowH+TempH,Self.position.z);
+				bobOffset=WaterClip.Evaluate(Time.time*pingpongSpeed)*pingpongheight+heigth; 
+				Self.position=new Vector3( Self.position.x,NowH+bobOffset,Self.position.z);
 		}
 	
         }
