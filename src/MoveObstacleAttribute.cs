@@ -17,8 +17,8 @@ public class MoveObstacleAttribute {
     bool A_B = false;
     float dis;
     bool enableMove = true;
-    Vector3 TempPos;
-    Quaternion QTemp;
+    Vector3 toTarget;
+    Quaternion targetRotation;
 
     public void DrawGizmos()
     {
@@ -60,16 +60,16 @@ public class MoveObstacleAttribute {
                 dis = (pointA - child.position).sqrMagnitude;
                 if (dis < MinDis * MinDis) { A_B = false; }
             }
-            TempPos = (A_B ? pointB : pointA) - child.position;
-            // LookRotation on a zero vector is skipped. In that case QTemp keeps its previous
+            toTarget = (A_B ? pointB : pointA) - child.position;
+            // LookRotation on a zero vector is skipped. In that case targetRotation keeps its previous
             // facing.
-            if (TempPos != Vector3.zero)
-                QTemp = Quaternion.LookRotation(TempPos.normalized);
+            if (toTarget != Vector3.zero)
+                targetRotation = Quaternion.LookRotation(toTarget.normalized);
 
             // Rotation is eased. A RoationSmooth of 0 or less leaves the child's rotation
             // untouched.
             if (RoationSmooth > 0)
-                child.rotation = Quaternion.Lerp(child.rotation, QTemp, Time.deltaTime * RoationSmooth); 
+                child.rotation = Quaternion.Lerp(child.rotation, targetRotation, Time.deltaTime * RoationSmooth); 
  
         }
     }
