@@ -61,15 +61,15 @@ public class MoveObstaclesCtrl : MonoBehaviour
 	Transform[] GetScenePointsInParent ()
 	{
 		int count = 0;
-		Transform tmpNode = transform.parent;
+		Transform node = transform.parent;
 
-		if (tmpNode == null)
+		if (node == null)
 			return null;
 		
-		while (count < 10 && tmpNode != null) {
-			if (tmpNode.GetComponent<RoadLine> () != null)
-				return tmpNode.GetComponent<RoadLine> ().ScenesPoint.Points;
-			tmpNode = tmpNode.parent;
+		while (count < 10 && node != null) {
+			if (node.GetComponent<RoadLine> () != null)
+				return node.GetComponent<RoadLine> ().ScenesPoint.Points;
+			node = node.parent;
 			count++;
 		}
 		return null;
