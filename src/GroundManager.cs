@@ -52,7 +52,7 @@ public class GroundManager : MonoBehaviour
     public Transform player;
     MapConfig mapConfig;
     Obstacles obstacles;  
-    GameObject tempPlace;
+    GameObject oldNextMap;
     scenes PreSceneID;
     CharacterControl characterCtrl;
 
@@ -261,14 +261,14 @@ public class GroundManager : MonoBehaviour
         if (ifSp)
         {
             groundType = GroundType.Rainbow;
-            tempPlace = nextMap;
+            oldNextMap = nextMap;
             AddRainbowRoad();
-            tempPlace.GetComponent<Ground>().SetOldFlag(true);
-            if (curMap != tempPlace)
+            oldNextMap.GetComponent<Ground>().SetOldFlag(true);
+            if (curMap != oldNextMap)
             {
                 // The old next piece is moved far above the scene instead of destroyed, unless the
                 // player is standing on it.
-                tempPlace.transform.position = new Vector3(0, 1000, 0);
+                oldNextMap.transform.position = new Vector3(0, 1000, 0);
             }
             MoveToRoadStart();
         }
@@ -276,9 +276,9 @@ public class GroundManager : MonoBehaviour
         {
             SceneID = AssetManager.instance.SceneId;
 
-            tempPlace = nextMap;
+            oldNextMap = nextMap;
             AddNextRoad();
-            tempPlace.GetComponent<Ground>().SetOldFlag(true);
+            oldNextMap.GetComponent<Ground>().SetOldFlag(true);
             MoveToRoadStart();
         }
     }
