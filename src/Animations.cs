@@ -35,7 +35,7 @@ public class Animations : MonoBehaviour
     public float IdleTime = 1;
 
     public float HealthyValue = 3;
-    private float HealthyValueT;
+    private float startHealthyValue;
 
     public playerStates PlayerState;
     public Healthy healthy;
@@ -50,7 +50,7 @@ public class Animations : MonoBehaviour
         wrapModeSet(animation,Beaten);
         wrapModeSet(animation,Die);
 
-        HealthyValueT = HealthyValue;
+        startHealthyValue = HealthyValue;
 	}
 	
     void Update()
@@ -177,7 +177,7 @@ public class Animations : MonoBehaviour
     /// </summary>
     private void Resurrection_Anim(string nameTag)
     {
-        HealthyValue = HealthyValueT;
+        HealthyValue = startHealthyValue;
         PlayAnimID = 1;
     }
 }
