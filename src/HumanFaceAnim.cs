@@ -12,7 +12,7 @@ public class HumanFaceAnim : MonoBehaviour {
     /// </summary>
     public  int           PlayID;
     private Animation     Self;
-    private HumanFace     huamnFace;
+    private HumanFace     humanFace;
     public int IdleEyeID=0;
     public int IdleMouthID=1;
 
@@ -25,7 +25,7 @@ public class HumanFaceAnim : MonoBehaviour {
         // The Hello, idle_01 and idle_02 clips must exist in this Animation, or these lookups
         // fail.
         Self = animation ;
-        huamnFace = base.gameObject.GetComponent<HumanFace>();
+        humanFace = base.gameObject.GetComponent<HumanFace>();
         
         Self[Hello.name].speed      = Hello_value.speed;
         Self[idle_01.name].speed    = idle_01_value.speed;
@@ -40,9 +40,9 @@ public class HumanFaceAnim : MonoBehaviour {
     /// lip-sync frame.
     /// </summary>
     public void DeActive() {
-        huamnFace = base.gameObject.GetComponent<HumanFace>();
-        huamnFace.EyeID = IdleEyeID;
-        huamnFace.MouthID = IdleMouthID;
+        humanFace = base.gameObject.GetComponent<HumanFace>();
+        humanFace.EyeID = IdleEyeID;
+        humanFace.MouthID = IdleMouthID;
         enabled = false;
     }
     public void PlayHello()
@@ -71,8 +71,8 @@ public class HumanFaceAnim : MonoBehaviour {
             // a low frame rate can skip the switch.
             if (Time.time % 8 <= 0.01f) PlayID = 2;
             
-            huamnFace.EyeID     = IdleEyeID;
-            huamnFace.MouthID   = IdleMouthID;
+            humanFace.EyeID     = IdleEyeID;
+            humanFace.MouthID   = IdleMouthID;
             frame = 0;
 
         }
@@ -83,14 +83,14 @@ public class HumanFaceAnim : MonoBehaviour {
             // at 0.5, with 100 total frames and a start of 10, it gives frame 60.
             frame = Mathf.FloorToInt(animation[idle_02.name].normalizedTime * totalFrame) + configs[0].startFrame;
             int configId = GetConfigID(frame);
-            huamnFace.EyeID = configs[configId].eyeID;
-            huamnFace.MouthID = configs[configId].mouseID;
+            humanFace.EyeID = configs[configId].eyeID;
+            humanFace.MouthID = configs[configId].mouseID;
             
         }
         else if(PlayID == 3){
             Self.Play(Hello.name);
-            huamnFace.EyeID     = IdleEyeID;
-            huamnFace.MouthID   = IdleMouthID;
+            humanFace.EyeID     = IdleEyeID;
+            humanFace.MouthID   = IdleMouthID;
             
         }
 
