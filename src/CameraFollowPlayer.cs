@@ -94,7 +94,7 @@ public class CameraFollowPlayer : MonoBehaviour {
 
     private bool lastInterpolatedRotationFromForwardValid;
     private Quaternion lastInterpolatedRotationFromForward;
-    private Vector3 moveFward;
+    private Vector3 moveForward;
     private Vector3 moveDirect;
     private Vector3 moveDirectRight;
     public float MaxLocalRotX = -1;
@@ -257,7 +257,7 @@ public class CameraFollowPlayer : MonoBehaviour {
         moveDirect = player.GetMoveDirect().normalized;
 
 
-        moveFward = Vector3.Lerp(moveFward, moveDirect, Time.deltaTime * 5);
+        moveForward = Vector3.Lerp(moveForward, moveDirect, Time.deltaTime * 5);
  
         Vector3 fwd = moveDirect;
 
