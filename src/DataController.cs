@@ -16,10 +16,10 @@ public static class DataController
             List<PickUpToyCardRateVO> rows = new List<PickUpToyCardRateVO>();
             foreach (string row in value.Split(','))
             {
-                string[] f = row.Split('_');
+                string[] fields = row.Split('_');
                 PickUpToyCardRateVO vo = new PickUpToyCardRateVO();
-                vo.nNumTop = int.Parse(f[0]);
-                vo.nRation = int.Parse(f[1]);
+                vo.nNumTop = int.Parse(fields[0]);
+                vo.nRation = int.Parse(fields[1]);
                 rows.Add(vo);
             }
             return rows;

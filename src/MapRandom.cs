@@ -29,10 +29,10 @@ public class MapRandom : MonoBehaviour
         if (SceneMapId >= entries.Length)
             SceneMapId = 0;
         string[] alts = entries[SceneMapId++].Split('|');
-        string[] f = alts[Random.Range(0, alts.Length)].Trim().Split('_');
-        if (f[0] == "P")
-            return new MapConfig(MapType.process, SceneID, int.Parse(f[1]), 0, float.Parse(f[2]));
-        return new MapConfig(MapType.Normal, SceneID, int.Parse(f[0]), int.Parse(f[1]), float.Parse(f[2]));
+        string[] fields = alts[Random.Range(0, alts.Length)].Trim().Split('_');
+        if (fields[0] == "P")
+            return new MapConfig(MapType.process, SceneID, int.Parse(fields[1]), 0, float.Parse(fields[2]));
+        return new MapConfig(MapType.Normal, SceneID, int.Parse(fields[0]), int.Parse(fields[1]), float.Parse(fields[2]));
     }
 
     /// <summary>
@@ -46,9 +46,9 @@ public class MapRandom : MonoBehaviour
         {
             foreach (string entry in Themes[t - 1].Split(',', '|'))
             {
-                string[] f = entry.Trim().Split('_');
-                if (f[0] != "P")
-                    AddMap(ids, t, int.Parse(f[0]));
+                string[] fields = entry.Trim().Split('_');
+                if (fields[0] != "P")
+                    AddMap(ids, t, int.Parse(fields[0]));
             }
         }
         if (RainbowManger.instance != null)
