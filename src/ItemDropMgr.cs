@@ -22,16 +22,16 @@ public static class ItemDropMgr
 
     public static bool IsDropBox()
     {
-        int n = dropNum + boxNum;
+        int boxIndex = dropNum + boxNum;
         int[][][] tables = { ServerData.TresureBoxDropTable1, ServerData.TresureBoxDropTable2, ServerData.TresureBoxDropTable3 };
         int rate;
         if (tables[0].Length == 0)
         {
-            rate = n == 0 ? DefaultRate : 0;
+            rate = boxIndex == 0 ? DefaultRate : 0;
         }
         else
         {
-            if (n >= tables.Length || tables[n].Length == 0)
+            if (boxIndex >= tables.Length || tables[boxIndex].Length == 0)
                 return false;
             int level = 0;
             foreach (int distance in ServerData.TresureBoxNumTable)
@@ -39,7 +39,7 @@ public static class ItemDropMgr
                 if (DynamicData.RunDistance >= distance)
                     level++;
             }
-            rate = tables[n][Mathf.Min(level, tables[n].Length - 1)][0];
+            rate = tables[boxIndex][Mathf.Min(level, tables[boxIndex].Length - 1)][0];
         }
         if (Random.Range(0, 10000) >= rate)
             return false;
