@@ -26,12 +26,12 @@ public class ChildRobotCtrl : MonoBehaviour {
   private Transform tr;
   private int trackID;
   private Vector3 bornPosition;//出生点
-  private Vector3 tempPosition;
+  private Vector3 lanePosition;
 
   private float posX;
   private float posY;
   private float tempX = 0f;
-  private float tempY;
+  private float riseHeight;
 
   private float waitTime = 0f;
   private float t;
@@ -84,7 +84,7 @@ public class ChildRobotCtrl : MonoBehaviour {
     else {
       this.trackID = trackID;
     }
-    tempPosition = tr.position;
+    lanePosition = tr.position;
     // With roadWidth 2 and trackID -1, the robot heads for a point 2 units to the boss's left.
     bornPosition = robotBossCtrl.transform.position + robotBossCtrl.transform.right.normalized * PlayerControl.Instance.roadWidth * this.trackID;
     posY = GroundManager.instance.curGround.StartPoint.position.y;
@@ -115,14 +115,14 @@ public class ChildRobotCtrl : MonoBehaviour {
       upTime += Time.deltaTime;
       // Eases sideways toward the lane point while moving backward along its own forward axis, so
       // the robot travels opposite to the way it faces.
-      tempPosition = Vector3.Lerp(tempPosition, bornPosition, Time.deltaTime * 3f);
-      tempY = animCurve.Evaluate(upTime) * height;
+      lanePosition = Vector3.Lerp(lanePosition, bornPosition, Time.deltaTime * 3f);
+      riseHeight = animCurve.Evaluate(upTime) * height;
 
       moveDistance += speed * Time.deltaTime;
-      tr.position = tempPosition - tr.forward.normalized * moveDistance;
+      tr.position = lanePosition - tr.forward.normalized * moveDistance;
       // Height comes from the curve scaled by height, measured from the current ground start point
       // rather than the boss.
-      tr.position = new Vector3(tr.position.x, posY + tempY, tr.position.z);
+      tr.position = new Vector3(tr.position.x, posY + riseHeight, tr.position.z);
       
       if (!GameRunUI.instance.isHideTutorial) {
         // Tutorial arrows show only while the robot is low and the player is in the lane that
