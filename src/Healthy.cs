@@ -17,7 +17,7 @@ public class Healthy : MonoBehaviour
     public SkinnedMeshRenderer[] renders;
     public Material materals;
     public Texture2D redTex;
-    Texture TempTex;
+    Texture normalTex;
     bool ifDie = false;
 
 
@@ -53,7 +53,7 @@ public class Healthy : MonoBehaviour
     public void Init()
     {
         if (materals)
-            TempTex = materals.mainTexture;
+            normalTex = materals.mainTexture;
 
         if (LTUIInterface.instance != null)
             HealthyValue = LTUIInterface.instance.GetRoleLevel(GameDataManager.getVali(G_DataType.Hp_member));
