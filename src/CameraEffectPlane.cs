@@ -49,7 +49,7 @@ public class CameraEffectPlane : MonoBehaviour {
     /// 可触摸平面（屏幕边界）
     /// </summary>
     /// <returns></returns>
-    GameObject TouchBound(string Name,Rect Bound,int deep,Camera Cameras,Material mat)
+    GameObject TouchBound(string Name,Rect Bound,int deep,Camera uiCam,Material mat)
     {
         Vector3 point1 = new Vector3(Bound.x, Bound.y, deep);
         Vector3 point2 = new Vector3(Bound.x, Bound.height + Bound.y, deep);
@@ -57,10 +57,10 @@ public class CameraEffectPlane : MonoBehaviour {
         Vector3 point4 = new Vector3(Bound.width + Bound.x, Bound.y, deep);    
 
         // ScreenToWorldPoint is called twice per corner; only x and y are kept.
-        Vector3 V1 = new Vector3(Cameras.ScreenToWorldPoint(point1).x, Cameras.ScreenToWorldPoint(point1).y, deep);
-        Vector3 V2 = new Vector3(Cameras.ScreenToWorldPoint(point2).x, Cameras.ScreenToWorldPoint(point2).y, deep);
-        Vector3 V3 = new Vector3(Cameras.ScreenToWorldPoint(point3).x, Cameras.ScreenToWorldPoint(point3).y, deep);
-        Vector3 V4 = new Vector3(Cameras.ScreenToWorldPoint(point4).x, Cameras.ScreenToWorldPoint(point4).y, deep);
+        Vector3 V1 = new Vector3(uiCam.ScreenToWorldPoint(point1).x, uiCam.ScreenToWorldPoint(point1).y, deep);
+        Vector3 V2 = new Vector3(uiCam.ScreenToWorldPoint(point2).x, uiCam.ScreenToWorldPoint(point2).y, deep);
+        Vector3 V3 = new Vector3(uiCam.ScreenToWorldPoint(point3).x, uiCam.ScreenToWorldPoint(point3).y, deep);
+        Vector3 V4 = new Vector3(uiCam.ScreenToWorldPoint(point4).x, uiCam.ScreenToWorldPoint(point4).y, deep);
         
         return CreatPlane(Name, V1, V2, V3, V4,mat);
 
