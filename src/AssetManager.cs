@@ -286,8 +286,7 @@ public class AssetManager : MonoBehaviour
         {
             if (LoadingRoadList[i] != null && LoadingRoadList[i].name == _tag)
             {
-                GameObject obj = (GameObject)Instantiate(LoadingRoadList[i], initLocation, Quaternion.identity);
-                return obj;
+                return (GameObject)Instantiate(LoadingRoadList[i], initLocation, Quaternion.identity);
             }
         }
         Len = BossRoadList.Length;
@@ -295,8 +294,7 @@ public class AssetManager : MonoBehaviour
         {
             if (BossRoadList[i] != null && BossRoadList[i].name == _tag)
             {
-                GameObject obj = (GameObject)Instantiate(BossRoadList[i], initLocation, Quaternion.identity);
-                return obj;
+                return (GameObject)Instantiate(BossRoadList[i], initLocation, Quaternion.identity);
             }
         }
         GameObject roadPrefab = (GameObject)Resources.Load("Scene" + mapKey + "/" + _tag, typeof(GameObject));
