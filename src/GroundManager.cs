@@ -387,8 +387,6 @@ public class GroundManager : MonoBehaviour
     /// <returns></returns>
     bool InGround(Ground ground, Vector3 pos)
     {
-        GameObject Gobject = ground.gameObject;
-        RaycastHit hitInfo;
         int mask = 1 << LayerMask.NameToLayer("Ground");
         // The ray starts 10 units above the position and reaches 100 units down, against the
         // Ground layer only. Any ground piece that is hit counts, not just the ground passed in.
