@@ -45,7 +45,7 @@ public class AssetManager : MonoBehaviour
     public Dictionary<string, List<GameObject>>[] dicArrys;    //存储各个场景路面的字典[Road_1_1,Road_1_2]
 
 
-    private List<GameObject> tmpList;
+    private List<GameObject> roadPool;
     private Transform trans;
 
     public GroundsConfig groundsConfig;        //地面配置文件
@@ -86,9 +86,9 @@ public class AssetManager : MonoBehaviour
         int startRoadCount = sceneMapNum[0];
         for (int i = 1; i <= startRoadCount; i++)
         {
-            if (dicArrys[0].TryGetValue(string.Concat("Road_1_", i), out tmpList))
+            if (dicArrys[0].TryGetValue(string.Concat("Road_1_", i), out roadPool))
             {
-                if (tmpList.Count == 0)
+                if (roadPool.Count == 0)
                 {
                     GameObject roadPrefab = (GameObject)Resources.Load(string.Concat("Scene1/Road_1_", i), typeof(GameObject));
                     addObject((GameObject)Instantiate(roadPrefab));
@@ -96,7 +96,7 @@ public class AssetManager : MonoBehaviour
                     // Road_1_5 gets one instance; every other start road gets two.
                     if (i != 5) addObject((GameObject)Instantiate(roadPrefab));
                 }
-                else if (tmpList.Count == 1 && i != 5)
+                else if (roadPool.Count == 1 && i != 5)
                 {
                     GameObject roadPrefab = (GameObject)Resources.Load(string.Concat("Scene1/Road_1_", i), typeof(GameObject));
                     addObject((GameObject)Instantiate(roadPrefab));
@@ -240,22 +240,22 @@ public class AssetManager : MonoBehaviour
                 parentObj.parent = trans;
             }
             _obj.transform.parent = parentObj;
-            if (dicArrys[key - 1].TryGetValue(_tag, out tmpList))
+            if (dicArrys[key - 1].TryGetValue(_tag, out roadPool))
             {
                 // Returning an object already in the pool is ignored, so it cannot be handed out
                 // twice.
-                if (tmpList.Contains(_obj))
+                if (roadPool.Contains(_obj))
                 {
                     print(_obj + "already exist");
                     return;
                 }
-                tmpList.Add(_obj);
+                roadPool.Add(_obj);
             }
             else
             {
-                tmpList = new List<GameObject>();
-                tmpList.Add(_obj);
-                dicArrys[key - 1].Add(_tag, tmpList);
+                roadPool = new List<GameObject>();
+                roadPool.Add(_obj);
+                dicArrys[key - 1].Add(_tag, roadPool);
             }
         }
     }
@@ -268,12 +268,12 @@ public class AssetManager : MonoBehaviour
     {
         string[] mapKeyArray = _tag.Split('_');
         int mapKey = int.Parse(mapKeyArray[1]);
-        if (dicArrys[mapKey - 1].TryGetValue(_tag, out tmpList))
+        if (dicArrys[mapKey - 1].TryGetValue(_tag, out roadPool))
         {
-            if (tmpList.Count > 0)
+            if (roadPool.Count > 0)
             {
-                GameObject obj = tmpList[0];
-                tmpList.RemoveAt(0);
+                GameObject obj = roadPool[0];
+                roadPool.RemoveAt(0);
                 // Detached so it leaves the MapT holder and belongs to the caller.
                 obj.transform.parent = null;
                 return obj;
@@ -399,18 +399,18 @@ public class AssetManager : MonoBehaviour
         //删除适合场景的所有地面对象
         for (int i = 1; i <= sceneMapNum[preThemeId - 1]; i++)
         {
-            if (dic.TryGetValue("Road_" + preThemeId + "_" + i, out tmpList))
+            if (dic.TryGetValue("Road_" + preThemeId + "_" + i, out roadPool))
             {
-                while (tmpList.Count > 0)
+                while (roadPool.Count > 0)
                 {
-                    GameObject road = tmpList[0];
-                    tmpList.RemoveAt(0);
+                    GameObject road = roadPool[0];
+                    roadPool.RemoveAt(0);
 
                     Destroy(road);
                     road = null;
                     yield return new WaitForSeconds(0.1f);
                 }
-                tmpList = null;
+                roadPool = null;
 
             }
 
@@ -422,18 +422,18 @@ public class AssetManager : MonoBehaviour
         dic = dicArrys[0];
         for (int i = 0; i < BossRoadList.Length; i++)
         {
-            if (dic.TryGetValue(BossRoadList[i].name, out tmpList))
+            if (dic.TryGetValue(BossRoadList[i].name, out roadPool))
             {
-                while (tmpList.Count > 0)
+                while (roadPool.Count > 0)
                 {
-                    GameObject road = tmpList[0];
-                    tmpList.RemoveAt(0);
+                    GameObject road = roadPool[0];
+                    roadPool.RemoveAt(0);
 
                     Destroy(road);
                     road = null;
                     yield return 1;
                 }
-                tmpList = null;
+                roadPool = null;
 
             }
 
@@ -450,18 +450,18 @@ public class AssetManager : MonoBehaviour
             {
                 continue;
             }
-            if (dic.TryGetValue(LoadingRoadList[i].name, out tmpList))
+            if (dic.TryGetValue(LoadingRoadList[i].name, out roadPool))
             {
-                while (tmpList.Count > 0)
+                while (roadPool.Count > 0)
                 {
-                    GameObject road = tmpList[0];
-                    tmpList.RemoveAt(0);
+                    GameObject road = roadPool[0];
+                    roadPool.RemoveAt(0);
 
                     Destroy(road);
                     road = null;
                     yield return 1;
                 }
-                tmpList = null;
+                roadPool = null;
 
             }
 
