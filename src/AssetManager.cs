@@ -140,20 +140,20 @@ public class AssetManager : MonoBehaviour
         int mapCount = 0;
         // Counts the map entries of all themes to split the 0.9 share, e.g. 3 themes of 5 maps
         // give 0.06 per map.
-        foreach (int k in ids.Keys)
+        foreach (int theme in ids.Keys)
         {
-            mapCount += ids[k].Keys.Count;
+            mapCount += ids[theme].Keys.Count;
         }
 
         foreach (int thisTheme in ids.Keys)
         {
             Dictionary<int, LoadMapInfo> dicId = ids[thisTheme];
-            foreach (int n in dicId.Keys)
+            foreach (int mapId in dicId.Keys)
             {
-                GameObject roadPrefab = (GameObject)Resources.Load("Scene" + thisTheme + "/Road_" + thisTheme + "_" + n, typeof(GameObject));
+                GameObject roadPrefab = (GameObject)Resources.Load("Scene" + thisTheme + "/Road_" + thisTheme + "_" + mapId, typeof(GameObject));
                 if (roadPrefab != null)
                 {
-                    for (int i = 1; i <= dicId[n].num; i++)
+                    for (int i = 1; i <= dicId[mapId].num; i++)
                     {
                         addObject((GameObject)Instantiate(roadPrefab));
                         Debug.Log("Instantiate road:" + roadPrefab.name);
@@ -163,7 +163,7 @@ public class AssetManager : MonoBehaviour
                 }
                 else
                 {
-                    Debug.LogError("Scene" + thisTheme + "/Road_" + thisTheme + "_" + n + " 不存在！");
+                    Debug.LogError("Scene" + thisTheme + "/Road_" + thisTheme + "_" + mapId + " 不存在！");
                 }
             }
         }
