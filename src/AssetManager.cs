@@ -45,7 +45,7 @@ public class AssetManager : MonoBehaviour
     public Dictionary<string, List<GameObject>>[] dicArrys;    //存储各个场景路面的字典[Road_1_1,Road_1_2]
 
 
-    private List<GameObject> tmpList;
+    private List<GameObject> roadPool;
     private Transform trans;
 
     public GroundsConfig groundsConfig;        //地面配置文件
@@ -83,28 +83,28 @@ public class AssetManager : MonoBehaviour
     IEnumerator LoadPartofSceneAsset()
     {
         //加载开始场景
-        int n1 = sceneMapNum[0];
-        for (int i = 1; i <= n1; i++)
+        int startRoadCount = sceneMapNum[0];
+        for (int i = 1; i <= startRoadCount; i++)
         {
-            if (dicArrys[0].TryGetValue(string.Concat("Road_1_", i), out tmpList))
+            if (dicArrys[0].TryGetValue(string.Concat("Road_1_", i), out roadPool))
             {
-                if (tmpList.Count == 0)
+                if (roadPool.Count == 0)
                 {
-                    GameObject gbjTmp = (GameObject)Resources.Load(string.Concat("Scene1/Road_1_", i), typeof(GameObject));
-                    addObject((GameObject)Instantiate(gbjTmp));
+                    GameObject roadPrefab = (GameObject)Resources.Load(string.Concat("Scene1/Road_1_", i), typeof(GameObject));
+                    addObject((GameObject)Instantiate(roadPrefab));
 
                     // Road_1_5 gets one instance; every other start road gets two.
-                    if (i != 5) addObject((GameObject)Instantiate(gbjTmp));
+                    if (i != 5) addObject((GameObject)Instantiate(roadPrefab));
                 }
-                else if (tmpList.Count == 1 && i != 5)
+                else if (roadPool.Count == 1 && i != 5)
                 {
-                    GameObject gbjTmp = (GameObject)Resources.Load(string.Concat("Scene1/Road_1_", i), typeof(GameObject));
-                    addObject((GameObject)Instantiate(gbjTmp));
+                    GameObject roadPrefab = (GameObject)Resources.Load(string.Concat("Scene1/Road_1_", i), typeof(GameObject));
+                    addObject((GameObject)Instantiate(roadPrefab));
                 }
             }
             // Road loading fills 0.9 of the progress and tutorial roads the last 0.1; with five
             // roads each adds 0.18.
-            loadedAssetPercent += 0.9f / n1;
+            loadedAssetPercent += 0.9f / startRoadCount;
             yield return new WaitForSeconds(0.1f);
         }
 
@@ -137,33 +137,33 @@ public class AssetManager : MonoBehaviour
         SceneId = (SceneId == 0) ? sceneId : SceneId;
 
         Dictionary<int, Dictionary<int, LoadMapInfo>> ids = GroundManager.instance.mapRandom.GetAllMapID();
-        int tmpNum = 0;
+        int mapCount = 0;
         // Counts the map entries of all themes to split the 0.9 share, e.g. 3 themes of 5 maps
         // give 0.06 per map.
-        foreach (int k in ids.Keys)
+        foreach (int theme in ids.Keys)
         {
-            tmpNum += ids[k].Keys.Count;
+            mapCount += ids[theme].Keys.Count;
         }
 
         foreach (int thisTheme in ids.Keys)
         {
             Dictionary<int, LoadMapInfo> dicId = ids[thisTheme];
-            foreach (int n in dicId.Keys)
+            foreach (int mapId in dicId.Keys)
             {
-                GameObject gbjTmp = (GameObject)Resources.Load("Scene" + thisTheme + "/Road_" + thisTheme + "_" + n, typeof(GameObject));
-                if (gbjTmp != null)
+                GameObject roadPrefab = (GameObject)Resources.Load("Scene" + thisTheme + "/Road_" + thisTheme + "_" + mapId, typeof(GameObject));
+                if (roadPrefab != null)
                 {
-                    for (int i = 1; i <= dicId[n].num; i++)
+                    for (int i = 1; i <= dicId[mapId].num; i++)
                     {
-                        addObject((GameObject)Instantiate(gbjTmp));
-                        Debug.Log("Instantiate road:" + gbjTmp.name);
+                        addObject((GameObject)Instantiate(roadPrefab));
+                        Debug.Log("Instantiate road:" + roadPrefab.name);
                     }
-                    loadedAssetPercent += 0.9f / tmpNum;
+                    loadedAssetPercent += 0.9f / mapCount;
                     yield return new WaitForSeconds(0.1f);
                 }
                 else
                 {
-                    Debug.LogError("Scene" + thisTheme + "/Road_" + thisTheme + "_" + n + " 不存在！");
+                    Debug.LogError("Scene" + thisTheme + "/Road_" + thisTheme + "_" + mapId + " 不存在！");
                 }
             }
         }
@@ -240,22 +240,22 @@ public class AssetManager : MonoBehaviour
                 parentObj.parent = trans;
             }
             _obj.transform.parent = parentObj;
-            if (dicArrys[key - 1].TryGetValue(_tag, out tmpList))
+            if (dicArrys[key - 1].TryGetValue(_tag, out roadPool))
             {
                 // Returning an object already in the pool is ignored, so it cannot be handed out
                 // twice.
-                if (tmpList.Contains(_obj))
+                if (roadPool.Contains(_obj))
                 {
                     print(_obj + "already exist");
                     return;
                 }
-                tmpList.Add(_obj);
+                roadPool.Add(_obj);
             }
             else
             {
-                tmpList = new List<GameObject>();
-                tmpList.Add(_obj);
-                dicArrys[key - 1].Add(_tag, tmpList);
+                roadPool = new List<GameObject>();
+                roadPool.Add(_obj);
+                dicArrys[key - 1].Add(_tag, roadPool);
             }
         }
     }
@@ -268,12 +268,12 @@ public class AssetManager : MonoBehaviour
     {
         string[] mapKeyArray = _tag.Split('_');
         int mapKey = int.Parse(mapKeyArray[1]);
-        if (dicArrys[mapKey - 1].TryGetValue(_tag, out tmpList))
+        if (dicArrys[mapKey - 1].TryGetValue(_tag, out roadPool))
         {
-            if (tmpList.Count > 0)
+            if (roadPool.Count > 0)
             {
-                GameObject obj = tmpList[0];
-                tmpList.RemoveAt(0);
+                GameObject obj = roadPool[0];
+                roadPool.RemoveAt(0);
                 // Detached so it leaves the MapT holder and belongs to the caller.
                 obj.transform.parent = null;
                 return obj;
@@ -286,8 +286,7 @@ public class AssetManager : MonoBehaviour
         {
             if (LoadingRoadList[i] != null && LoadingRoadList[i].name == _tag)
             {
-                GameObject obj = (GameObject)Instantiate(LoadingRoadList[i], initLocation, Quaternion.identity);
-                return obj;
+                return (GameObject)Instantiate(LoadingRoadList[i], initLocation, Quaternion.identity);
             }
         }
         Len = BossRoadList.Length;
@@ -295,14 +294,13 @@ public class AssetManager : MonoBehaviour
         {
             if (BossRoadList[i] != null && BossRoadList[i].name == _tag)
             {
-                GameObject obj = (GameObject)Instantiate(BossRoadList[i], initLocation, Quaternion.identity);
-                return obj;
+                return (GameObject)Instantiate(BossRoadList[i], initLocation, Quaternion.identity);
             }
         }
-        GameObject gbjTmp = (GameObject)Resources.Load("Scene" + mapKey + "/" + _tag, typeof(GameObject));
-        if (gbjTmp != null)
+        GameObject roadPrefab = (GameObject)Resources.Load("Scene" + mapKey + "/" + _tag, typeof(GameObject));
+        if (roadPrefab != null)
         {
-            GameObject obj = (GameObject)Instantiate(gbjTmp);
+            GameObject obj = (GameObject)Instantiate(roadPrefab);
             obj.name = _tag;
             Resources.UnloadUnusedAssets();
             if (obj != null)
@@ -318,12 +316,12 @@ public class AssetManager : MonoBehaviour
     public int GetNextMapId(int theme)
     {
         print("GetNextMapId:" + theme);
-        int tmpid = 0;
+        int mapId = 0;
 
         // The int overload excludes the maximum, so this yields 1 to 5.
-        tmpid = UnityEngine.Random.Range(0 + 1, GetMaxSubID(theme) + 1);
+        mapId = UnityEngine.Random.Range(0 + 1, GetMaxSubID(theme) + 1);
 
-        return tmpid;
+        return mapId;
     }
 
     private int GetMaxSubID(int themeId)
@@ -401,18 +399,18 @@ public class AssetManager : MonoBehaviour
         //删除适合场景的所有地面对象
         for (int i = 1; i <= sceneMapNum[preThemeId - 1]; i++)
         {
-            if (dic.TryGetValue("Road_" + preThemeId + "_" + i, out tmpList))
+            if (dic.TryGetValue("Road_" + preThemeId + "_" + i, out roadPool))
             {
-                while (tmpList.Count > 0)
+                while (roadPool.Count > 0)
                 {
-                    GameObject tmpO = tmpList[0];
-                    tmpList.RemoveAt(0);
+                    GameObject road = roadPool[0];
+                    roadPool.RemoveAt(0);
 
-                    Destroy(tmpO);
-                    tmpO = null;
+                    Destroy(road);
+                    road = null;
                     yield return new WaitForSeconds(0.1f);
                 }
-                tmpList = null;
+                roadPool = null;
 
             }
 
@@ -424,18 +422,18 @@ public class AssetManager : MonoBehaviour
         dic = dicArrys[0];
         for (int i = 0; i < BossRoadList.Length; i++)
         {
-            if (dic.TryGetValue(BossRoadList[i].name, out tmpList))
+            if (dic.TryGetValue(BossRoadList[i].name, out roadPool))
             {
-                while (tmpList.Count > 0)
+                while (roadPool.Count > 0)
                 {
-                    GameObject tmpO = tmpList[0];
-                    tmpList.RemoveAt(0);
+                    GameObject road = roadPool[0];
+                    roadPool.RemoveAt(0);
 
-                    Destroy(tmpO);
-                    tmpO = null;
+                    Destroy(road);
+                    road = null;
                     yield return 1;
                 }
-                tmpList = null;
+                roadPool = null;
 
             }
 
@@ -452,18 +450,18 @@ public class AssetManager : MonoBehaviour
             {
                 continue;
             }
-            if (dic.TryGetValue(LoadingRoadList[i].name, out tmpList))
+            if (dic.TryGetValue(LoadingRoadList[i].name, out roadPool))
             {
-                while (tmpList.Count > 0)
+                while (roadPool.Count > 0)
                 {
-                    GameObject tmpO = tmpList[0];
-                    tmpList.RemoveAt(0);
+                    GameObject road = roadPool[0];
+                    roadPool.RemoveAt(0);
 
-                    Destroy(tmpO);
-                    tmpO = null;
+                    Destroy(road);
+                    road = null;
                     yield return 1;
                 }
-                tmpList = null;
+                roadPool = null;
 
             }
 
@@ -475,12 +473,12 @@ public class AssetManager : MonoBehaviour
         //加载场景新资源
         for (int i = 1; i <= sceneMapNum[nextThemeId - 1]; i++)
         {
-            GameObject gbjTmp =
+            GameObject roadPrefab =
                 (GameObject)Resources.Load("scene" + nextThemeId + "/Road_" + nextThemeId + "_" + i,
                     typeof(GameObject));
-            this.addObject((GameObject)Instantiate(gbjTmp));
+            this.addObject((GameObject)Instantiate(roadPrefab));
             yield return new WaitForSeconds(0.2f);
-            this.addObject((GameObject)Instantiate(gbjTmp));
+            this.addObject((GameObject)Instantiate(roadPrefab));
             yield return new WaitForSeconds(0.2f);
             loadedAssetPercent += 0.9f / sceneMapNum[nextThemeId - 1];
         }
