@@ -120,13 +120,13 @@ public class MoveObjectSpawn : MonoBehaviour {
 	public void GetObjectTransform(){
 		// Saves every child's transform and motor settings into objAttribute, then deletes the
 		// children, so the children are the only source for the saved layout.
-		int lenth = transform.childCount;
+		int count = transform.childCount;
 		// With no children the saved layout is left as it was rather than emptied.
-		if(lenth == 0)
+		if(count == 0)
 			return;
-		objAttribute = new ObstacleMotorAttribute[lenth];
+		objAttribute = new ObstacleMotorAttribute[count];
 		Transform tr;
-		for(int i=0;i<lenth;i++){
+		for(int i=0;i<count;i++){
 			tr = transform.GetChild(i);
 			objAttribute[i] = new ObstacleMotorAttribute();
 			objAttribute[i].localPosition = tr.localPosition;

@@ -305,18 +305,18 @@ public class PetModelController : MonoBehaviour {
         aniControl.changeRunAni(1);
     }
 
-    private float changeRunAniTimer = 0;
+    private float runAniTimer = 0;
 
 	void  Update () 
     {
         if (charactorCtrl == null) return;
         aniControl.onSpeedChange(Mathf.FloorToInt(charactorCtrl.currentSpeed));
         
-        changeRunAniTimer += Time.deltaTime;
+        runAniTimer += Time.deltaTime;
 
-        if(changeRunAniTimer >= changeRunAniTime)
+        if(runAniTimer >= changeRunAniTime)
         {
-            changeRunAniTimer = 0f;
+            runAniTimer = 0f;
 
             int roll = UnityEngine.Random.Range(0, 100);
 
